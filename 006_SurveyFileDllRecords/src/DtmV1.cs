@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using SurveyFileDll.Records.Fields;
-using SurveyFileDll.Survey;
 
 namespace SurveyFileDll.Records
 {
@@ -69,7 +68,7 @@ namespace SurveyFileDll.Records
             RecordFlags = reader.ReadUInt16();
 
             // Files before Version200 have no stored record size, so nothing is read for it there.
-            if (version >= SurveyFileVersion.Version200)
+            if (version >= SurveyFileVersion.SurveyPro5_2_0)
             {
                 RecordSize = reader.ReadUInt32();
             }

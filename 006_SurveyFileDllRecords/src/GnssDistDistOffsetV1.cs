@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SurveyFileDll.Records.Fields;
-using SurveyFileDll.Survey;
 
 namespace SurveyFileDll.Records
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SurveyFileDll.Records.Fields;
-using Geodesic;
 
 namespace SurveyFileDll.Records
 {

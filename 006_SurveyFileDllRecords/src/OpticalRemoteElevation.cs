@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SurveyFileDll.Records.Fields;
-using Geodesic;
 
 namespace SurveyFileDll.Records
 {

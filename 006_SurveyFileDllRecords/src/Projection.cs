@@ -89,7 +89,7 @@ namespace SurveyFileDll.Records
                 };
             }
         }
-        private StringField _recordName = new VariableStringField("RecordName");
+        private VariableStringField _recordName = new VariableStringField("RecordName");
         public string ProjectionRecordName
         {
             get { return _recordName.Value; }
@@ -152,31 +152,31 @@ namespace SurveyFileDll.Records
             get { return _surveyScaleFactor.Value; }
             set { _surveyScaleFactor.Value = value; }
         }
-        private StringField _zoneGroupName = new VariableStringField("ZoneGroupName");
+        private VariableStringField _zoneGroupName = new VariableStringField("ZoneGroupName");
         public string ZoneGroupName
         {
             get { return _zoneGroupName.Value; }
             set { _zoneGroupName.Value = value; }
         }
-        private StringField _zoneName = new VariableStringField("ZoneName");                                                  
+        private VariableStringField _zoneName = new VariableStringField("ZoneName");                                                  
         public string ZoneName
         {
             get { return _zoneName.Value; }
             set { _zoneName.Value = value; }
         }
-        private StringField _datumName = new VariableStringField("DatumName");                                  
+        private VariableStringField _datumName = new VariableStringField("DatumName");                                  
         public string DatumName
         {
             get { return _datumName.Value; }
             set { _datumName.Value = value; }
         }
-        private StringField _ellipseName = new VariableStringField("EllipseName");                                  
+        private VariableStringField _ellipseName = new VariableStringField("EllipseName");                                  
         public string EllipseName
         {
             get { return _ellipseName.Value; }
             set { _ellipseName.Value = value; }
         }
-        private StringField _geoidName = new VariableStringField("GeoidName");                                  
+        private VariableStringField _geoidName = new VariableStringField("GeoidName");                                  
         public string GeoidName
         {
             get { return _geoidName.Value; }
@@ -294,13 +294,13 @@ namespace SurveyFileDll.Records
             get { return _projectionArea.Value; }
             set { _projectionArea.Value = value; }
         }
-        private StringField _ukFileOne = new VariableStringField("UkFileOne");                                         // UK_file_for_datum_grid
+        private VariableStringField _ukFileOne = new VariableStringField("UkFileOne");                                         // UK_file_for_datum_grid
         public string UkFileOne
         {
             get { return _ukFileOne.Value; }
             set { _ukFileOne.Value = value; }
         }
-        private StringField _ukFileTwo = new VariableStringField("UkFileTwo");                                       
+        private VariableStringField _ukFileTwo = new VariableStringField("UkFileTwo");                                       
         public string UkFileTwo
         {
             get { return _ukFileTwo.Value; }
@@ -508,19 +508,19 @@ namespace SurveyFileDll.Records
             get { return _scalePpm.Value; }
             set { _scalePpm.Value = value; }
         }
-        private StringField _datumLatitudeFile = new VariableStringField("DatumLatitudeFile");                               
+        private VariableStringField _datumLatitudeFile = new VariableStringField("DatumLatitudeFile");                               
         public string DatumLatitudeFile
         {
             get { return _datumLatitudeFile.Value; }
             set { _datumLatitudeFile.Value = value; }
         }
-        private StringField _datumLongitudeFile = new VariableStringField("DatumLongitudeFile");                               
+        private VariableStringField _datumLongitudeFile = new VariableStringField("DatumLongitudeFile");                               
         public string DatumLongitudeFile
         {
             get { return _datumLongitudeFile.Value; }
             set { _datumLongitudeFile.Value = value; }
         }
-        private StringField _datumVerticalFile = new VariableStringField("DatumVerticalFile");                                
+        private VariableStringField _datumVerticalFile = new VariableStringField("DatumVerticalFile");                                
         public string DatumVerticalFile
         {
             get { return _datumVerticalFile.Value; }
@@ -592,7 +592,7 @@ namespace SurveyFileDll.Records
             get { return _verticalSlopeEast.Value; }
             set { _verticalSlopeEast.Value = value; }
         }        
-        private StringField _geoidFileName = new VariableStringField("GeoidFileName");
+        private VariableStringField _geoidFileName = new VariableStringField("GeoidFileName");
         public string GeoidFileName
         {
             get { return _geoidFileName.Value; }

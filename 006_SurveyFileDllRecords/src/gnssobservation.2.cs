@@ -8,6 +8,7 @@ namespace SurveyFileDll.Records
     [Flags()]
     public enum GnssPostProcessingFlags
     {
+        None = 0,
         ObservationPostProcessed = 0x0001
     }
 
