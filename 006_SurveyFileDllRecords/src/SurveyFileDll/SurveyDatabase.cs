@@ -82,6 +82,11 @@ namespace SurveyFileDll
 	    }
 
 	    /// <summary>
+	    /// The Diagnostic list, in the order the records were added; Save writes it.
+	    /// </summary>
+	    internal List<SurveyFileRecord> DiagnosticRecords { get { return _diagnosticStore; } }
+
+	    /// <summary>
         /// A read-only collection of records in this database. Readers should not attempt
         /// to modify this collection.
         /// </summary>
@@ -92,8 +97,7 @@ namespace SurveyFileDll
 			    switch (_databaseMode)
 			    {
 			        case DatabaseMode.Diagnostic:
-			            // Only the ReadOnly store is exposed; the Diagnostic list has no accessor
-			            // here.
+			            // Only the ReadOnly store is exposed here; Save reads the Diagnostic list.
 			            throw new Exception("Unsupported database mode.");
 			        case DatabaseMode.ReadOnly:
 			            return _readOnlyStore;

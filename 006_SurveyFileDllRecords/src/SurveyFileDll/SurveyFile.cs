@@ -322,8 +322,7 @@ namespace SurveyFileDll
         /// <returns></returns>
         public ReturnCode Save(Stream datastream)
 		{
-		    // Save needs Diagnostic mode, yet it writes through Records.Database, which throws in
-		    // that mode and turns the call into UnknownFailure.
+		    // Save needs Diagnostic mode and writes its records in the order they were added.
 		    if (Records.Mode == SurveyDatabase.DatabaseMode.ReadOnly)
 		        return ReturnCode.InvalidMode;
 
@@ -353,8 +352,7 @@ namespace SurveyFileDll
 		            _offsetOfFirstRecord = (uint) (writer.BaseStream.Position + 4L);
 		            writer.Write(_offsetOfFirstRecord);
 
-		            // SortedDictionary values come in ascending record ID order.
-		            foreach (var record in Records.Database.Values)
+		            foreach (var record in Records.DiagnosticRecords)
 		            {
 		                record.Save(writer, FileVersion);
 		            }
