@@ -172,4 +172,23 @@ namespace ZeusApi.LANTALIA
         [DataMember]
         public string Message { get; set; }
     }
+
+    /// <summary>
+    /// getdevice: the device is nested under Data.
+    /// </summary>
+    [DataContract]
+    class DeviceResponse : IApiResponse
+    {
+        [DataMember]
+        public Device Data { get; set; }
+
+        [DataMember]
+        public bool Success { get; set; }
+
+        [DataMember]
+        public string ErrorId { get; set; }
+
+        [DataMember]
+        public string Message { get; set; }
+    }
 }

@@ -74,4 +74,21 @@ namespace ZeusApi.LANTALIA
 		[DataMember]
 		public string Message { get; set; }
 	}
+
+	/// <summary>
+	/// getfilespace / setfilespace / deletefilespace: the file space fields at the top level,
+	/// together with the status fields.
+	/// </summary>
+	[DataContract]
+	class FilespaceResponse : Filespace, IApiResponse
+	{
+		[DataMember]
+		public bool Success { get; set; }
+
+		[DataMember]
+		public string ErrorId { get; set; }
+
+		[DataMember]
+		public string Message { get; set; }
+	}
 }

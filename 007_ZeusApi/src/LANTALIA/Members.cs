@@ -164,4 +164,42 @@ namespace ZeusApi.LANTALIA
         [DataMember]
         public string Message { get; set; }
     }
+
+    /// <summary>
+    /// getmember / deletemember: the member is nested under Data.
+    /// </summary>
+    [DataContract]
+    class MemberResponse : IApiResponse
+    {
+        [DataMember]
+        public Member Data { get; set; }
+
+        [DataMember]
+        public bool Success { get; set; }
+
+        [DataMember]
+        public string ErrorId { get; set; }
+
+        [DataMember]
+        public string Message { get; set; }
+    }
+
+    /// <summary>
+    /// setmember: the id of the added or updated member.
+    /// </summary>
+    [DataContract]
+    class SetMemberResponse : IApiResponse
+    {
+        [DataMember]
+        public string MemberId { get; set; }
+
+        [DataMember]
+        public bool Success { get; set; }
+
+        [DataMember]
+        public string ErrorId { get; set; }
+
+        [DataMember]
+        public string Message { get; set; }
+    }
 }
