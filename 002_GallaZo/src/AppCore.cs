@@ -554,7 +554,7 @@ namespace GallaZo {
 
         public async Task CachePictureThumbnailAsync(FileDetails pictureFile, Stream targetStream) {
             try {
-                await ZeusClient.GetThumbnailAsync(pictureFile.FilePath,ZeusApi.ThumbnailSize.Medium, targetStream);
+                await ZeusClient.GetThumbnailAsync(pictureFile.FilePath,ZeusApi.ThumbnailSize.Regular, targetStream);
 
                 await PlatformCore.SaveThumbnailForImageFileAsync(pictureFile, targetStream);
             } catch (Exception x) {
@@ -658,7 +658,7 @@ namespace GallaZo {
                 int newActivityCount;
                 int page = 0;
                 do {
-                    var activityList = await ZeusClient.GetFilespaceActivityAsync(ZeusApi.FilespaceActivityOrder.Newest, fromDate, fromEventId, CloudActivityPageSize);
+                    var activityList = await ZeusClient.GetFilespaceActivityAsync(ZeusApi.FilespaceActivityOrder.FromPresentToPast, fromDate, fromEventId, CloudActivityPageSize);
                     var newActivityList = activityList.Where(a => a.Time > toDate);
 
                     activityStream.AddRange(newActivityList);
@@ -714,7 +714,7 @@ namespace GallaZo {
                 var activityEventId = lastEvent.EventId;
 
 
-                var activityList = await ZeusClient.GetFilespaceActivityAsync(ZeusApi.FilespaceActivityOrder.Newest, null, activityEventId, CloudActivityPageSize);
+                var activityList = await ZeusClient.GetFilespaceActivityAsync(ZeusApi.FilespaceActivityOrder.FromPresentToPast, null, activityEventId, CloudActivityPageSize);
 
                 if (activityList.Count() > 0) { 
                     CloudActivityStream.AddRange(activityList);

@@ -163,22 +163,22 @@ namespace GallaZo
                     activityEvent.Event.Indent = 1;
                     switch (activity)
                     {
-                        case CloudActivityType.AddFolder:
+                        case CloudActivityType.Added:
                             activityEvent.Event.Type = DisplayItemType.CloudActivityFolderAdded;
                             break;
-                        case CloudActivityType.RemoveFolder:
+                        case CloudActivityType.Deleted:
                             activityEvent.Event.Type = DisplayItemType.CloudActivityFolderDeleted;
                             break;
-                        case CloudActivityType.UndeleteFolder:
+                        case CloudActivityType.Undeleted:
                             activityEvent.Event.Type = DisplayItemType.CloudActivityFolderUndeleted;
                             break;
-                        case CloudActivityType.RenameFolder:
+                        case CloudActivityType.Renamed:
                             activityEvent.Event.Type = DisplayItemType.CloudActivityFolderRenamed;
                             break;
-                        case CloudActivityType.CopyFromFolder:
+                        case CloudActivityType.Copied:
                             activityEvent.Event.Type = DisplayItemType.CloudActivityFolderCopied;
                             break;
-                        case CloudActivityType.MoveFromFolder:
+                        case CloudActivityType.Moved:
                             activityEvent.Event.Type = DisplayItemType.CloudActivityFolderMoved;
                             break;
                         default:
@@ -277,7 +277,7 @@ namespace GallaZo
                                     user
                                 });
                             break;
-                        case CloudActivityType.AddFolder:
+                        case CloudActivityType.Added:
                             if (formattedFileNameList.Count > 1)
                                 activityEvent.Event.Text = string.Format(Strings.UserAddedItemsFormat, new object[2]
                                 {
@@ -290,7 +290,7 @@ namespace GallaZo
                                     user
                                 });
                             break;
-                        case CloudActivityType.RemoveFolder:
+                        case CloudActivityType.Deleted:
                             if (formattedFileNameList.Count > 1)
                                 activityEvent.Event.Text = string.Format(Strings.UserDeletedItemsFormat, new object[2]
                                 {
@@ -303,7 +303,7 @@ namespace GallaZo
                                     user
                                 });
                             break;
-                        case CloudActivityType.UndeleteFolder:
+                        case CloudActivityType.Undeleted:
                             if (formattedFileNameList.Count > 1)
                                 activityEvent.Event.Text = string.Format(Strings.UserUndeletedItemsFormat, new object[2]
                                 {
@@ -316,7 +316,7 @@ namespace GallaZo
                                     user
                                 });
                             break;
-                        case CloudActivityType.RenameFolder:
+                        case CloudActivityType.Renamed:
                             if (formattedFileNameList.Count > 1)
                                 activityEvent.Event.Text = string.Format(Strings.UserRenamedItemsFormat, new object[2]
                                 {
@@ -329,7 +329,7 @@ namespace GallaZo
                                     user
                                 });
                             break;
-                        case CloudActivityType.CopyFromFolder:
+                        case CloudActivityType.Copied:
                             if (formattedFileNameList.Count > 1)
                                 activityEvent.Event.Text = string.Format(Strings.UserCopiedItemsFormat, new object[2]
                                 {
@@ -342,7 +342,7 @@ namespace GallaZo
                                     user
                                 });
                             break;
-                        case CloudActivityType.MoveFromFolder:
+                        case CloudActivityType.Moved:
                             if (formattedFileNameList.Count > 1)
                                 activityEvent.Event.Text = string.Format(Strings.UserMovedItemsFormat, new object[2]
                                 {
