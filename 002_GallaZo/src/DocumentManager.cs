@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using SurveyFileDll;
 using System.IO;
 using Tormero.Core;
-using Tormero.Mapping.Core;
 using GallaZo.Properties;
 using Tormero.Line;
 using Tormero.DataExchange;

@@ -46,7 +46,7 @@ namespace GallaZo
             return (surveyFileRecord.RecordFlags & RecordFlags.Deleted) == RecordFlags.Deleted;
         }
 
-        public static void AddDataField(this Record record, string label, string text, DisplayItemType type)
+        public static void AddDataField(this Record record, string label, string text, DisplayItemType type = DisplayItemType.Generic)
         {
             // Null or empty text is shown as "---" so the row never appears blank. AddRecordField,
             // AddOutlineDataField and AddOutlineRecordField follow the same rule.
@@ -75,7 +75,7 @@ namespace GallaZo
             // The top-level point field is the outline form at indent 0.
             AddOutlinePointField(record, 0, label, point, type);
         }
-        public static void AddOutlineDataField(this Record record, uint indent, string label, string text, DisplayItemType type)
+        public static void AddOutlineDataField(this Record record, uint indent, string label, string text, DisplayItemType type = DisplayItemType.Generic)
         {
             DisplayItem item = new DisplayItem()
             {

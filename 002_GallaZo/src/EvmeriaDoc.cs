@@ -87,19 +87,19 @@ namespace GallaZo
 
 		#region Points and Lines
 
-		protected SortedDictionary<string, Tormero.Core.IEvmeriaPoint> _PointsList { get; set; }
+		protected SortedDictionary<string, IEvmeriaPoint> _PointsList { get; set; }
 
 		/// <summary>
 		/// Returns a copy taken under the lock so callers can enumerate it while the document
 		/// changes; the point objects themselves are shared.
 		/// </summary>
-		public SortedDictionary<string, Tormero.Core.IEvmeriaPoint> GetPointsList()
+		public SortedDictionary<string, IEvmeriaPoint> GetPointsList()
 		{
-			SortedDictionary<string, Tormero.Core.IEvmeriaPoint> pts = new SortedDictionary<string, IEvmeriaPoint>(new IPointNameComparer());
+			SortedDictionary<string, IEvmeriaPoint> pts = new SortedDictionary<string, IEvmeriaPoint>(new IPointNameComparer());
 
 			lock (_PointsList)
 			{
-				foreach (KeyValuePair<string, Tormero.Core.IEvmeriaPoint> kv in _PointsList)
+				foreach (KeyValuePair<string, IEvmeriaPoint> kv in _PointsList)
 				{
 					pts.Add(kv.Key, kv.Value);
 				}
@@ -108,7 +108,7 @@ namespace GallaZo
 			return pts;
 		}
 
-		public Tormero.Core.IEvmeriaPoint FindPointByName(string name)
+		public IEvmeriaPoint FindPointByName(string name)
 		{
 			IEvmeriaPoint pt = null;
 
@@ -147,7 +147,7 @@ namespace GallaZo
 
 			lock (_PointsList)
 			{
-				foreach (KeyValuePair<string, Tormero.Core.IEvmeriaPoint> kv in _PointsList)
+				foreach (KeyValuePair<string, IEvmeriaPoint> kv in _PointsList)
 				{
 					if (kv.Value.Visible)
 						WorldExtents.Union(kv.Value.Extents);

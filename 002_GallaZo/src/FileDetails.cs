@@ -1,4 +1,3 @@
-using Tormero.DataExchange.Cloud.Surveying;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -12,5 +12,6 @@ namespace GallaZo
     {
         bool Visible { get; }
         List<FileDetails> LinkedFiles { get; set; }
+        List<DisplayItem> ToDisplayItemList();
     }
 }

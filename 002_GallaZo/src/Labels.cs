@@ -123,7 +123,7 @@ namespace GallaZo
         /// <summary>
         /// Z is treated as an elevation and shares the ELEV labels.
         /// </summary>
-        public static string ReferenceLabel(this Tormero.DataExchange.Directions direction, bool shortLabel)
+        public static string ReferenceLabel(this Tormero.DataExchange.Directions direction, bool shortLabel = false)
         {
             switch (direction)
             {
@@ -178,7 +178,7 @@ namespace GallaZo
         /// <summary>
         /// For X, Y and Z, the short and full labels are the same string.
         /// </summary>
-        public static string DesignLabel(this Tormero.DataExchange.Directions direction, bool shortLabel)
+        public static string DesignLabel(this Tormero.DataExchange.Directions direction, bool shortLabel = false)
         {
             switch (direction)
             {

@@ -1,5 +1,5 @@
 using GallaZo.Properties;
-using SurveyFileDll.Records.Projection;
+using static SurveyFileDll.Records.Projection;
 
 namespace GallaZo
 {

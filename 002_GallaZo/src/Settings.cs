@@ -1,4 +1,3 @@
-using Tormero.Core.Coordinates;
 
 namespace GallaZo
 {

@@ -1,11 +1,9 @@
 using Tormero.Core;
 using Tormero.DataExchange;
-using Tormero.DataExchange.Formats;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using BR = SurveyFileDll.Records;
-using SA = SurveyFileDll.Algorithms;
 using DEF = Tormero.DataExchange.FormatExtensions;
 
 namespace GallaZo
@@ -278,7 +276,7 @@ namespace GallaZo
             newRecord.AddOutlineDataField(indent + 2, Properties.Strings.SlopeDistance, repetitionObservation.SlopeDistance.FormatDistance(), DisplayItemType.SlopeDistance);
         }
 
-        private void AddRepetitionSets(uint indent, SurveyFileDll.SurveyFile surveyFile, Record newRecord, IList<SurveyFileDll.DbId> setsList, string setLabel)
+        private void AddRepetitionSets(uint indent, SurveyFileDll.SurveyFile surveyFile, Record newRecord, IList<SurveyFileDll.DbId> setsList, string setLabel = null)
         {
             for (int setIdx = 0; setIdx < setsList.Count; setIdx++)
             {

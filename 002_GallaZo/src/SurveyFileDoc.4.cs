@@ -3,6 +3,7 @@ using Tormero.DataExchange;
 using System;
 using System.Collections.Generic;
 using SurveyFileDll;
+using Records = SurveyFileDll.Records;
 using GallaZo.Properties;
 
 namespace GallaZo

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tormero.Mapping.GeoJson;
-using Tormero.Mapping.GeoJson.Geometry;
 using Tormero.DataExchange;
 using Tormero.Core;
 using SurveyFileDll;

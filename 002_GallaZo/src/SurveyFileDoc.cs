@@ -1,7 +1,5 @@
 using Tormero.Core;
-using Tormero.Core.Extensions;
 using Tormero.DataExchange;
-using Tormero.DataExchange.Wrappers;
 using Tormero.Line;
 using Tormero.Mapping;
 using System.Collections.Generic;

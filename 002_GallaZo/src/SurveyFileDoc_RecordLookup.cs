@@ -14,7 +14,7 @@ namespace GallaZo
         private Tormero.Line.Line CreateLine(SurveyFile surveyFile, SurveyFileRecord record)
         {
             // Deleted records produce no line.
-            if((record.RecordFlags & (uint)RecordFlags.DELETED) == (uint)RecordFlags.DELETED)
+            if((record.RecordFlags & (uint)RecordFlags.Deleted) == (uint)RecordFlags.Deleted)
                 return null;
 
             switch(record.Type)
@@ -103,7 +103,7 @@ namespace GallaZo
 
                                 // The creation flags are applied only after both flag groups have
                                 // been combined.
-                                arc.SetCreateParamters(arc_creationflags);
+                                arc.SetCreateParamters(arc_creationflags, null, null);
 
                                 // The next segment starts at this arc's end point.
                                 starting = arc_end;
@@ -261,7 +261,7 @@ namespace GallaZo
                                 // Set Optional parameters
                                 ///-------------------------------------------------------------------------------------------------
 
-                                arc.SetCreateParamters(arc_creationflags);                            
+                                arc.SetCreateParamters(arc_creationflags, null, null);                            
 
                                 alignment.AddSegment(arc);
                                 last_ending = arc_next_hseg_end;
@@ -418,7 +418,7 @@ namespace GallaZo
         /// </summary>
         private IEvmeriaPoint LookupPoint(SurveyFile surveyFile, PointMetadata metadata)
         {
-            if((metadata.RecordFlags & (uint)RecordFlags.DELETED) == (uint)RecordFlags.DELETED)
+            if((metadata.RecordFlags & (uint)RecordFlags.Deleted) == (uint)RecordFlags.Deleted)
                 return null;
 
             return this._PointsList[metadata.PointName];
@@ -432,7 +432,7 @@ namespace GallaZo
         {
             SurveyFilePoint ret = null;
 
-            if((metadata.RecordFlags & (uint)RecordFlags.DELETED) == (uint)RecordFlags.DELETED)
+            if((metadata.RecordFlags & (uint)RecordFlags.Deleted) == (uint)RecordFlags.Deleted)
                 return ret;
 
             // GetRecordFromDatabase returns null for an unknown id, and the cast lets that null
@@ -687,7 +687,7 @@ namespace GallaZo
         /// <summary>
         /// Wraps the raw record id in a DbId and passes it on to the DbId overload.
         /// </summary>
-        private void AddAttachedNoteFields(SurveyFile surveyFile, uint recordID, List<DisplayItem> fields, uint indent)
+        private void AddAttachedNoteFields(SurveyFile surveyFile, uint recordID, List<DisplayItem> fields, uint indent = 0)
         {
             AddAttachedNoteFields(new DbId(recordID), fields, indent);
         }
