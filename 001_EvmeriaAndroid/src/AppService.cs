@@ -363,7 +363,7 @@ namespace Evmeria.Android
 			{
 				FileInfo info = new FileInfo(file);
 				updatedFileDetails.Add( new FileDetails( Path.GetFileName(file), PathToDeviceFiles, path,
-				                                        info.Length, info.CreationTimeUtc, info.LastWriteTimeUtc, FileLocation.Local) );
+				                                        info.Length, info.CreationTimeUtc, info.LastWriteTimeUtc, FileLocation.LocalDisk) );
 			}
 			
 			// get the list of directories and add them to the local file system
@@ -372,7 +372,7 @@ namespace Evmeria.Android
 				// Get just the folder name
 				string folderName = dir.Substring(basePath.Length);
 				// Add our folder to our list
-				updatedFileDetails.Add( new FileDetails(folderName,  PathToDeviceFiles, path, FileLocation.Local));
+				updatedFileDetails.Add( new FileDetails(folderName,  PathToDeviceFiles, path, FileLocation.LocalDisk));
 			}
 
 			return updatedFileDetails;
@@ -386,7 +386,7 @@ namespace Evmeria.Android
 		public async Task<OpenFileResult> DownloadFileToLocalDiskAsync( FileDetails file )
 		{
 			DownloadFileToLocalDiskInProgress = true;
-			OpenFileResult result = OpenFileResult.ERR;
+			OpenFileResult result = OpenFileResult.Fail;
 			try
 			{
 				// Determine the full path for the Device
@@ -410,7 +410,7 @@ namespace Evmeria.Android
 
 				file.DownloadedToLocalPath(PathToDeviceFiles, info.Length, info.CreationTimeUtc, info.LastWriteTimeUtc);
 
-				result = OpenFileResult.OK;
+				result = OpenFileResult.Success;
 		        
 		    }
 			catch(ZeusApiNetworkException)	{ }
@@ -419,7 +419,7 @@ namespace Evmeria.Android
 			finally
 			{
 				// The finally block clears the flag and sends a status change on success and on
-				// failure alike. Errors are swallowed and the result stays ERR.
+				// failure alike. Errors are swallowed and the result stays Fail.
 				DownloadFileToLocalDiskInProgress = false;
 				SendMessage(MESSAGE_STATUS_CHANGED);
 			}
@@ -519,7 +519,7 @@ namespace Evmeria.Android
 			DownloadMultipleFilesInProgress = true;
 			DownloadCancel = new System.Threading.CancellationTokenSource();
 			SendMessage(MESSAGE_DOWNLOAD_MULTIPLE_START);
-			OpenFileResult result = OpenFileResult.ERR;
+			OpenFileResult result = OpenFileResult.Fail;
 			try
 			{
 				result = await AppCore.Instance.DownloadMultipleFilesAsync(fileList, DownloadMultipleFilesStatus, DownloadCancel.Token );
@@ -530,7 +530,7 @@ namespace Evmeria.Android
 			// handlers reading DownloadMultipleFilesStatusData at that point get null.
 			DownloadMultipleFilesInProgress = false;
 			DownloadMultipleFilesStatusData = null;
-			if( result == OpenFileResult.OK )
+			if( result == OpenFileResult.Success )
 				SendMessage(MESSAGE_DOWNLOAD_MULTIPLE_FINISH);
 			else
 				SendMessage(MESSAGE_DOWNLOAD_MULTIPLE_FAILED);
@@ -810,7 +810,7 @@ namespace Evmeria.Android
 			}
 			catch(Exception)
 			{
-				result = OpenFileResult.ERR;
+				result = OpenFileResult.Fail;
 			}
 			finally
 			{
@@ -821,12 +821,12 @@ namespace Evmeria.Android
 
 			switch(result)
 			{
-			case OpenFileResult.OK:
+			case OpenFileResult.Success:
 				SendMessage(MESSAGE_DOWNLOAD_OPEN_SURVEY_SUCCESS);
 				break;
-			// ONLY_ONLINE is treated as a non-survey success. The details are kept for
+			// NotHandled is treated as a non-survey success. The details are kept for
 			// ViewNonSurveyFile to open with an external viewer.
-			case OpenFileResult.ONLY_ONLINE:
+			case OpenFileResult.NotHandled:
 				LastFileDetails = details;
 				SendMessage(MESSAGE_DOWNLOAD_OPEN_NONSURVEY_SUCCESS);
 				break;

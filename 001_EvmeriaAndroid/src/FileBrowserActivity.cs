@@ -680,13 +680,13 @@ namespace Evmeria.Android
                     if (AppCore.Instance.LoggedIn)
                     {
                         viewHolder.TypeOverlay.Visibility = ViewStates.Visible;
-                        if (item.Location == FileLocation.Server)
+                        if (item.Location == FileLocation.Online)
                         {
-                            if (item.SyncState == FileSyncState.FromServer || item.SyncState == FileSyncState.SyncServerToMobile)
+                            if (item.SyncState == FileSyncState.OnlineNewer)
                             {
                                 viewHolder.TypeOverlay.SetImageResource(Resource.Drawable.MatProgypsDocNeedDownloadFromPTSmall);
                             }
-                            else if (item.SyncState == FileSyncState.ToServer)
+                            else if (item.SyncState == FileSyncState.OnlineOlder)
                             {
                                 viewHolder.TypeOverlay.SetImageResource(Resource.Drawable.MatProgypsDocNeedUploadToPTSmall);
                             }

@@ -306,6 +306,8 @@ namespace Evmeria.Android {
 			
 			public const int maroon = 2131230831;
 			
+			public const int MatProgypsTop = 2131230881;
+			
 			public const int mediumaquamarine = 2131230841;
 			
 			public const int mediumblue = 2131230871;
@@ -502,6 +504,38 @@ namespace Evmeria.Android {
 			private Drawable() {
 			}
 			
+			public const int ActionBarIcon = 2130837701;
+			
+			public const int Adv_Offset_icon = 2130837702;
+			
+			public const int Arc_Length_icon = 2130837703;
+			
+			public const int Area_NEZ_icon = 2130837704;
+			
+			public const int Area_Surface_icon = 2130837705;
+			
+			public const int Area_Zones_icon = 2130837706;
+			
+			public const int Backshot_icon = 2130837707;
+			
+			public const int Backsight_icon = 2130837708;
+			
+			public const int Bench_icon = 2130837709;
+			
+			public const int Calculation_icon = 2130837710;
+			
+			public const int Calibration_Point_icon = 2130837711;
+			
+			public const int Calibration_Residual_icon = 2130837712;
+			
+			public const int callout = 2130837713;
+			
+			public const int Cloud = 2130837714;
+			
+			public const int COGO_Arc_icon = 2130837715;
+			
+			public const int COGO_line_icon = 2130837716;
+			
 			public const int common_full_open_on_phone = 2130837504;
 			
 			public const int common_google_signin_btn_icon_dark = 2130837505;
@@ -540,13 +574,59 @@ namespace Evmeria.Android {
 			
 			public const int common_google_signin_btn_text_light_normal_background = 2130837522;
 			
+			public const int Compass_Rule_icon = 2130837717;
+			
+			public const int cone = 2130837718;
+			
+			public const int CONEPICKED = 2130837719;
+			
+			public const int Control_Def_icon = 2130837720;
+			
+			public const int Control_icon = 2130837721;
+			
+			public const int Convergence_icon = 2130837722;
+			
+			public const int DeletedCloudActivity = 2130837723;
+			
+			public const int DeletedCloudEdit = 2130837724;
+			
+			public const int Distortion_icon = 2130837725;
+			
+			public const int DTM_Shots_icon = 2130837726;
+			
+			public const int Evmeria_Icon_1 = 2130837727;
+			
+			public const int feature_area = 2130837728;
+			
+			public const int feature_line = 2130837729;
+			
+			public const int feature_point = 2130837730;
+			
+			public const int Field_Software_Line_icon = 2130837731;
+			
 			public const int file_details_selector = 2130837523;
 			
 			public const int folder_button_selector = 2130837524;
 			
+			public const int Free_Station_icon = 2130837732;
+			
 			public const int googleg_disabled_color_18 = 2130837525;
 			
 			public const int googleg_standard_color_18 = 2130837526;
+			
+			public const int GPS_Attributes_icon = 2130837733;
+			
+			public const int GPS_Baseline_Processing_icon = 2130837734;
+			
+			public const int GPS_Baseline_Vector_icon = 2130837735;
+			
+			public const int Horizontal_Angle_icon = 2130837736;
+			
+			public const int Horizontal_Distance_icon = 2130837737;
+			
+			public const int Horizontal_Scale_Factor_icon = 2130837738;
+			
+			public const int HorizontalAngleDistance = 2130837739;
 			
 			public const int ic_action = 2130837527;
 			
@@ -858,6 +938,64 @@ namespace Evmeria.Android {
 			
 			public const int ic_tab_tabperson_unselected = 2130837680;
 			
+			public const int icon = 2130837740;
+			
+			public const int icon_24x24_open = 2130837741;
+			
+			public const int icon_24x24_stats = 2130837742;
+			
+			public const int icon_blue = 2130837743;
+			
+			public const int icon_green = 2130837744;
+			
+			public const int icon_pink = 2130837745;
+			
+			public const int icon_purple = 2130837746;
+			
+			public const int icon_yellow = 2130837747;
+			
+			public const int label_picked = 2130837748;
+			
+			public const int Leica_PC_Cmd_icon = 2130837749;
+			
+			public const int listitem_background = 2130837750;
+			
+			public const int map_pointer_navigate_grn = 2130837751;
+			
+			public const int Mass_Fill_icon = 2130837752;
+			
+			public const int MatProgypsDocInPTSmall = 2130837753;
+			
+			public const int MatProgypsDocNeedDownloadFromPTSmall = 2130837754;
+			
+			public const int MatProgypsDocNeedUploadToPTSmall = 2130837755;
+			
+			public const int MatProgypsDocTypeDefaultDefault = 2130837756;
+			
+			public const int MatProgypsDocTypeSurveyDefault = 2130837757;
+			
+			public const int MatProgypsFolderDefault = 2130837758;
+			
+			public const int MatProgypsFolderEntryButton = 2130837759;
+			
+			public const int MissingCloudActivity = 2130837760;
+			
+			public const int NewCloudActivity = 2130837761;
+			
+			public const int NewCloudEdit = 2130837762;
+			
+			public const int NEZ_offset_icon = 2130837763;
+			
+			public const int NEZ_referenced_offset_icon = 2130837764;
+			
+			public const int none_icon = 2130837765;
+			
+			public const int note_gps = 2130837766;
+			
+			public const int note_icon = 2130837767;
+			
+			public const int note_measure_slope = 2130837768;
+			
 			public const int notification_action_background = 2130837681;
 			
 			public const int notification_bg = 2130837682;
@@ -882,11 +1020,41 @@ namespace Evmeria.Android {
 			
 			public const int notify_panel_notification_icon_bg = 2130837690;
 			
+			public const int Observation_icon = 2130837769;
+			
+			public const int Offset_Arc_icon = 2130837770;
+			
+			public const int OldCloudEdit = 2130837771;
+			
 			public const int pane_separator = 2130837691;
+			
+			public const int Photo_Vector_icon = 2130837772;
+			
+			public const int pin = 2130837773;
+			
+			public const int Plane_icon = 2130837774;
 			
 			public const int point1_red = 2130837692;
 			
+			public const int Point_Correction_icon = 2130837775;
+			
+			public const int Point_icon = 2130837776;
+			
+			public const int Projection_Origin_icon = 2130837777;
+			
+			public const int Projection_Params_icon = 2130837778;
+			
+			public const int Projection_Scalefactor_icon = 2130837779;
+			
+			public const int Radial_Scale_Factor_icon = 2130837780;
+			
 			public const int record_item_selector = 2130837693;
+			
+			public const int Session_icon = 2130837781;
+			
+			public const int Setup_icon = 2130837782;
+			
+			public const int Slope_Reduction_icon = 2130837783;
 			
 			public const int smartlabel9 = 2130837694;
 			
@@ -894,7 +1062,51 @@ namespace Evmeria.Android {
 			
 			public const int spc_splash = 2130837696;
 			
+			public const int Station_Correction_icon = 2130837784;
+			
+			public const int Station_icon = 2130837785;
+			
+			public const int Swing_icon = 2130837786;
+			
+			public const int Target_Height_icon = 2130837787;
+			
+			public const int Target_icon = 2130837788;
+			
+			public const int TGO_Antenna_Settings_icon = 2130837789;
+			
+			public const int TGO_File_Adjustment_icon = 2130837790;
+			
+			public const int TGO_Helper_Baseline_icon = 2130837791;
+			
+			public const int TGO_Photo_Data_icon = 2130837792;
+			
+			public const int TGO_Photo_Vector_icon = 2130837793;
+			
+			public const int TGO_SCS_Adjustments_icon = 2130837794;
+			
+			public const int TGO_Survey_Style_Library_icon = 2130837795;
+			
+			public const int TGO_Units_icon = 2130837796;
+			
+			public const int Third_Party_Comment_icon = 2130837797;
+			
+			public const int Time_icon = 2130837798;
+			
+			public const int Trimble_Calc_Header_icon = 2130837799;
+			
+			public const int Trimble_Event_icon = 2130837800;
+			
+			public const int Vector_Compass_Rule_icon = 2130837801;
+			
+			public const int Vertical_Angle_icon = 2130837802;
+			
+			public const int Vertical_Distance_icon = 2130837803;
+			
+			public const int Vertical_Scale_Factor_icon = 2130837804;
+			
 			public const int vertical_separator = 2130837697;
+			
+			public const int Workflow_Settings_icon = 2130837805;
 		}
 		
 		public partial class Id {
@@ -906,27 +1118,193 @@ namespace Evmeria.Android {
 			private Id() {
 			}
 			
+			public const int action_about = 2131492987;
+			
+			public const int action_file_browser = 2131492988;
+			
+			public const int action_logout = 2131492989;
+			
+			public const int CloudActivityDetailsFragmentLayout = 2131492990;
+			
+			public const int CloudActivityLinearLayout = 2131492991;
+			
+			public const int CloudActivityProgressLayout = 2131492992;
+			
+			public const int container = 2131492993;
+			
+			public const int details_divider = 2131492994;
+			
+			public const int details_layout = 2131492995;
+			
+			public const int detailsLayout = 2131492996;
+			
+			public const int div_indeterminate_progress = 2131492997;
+			
+			public const int DocumentListMessage = 2131492998;
+			
+			public const int DocumentListMessageText = 2131492999;
+			
+			public const int DocumentListProgress = 2131493000;
+			
+			public const int DocumentListProgressBar = 2131493001;
+			
+			public const int DocumentListProgressStatus = 2131493002;
+			
+			public const int edit_organization = 2131493003;
+			
+			public const int edit_password = 2131493004;
+			
+			public const int edit_user = 2131493005;
+			
+			public const int FilesListItemFileName = 2131493006;
+			
+			public const int FilesListItemOuterLayout = 2131493007;
+			
+			public const int FilesListItemStatus = 2131493008;
+			
+			public const int FilesListItemTypeIcon = 2131493009;
+			
+			public const int FilesListItemTypeOverlay = 2131493010;
+			
+			public const int FilesListView = 2131493011;
+			
+			public const int FilesMenuOptionDeleteSelected = 2131493012;
+			
+			public const int FilesMenuOptionDownloadSelected = 2131493013;
+			
+			public const int FilesMenuOptionPTFolderDiscover = 2131493014;
+			
+			public const int FolderList = 2131493015;
+			
+			public const int FolderListLayout = 2131493016;
+			
+			public const int FolderListScroll = 2131493017;
+			
+			public const int fragment_container = 2131493018;
+			
+			public const int fragmentPointDetails = 2131493019;
+			
 			public const int GoogleMapButton = 2131492967;
+			
+			public const int GoogleMapFragment = 2131493020;
 			
 			public const int HybridView = 2131492979;
 			
 			public const int LabelA = 2131492952;
 			
+			public const int labelA = 2131493021;
+			
 			public const int LabelB = 2131492953;
 			
+			public const int labelB = 2131493022;
+			
 			public const int LabelC = 2131492954;
+			
+			public const int labelC = 2131493023;
 			
 			public const int LabelOptions = 2131492986;
 			
 			public const int LayerOptions = 2131492981;
 			
+			public const int login_button = 2131493024;
+			
+			public const int login_organization = 2131493025;
+			
+			public const int login_password = 2131493026;
+			
+			public const int login_progress_bar = 2131493027;
+			
+			public const int login_user = 2131493028;
+			
+			public const int MapDetailsHost = 2131493029;
+			
 			public const int MapSettingsButton = 2131492969;
+			
+			public const int MapSettingsMenuFlagMarkersButton = 2131493030;
+			
+			public const int MapSettingsMenuLabelsButton = 2131493031;
+			
+			public const int MapSettingsMenuLayersButton = 2131493032;
+			
+			public const int MapSettingsMenuLegendButton = 2131493033;
+			
+			public const int MapSettingsMenuNoMapsButton = 2131493034;
+			
+			public const int MapSettingsMenuOptionsButton = 2131493035;
+			
+			public const int MapSettingsMenuRoadMapButton = 2131493036;
+			
+			public const int MapSettingsMenuSatelliteMapButton = 2131493037;
+			
+			public const int MapSettingsMenuTerrainMapButton = 2131493038;
+			
+			public const int message_view = 2131493039;
+			
+			public const int messageView = 2131493040;
+			
+			public const int mnuOpenFolderBrowseFiles = 2131493041;
+			
+			public const int mobile_activity_list = 2131493042;
+			
+			public const int option_search = 2131493043;
+			
+			public const int options_filter = 2131493044;
+			
+			public const int pointdetails = 2131493045;
+			
+			public const int PointListView = 2131493046;
 			
 			public const int PointPickList = 2131492960;
 			
+			public const int position = 2131493047;
+			
+			public const int progress_layout = 2131493048;
+			
+			public const int RawDataListView = 2131493049;
+			
+			public const int record_details_container = 2131493050;
+			
+			public const int record_items_list = 2131493051;
+			
+			public const int RecordDetailsListView = 2131493052;
+			
+			public const int RecordDetailsTabContent = 2131493053;
+			
+			public const int recordInfoField = 2131493054;
+			
+			public const int recordLabelField = 2131493055;
+			
+			public const int recordListItemLayout = 2131493056;
+			
+			public const int recordSummaryField = 2131493057;
+			
+			public const int recordTextField = 2131493058;
+			
+			public const int recordTypeIconField = 2131493059;
+			
+			public const int recordTypeOverlayField = 2131493060;
+			
+			public const int recordTypeProgressField = 2131493061;
+			
+			public const int reset_password = 2131493062;
+			
 			public const int SatelliteView = 2131492978;
 			
+			public const int screen_message = 2131493063;
+			
+			public const int SearchMapTabContent = 2131493064;
+			
+			public const int SearchPointTabContent = 2131493065;
+			
 			public const int StreetView = 2131492977;
+			
+			public const int surface_menu_hybrid = 2131493066;
+			
+			public const int SurveyFileGoogleMapButton = 2131493067;
+			
+			public const int SurveyFileMap = 2131493068;
+			
+			public const int SurveyFileMapButton = 2131493069;
 			
 			public const int SurveyMapButton = 2131492966;
 			
@@ -934,9 +1312,15 @@ namespace Evmeria.Android {
 			
 			public const int ValueA = 2131492956;
 			
+			public const int valueA = 2131493070;
+			
 			public const int ValueB = 2131492957;
 			
+			public const int valueB = 2131493071;
+			
 			public const int ValueC = 2131492958;
+			
+			public const int valueC = 2131493072;
 			
 			public const int ZoomExtentsButton = 2131492968;
 			
@@ -1178,15 +1562,37 @@ namespace Evmeria.Android {
 			private Layout() {
 			}
 			
+			public const int activity_home = 2130968610;
+			
 			public const int cloud_activity_details_activity = 2130968576;
 			
 			public const int cloud_activity_details_fragment = 2130968577;
 			
+			public const int CloudActivityDetailsActivity = 2130968611;
+			
+			public const int CloudActivityDetailsFragment = 2130968612;
+			
 			public const int display_item = 2130968578;
+			
+			public const int DisplayItemListItem = 2130968613;
 			
 			public const int file_details_adapter = 2130968579;
 			
 			public const int files_browser_activity = 2130968580;
+			
+			public const int FilesList = 2130968614;
+			
+			public const int FilesListItem = 2130968615;
+			
+			public const int FloatingFragment = 2130968616;
+			
+			public const int fragment_main_cloudactivity = 2130968617;
+			
+			public const int fragment_main_login = 2130968618;
+			
+			public const int fragment_main_splash = 2130968619;
+			
+			public const int listitem_display_item = 2130968620;
 			
 			public const int main = 2130968581;
 			
@@ -1195,6 +1601,8 @@ namespace Evmeria.Android {
 			public const int main_login_screen = 2130968583;
 			
 			public const int main_splash_screen = 2130968584;
+			
+			public const int MapSearchActivityLayout = 2130968621;
 			
 			public const int notification_action = 2130968585;
 			
@@ -1232,11 +1640,23 @@ namespace Evmeria.Android {
 			
 			public const int point_details_fragment = 2130968602;
 			
+			public const int PointDetailsFragmentLayout = 2130968622;
+			
+			public const int PointSearchActivityLayout = 2130968623;
+			
 			public const int PointSelectionActivity = 2130968603;
 			
 			public const int record_details_activity = 2130968604;
 			
 			public const int record_details_fragment = 2130968605;
+			
+			public const int RecordDetailsActivityLayout = 2130968624;
+			
+			public const int RecordDetailsFragmentLayout = 2130968625;
+			
+			public const int RecordDetailsItemLayout = 2130968626;
+			
+			public const int RecordItemListView = 2130968627;
 			
 			public const int survey_file_activity = 2130968606;
 			
@@ -1245,6 +1665,16 @@ namespace Evmeria.Android {
 			public const int survey_file_points_fragment = 2130968608;
 			
 			public const int survey_file_raw_data_fragment = 2130968609;
+			
+			public const int SurveyFileLayout = 2130968628;
+			
+			public const int SurveyFileMap = 2130968629;
+			
+			public const int SurveyFileRawDatafragment = 2130968630;
+			
+			public const int view_simpleitem_points = 2130968631;
+			
+			public const int view_surveyfile_points = 2130968632;
 		}
 		
 		public partial class Menu {
@@ -1262,15 +1692,29 @@ namespace Evmeria.Android {
 			
 			public const int file_browser_cab = 2131558402;
 			
+			public const int FilesActivityMenu = 2131558408;
+			
+			public const int FilesActivitySelectedMenu = 2131558409;
+			
 			public const int google_map_menu = 2131558403;
+			
+			public const int LinearLayoutGoogleMapSettingsOverflowMenu = 2131558410;
+			
+			public const int LinearLayoutSurveyMapSettingsOverflowMenu = 2131558411;
 			
 			public const int main_menu = 2131558404;
 			
 			public const int menu_map = 2131558405;
 			
+			public const int OpenFolderActionsMenu = 2131558412;
+			
+			public const int options = 2131558413;
+			
 			public const int survey_file_menu = 2131558406;
 			
 			public const int survey_map_menu = 2131558407;
+			
+			public const int uV_option_menu = 2131558414;
 		}
 		
 		public partial class Mipmap {
@@ -1302,9 +1746,27 @@ namespace Evmeria.Android {
 			
 			public const int AllFilesDeleted = 2131165236;
 			
+			public const int CloudActivityNoFilesMessage = 2131165257;
+			
+			public const int CloudActivityRetryMessagePrompt = 2131165258;
+			
+			public const int CloudActivityShowProgressMessageTitle = 2131165259;
+			
+			public const int CloudFileMissing = 2131165260;
+			
+			public const int CloudFolderSynchronized = 2131165261;
+			
 			public const int Confirm = 2131165240;
 			
+			public const int copy_please_wait = 2131165262;
+			
 			public const int DeleteFilesFromLocalDisk = 2131165241;
+			
+			public const int DownloadAndOpenFile_CompatibleInstalled_InvalidMimeType = 2131165263;
+			
+			public const int DownloadAndOpenFile_CompatibleInstalled_NoIntent = 2131165264;
+			
+			public const int DownloadAndOpenFile_CompatibleInstalled_NoIntentForExtension = 2131165265;
 			
 			public const int DownloadProgressFormat = 2131165254;
 			
@@ -1313,6 +1775,16 @@ namespace Evmeria.Android {
 			public const int EnterPassword = 2131165223;
 			
 			public const int EnterUserName = 2131165219;
+			
+			public const int ErrorLoginFailed = 2131165266;
+			
+			public const int ErrorNoOrganization = 2131165267;
+			
+			public const int ErrorNoPassword = 2131165268;
+			
+			public const int ErrorNoUser = 2131165269;
+			
+			public const int EvmeriaAndroidMain = 2131165270;
 			
 			public const int FailedDeleteSomeFiles = 2131165237;
 			
@@ -1326,6 +1798,28 @@ namespace Evmeria.Android {
 			
 			public const int FileDeletedOnlineFormat = 2131165234;
 			
+			public const int FileLinkCopying = 2131165271;
+			
+			public const int FileListActivityAlertDeleteFilesMessage = 2131165272;
+			
+			public const int FileListActivityAlertDeleteFilesNoButton = 2131165273;
+			
+			public const int FileListActivityAlertDeleteFilesTitle = 2131165274;
+			
+			public const int FileListActivityAlertDeleteFilesYesButton = 2131165275;
+			
+			public const int FileListActivityDeleteFilesNoToast = 2131165276;
+			
+			public const int FileListActivityDeleteFilesYesToast = 2131165277;
+			
+			public const int FileListActivityDownloadFilesErrorToast = 2131165278;
+			
+			public const int FileListActivityHandlerDownloadMultipleFilesProgress = 2131165279;
+			
+			public const int FileListActivityHandlerEmptyDocListMessage = 2131165280;
+			
+			public const int FileListActivityLogonErrorToast = 2131165281;
+			
 			public const int FolderIsEmpty = 2131165255;
 			
 			public const int HybridView = 2131165211;
@@ -1336,6 +1830,8 @@ namespace Evmeria.Android {
 			
 			public const int Map = 2131165228;
 			
+			public const int map_label = 2131165282;
+			
 			public const int No = 2131165243;
 			
 			public const int NoAppInstalled = 2131165232;
@@ -1343,6 +1839,8 @@ namespace Evmeria.Android {
 			public const int NoMatchingPoints = 2131165250;
 			
 			public const int NoMatchingRecords = 2131165252;
+			
+			public const int non_results = 2131165283;
 			
 			public const int NoPoints = 2131165251;
 			
@@ -1352,15 +1850,25 @@ namespace Evmeria.Android {
 			
 			public const int PasswordTag = 2131165222;
 			
+			public const int point_code = 2131165284;
+			
+			public const int point_description = 2131165285;
+			
+			public const int point_name = 2131165286;
+			
 			public const int PointLabels = 2131165213;
 			
 			public const int Points = 2131165229;
+			
+			public const int points_label = 2131165287;
 			
 			public const int PromptEnterName = 2131165206;
 			
 			public const int PromptEnterOrg = 2131165205;
 			
 			public const int PromptEnterPassword = 2131165207;
+			
+			public const int raw_data_label = 2131165288;
 			
 			public const int RawData = 2131165230;
 			
@@ -1376,6 +1884,8 @@ namespace Evmeria.Android {
 			
 			public const int SearchingRecordsInProgress = 2131165253;
 			
+			public const int SearchTitle = 2131165289;
+			
 			public const int ShowLayers = 2131165244;
 			
 			public const int ShowPointCode = 2131165216;
@@ -1389,6 +1899,12 @@ namespace Evmeria.Android {
 			public const int SignOut = 2131165226;
 			
 			public const int StreetView = 2131165209;
+			
+			public const int surveyfilepoints_no_points_found_message = 2131165290;
+			
+			public const int surveyfilepoints_search_message_view_text = 2131165291;
+			
+			public const int surveyfilepoints_search_no_results_message = 2131165292;
 			
 			public const int SurveyProCentral = 2131165245;
 			

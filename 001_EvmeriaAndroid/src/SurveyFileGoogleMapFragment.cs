@@ -330,13 +330,13 @@ namespace Evmeria.Android
                             break;
                         // The "none" menu entry maps to the normal style. Unknown ids also fall
                         // back to normal.
-                        case Resource.Id.surface_menu_none:
+                        case Resource.Id.MapSettingsMenuNoMapsButton:
                             mapType = GoogleMap.MapTypeNormal;
                             break;
-                        case Resource.Id.surface_menu_satellite:
+                        case Resource.Id.MapSettingsMenuSatelliteMapButton:
                             mapType = GoogleMap.MapTypeSatellite;
                             break;
-                        case Resource.Id.surface_menu_terrain:
+                        case Resource.Id.MapSettingsMenuTerrainMapButton:
                             mapType = GoogleMap.MapTypeTerrain;
                             break;
                     }
