@@ -183,9 +183,9 @@
                     // +---+---+---+
                     //     | F | G |
                     //     +---+---+
-                    topLeftChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top + this.quadTreeRoot.QuadExtents.Height(), Left = this.quadTreeRoot.QuadExtents.Left - this.quadTreeRoot.QuadExtents.Width(), Bottom = this.quadTreeRoot.QuadExtents.Top, Right = this.quadTreeRoot.QuadExtents.Right });
+                    topLeftChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top + this.quadTreeRoot.QuadExtents.Height(), Left = this.quadTreeRoot.QuadExtents.Left - this.quadTreeRoot.QuadExtents.Width(), Bottom = this.quadTreeRoot.QuadExtents.Top, Right = this.quadTreeRoot.QuadExtents.Left });
                     topRightChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top + this.quadTreeRoot.QuadExtents.Height(), Left = this.quadTreeRoot.QuadExtents.Left, Bottom = this.quadTreeRoot.QuadExtents.Top, Right = this.quadTreeRoot.QuadExtents.Right });
-                    bottomLeftChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top, Left = this.quadTreeRoot.QuadExtents.Left - this.quadTreeRoot.QuadExtents.Width(), Bottom = this.quadTreeRoot.QuadExtents.Top, Right = this.quadTreeRoot.QuadExtents.Left });
+                    bottomLeftChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top, Left = this.quadTreeRoot.QuadExtents.Left - this.quadTreeRoot.QuadExtents.Width(), Bottom = this.quadTreeRoot.QuadExtents.Bottom, Right = this.quadTreeRoot.QuadExtents.Left });
                     bottomRightChild = this.quadTreeRoot;
                 }
                 else if (!growUp && growRight)
@@ -208,7 +208,7 @@
                 {
                     // Move the old bottom left to a new root and insert the new bounding rectangles.
                     topLeftChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top + this.quadTreeRoot.QuadExtents.Height(), Left = this.quadTreeRoot.QuadExtents.Left, Bottom = this.quadTreeRoot.QuadExtents.Top, Right = this.quadTreeRoot.QuadExtents.Right });
-                    topRightChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top + this.quadTreeRoot.QuadExtents.Height(), Left = this.quadTreeRoot.QuadExtents.Right, Bottom = this.quadTreeRoot.QuadExtents.Bottom, Right = this.quadTreeRoot.QuadExtents.Right + this.quadTreeRoot.QuadExtents.Width() });
+                    topRightChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top + this.quadTreeRoot.QuadExtents.Height(), Left = this.quadTreeRoot.QuadExtents.Right, Bottom = this.quadTreeRoot.QuadExtents.Top, Right = this.quadTreeRoot.QuadExtents.Right + this.quadTreeRoot.QuadExtents.Width() });
                     bottomLeftChild = this.quadTreeRoot;
                     bottomRightChild = new QuadTreeNode<T>(newRoot, new Extents { Top = this.quadTreeRoot.QuadExtents.Top, Left = this.quadTreeRoot.QuadExtents.Right, Bottom = this.quadTreeRoot.QuadExtents.Bottom, Right = this.quadTreeRoot.QuadExtents.Right + this.quadTreeRoot.QuadExtents.Width() });
                 }
