@@ -429,11 +429,17 @@ namespace Tormero.DataExchange
         /// <param name="distance">Lib42 style distance value (in meters)</param>
         /// <param name="unit">Overrides the user defined default distance unit.</param>
         /// <param name="appendUnits">whether or not to append the unit to the formatted string</param>
+        /// <param name="useDefaultReduction">whether the stored meters are reduced to the user unit (the default); false shows them in meters as stored.</param>
+        /// <param name="useInternational">whether a foot unit is shown in international feet rather than US survey feet.</param>
         /// <returns>the string formatted from the passed unit value to the default user unit. </returns>
-        public static string FormatDistance(this double? distance, uint? precision = null, DistanceUnits? unit = null, bool appendUnits = false)
+        public static string FormatDistance(this double? distance, uint? precision = null, DistanceUnits? unit = null, bool appendUnits = false, bool useDefaultReduction = true, bool useInternational = false)
         {
             if (distance.HasValue)
             {
+                if (!useDefaultReduction)
+                    unit = DistanceUnits.Meters;
+                else if (useInternational && (unit ?? DefaultDistanceUnit) == DistanceUnits.UsFeet)
+                    unit = DistanceUnits.InternationalFeet;
                 // "N" adds culture group separators, so 1234.5 m at precision 3 prints as
                 // "1,234.500" under a culture that uses "," for grouping.
                 string res = distance.DistanceToUserUnits(unit).Value.ToString("N" + (precision == null ? DefaultDistancePrecision : precision));
@@ -566,13 +572,10 @@ namespace Tormero.DataExchange
         public static string FormatAzimuth(this double? azimuth, uint? precision = null, AngleUnits? unit = null)
         {
 
-            // This maps the stored angle with pi/2 - a before normalising. A stored 0 formats as
-            // 90°, and a stored pi/2 formats as 0°. Adding to the stored value lowers the
-            // displayed azimuth.
-            double? res = (Math.PI / 2) - azimuth;
-            // mod2PI brings the result of the subtraction, which may be negative, back into one
-            // turn before it is formatted.
-            return res.mod2PI().FormatAngle(precision, unit);
+            // Stored azimuths are north based and clockwise, as the survey records, Tormero.Line
+            // and ParameterAzimuth hold them, so a stored pi/2 formats as 90°. mod2PI brings a
+            // negative or over-turned value back into one turn before it is formatted.
+            return azimuth.mod2PI().FormatAngle(precision, unit);
         }
 
         /// <summary>
