@@ -6,17 +6,6 @@ using Tormero.Core;
 namespace Tormero.Line
 {
     /// <summary>
-    /// Normals.
-    /// </summary>
-    public struct UnitNormals
-    {
-        public double? X;
-        public double? Y;
-
-        public bool IsValid => X != null && Y != null;       // if true then both X and Y have values
-    }
-
-    /// <summary>
     /// An Arc Segment.  Which is part of an alignment (segment).  
     /// <para>Serializetion example xml text format:</para>
     /// <example>
@@ -116,12 +105,12 @@ namespace Tormero.Line
         {
             get
             {
-                // The large test compares which side of the center-to-start line the end point
-                // lies on with the turn direction: a right curve whose end is left of that line is
-                // the short way round.
+                // The large test compares which side of the chord from start to end the center
+                // lies on with the turn direction: a right curve whose center is right of the
+                // chord is the short way round.
                 Side s = VectorMath.SideOfLine(RadiusPoint, Vertex1, Vertex2);
 
-                if( ( s == Side.Left && TurnDirection == CurveDirection.Right ) || ( s == Side.Right && TurnDirection == CurveDirection.Left ) )
+                if( ( s == Side.Right && TurnDirection == CurveDirection.Right ) || ( s == Side.Left && TurnDirection == CurveDirection.Left ) )
                 {
                     return false;
                 }
@@ -214,6 +203,19 @@ namespace Tormero.Line
             Parameter2Tangent = 0x4000,     // value is the tangent length
             Parameter2Midordinal = 0x5000,  // value is the mid ordinal lenth
             Parameter2External = 0x6000,    // value is the external distance
+
+            // How the arc was fitted, as a survey file's segment records it.
+            CenterKnownRadius = 0x10000,
+            CenterKnownChord = 0x20000,
+            ChordKnown = 0x40000,
+            MidPC = 0x80000,
+            MidPT = 0x100000,
+            TangencyInPtOutPt = 0x200000,
+            TangencyInPtInTan = 0x400000,
+            TangencyInPtOutTan = 0x800000,
+            TangencyInTanOutTan = 0x1000000,
+            TangencyOutTan = 0x2000000,
+            TangencyInTan = 0x4000000,
 
         };
 
@@ -356,8 +358,8 @@ namespace Tormero.Line
             {
                 // A point exactly on a radius line counts as behind it only when the dot product
                 // is negative and not within the zero-distance tolerance.
-                if( ( BaseSide == Side.Right || ( BaseSide == Side.On && (baseDot < 0 ? true: false) && !Validate.IsZeroDistance(baseDot) ) ) ||
-                    ( EndSide  == Side.Left  || ( EndSide  == Side.On && (endDot < 0 ? true : false) && !Validate.IsZeroDistance(endDot) ) ) )
+                if( ( BaseSide == Side.Left || ( BaseSide == Side.On && (baseDot < 0 ? true: false) && !Validate.IsZeroDistance(baseDot) ) ) ||
+                    ( EndSide  == Side.Right  || ( EndSide  == Side.On && (endDot < 0 ? true : false) && !Validate.IsZeroDistance(endDot) ) ) )
                 {
                     flip = true;
                 }
@@ -365,8 +367,8 @@ namespace Tormero.Line
             }
             if( TurnDirection == CurveDirection.Left )
             {
-                if( ( BaseSide == Side.Left || ( BaseSide == Side.On && (baseDot < 0 ? true : false) && !Validate.IsZeroDistance(baseDot) ) ) ||
-                    ( EndSide  == Side.Right  || ( EndSide  == Side.On && (endDot < 0 ? true : false) && !Validate.IsZeroDistance(endDot) ) ) )
+                if( ( BaseSide == Side.Right || ( BaseSide == Side.On && (baseDot < 0 ? true : false) && !Validate.IsZeroDistance(baseDot) ) ) ||
+                    ( EndSide  == Side.Left  || ( EndSide  == Side.On && (endDot < 0 ? true : false) && !Validate.IsZeroDistance(endDot) ) ) )
                 {
                     flip = true;
                 }
@@ -642,12 +644,12 @@ namespace Tormero.Line
             // is replaced by the full turn minus that angle.
             if (this.IsLarge)
             {
-                if (CurveDirection.Right == TurnDirection && Side.Right == VectorMath.SideOfLine(projection, RadiusPoint, Vertex1))
+                if (CurveDirection.Right == TurnDirection && Side.Left == VectorMath.SideOfLine(projection, RadiusPoint, Vertex1))
                 {
                     leftaz = 2d * Math.PI - leftaz;
                 }
 
-                if (this.TurnDirection == CurveDirection.Left && Side.Left == VectorMath.SideOfLine(projection, RadiusPoint, Vertex1))
+                if (this.TurnDirection == CurveDirection.Left && Side.Right == VectorMath.SideOfLine(projection, RadiusPoint, Vertex1))
                 {
                     leftaz = 2d * Math.PI - leftaz;
                 }
@@ -678,9 +680,10 @@ namespace Tormero.Line
 
             // create the second point
             Location nextPoint = new Location(startPoint);
-            // A second point one unit along the azimuth fixes the line for the distance test.
+            // A second point one unit along the azimuth fixes the line for the distance test: with
+            // a unit-long line the cross product is the distance from the center to the line.
             nextPoint.Traverse(azimuth, 1d, 0d);
-            double? d1 = VectorMath.DotProduct(this.RadiusPoint, startPoint, nextPoint);
+            double? d1 = VectorMath.CrossProduct(this.RadiusPoint, startPoint, nextPoint);
 
 
             // A line farther from the center than the radius plus tolerance cannot meet the

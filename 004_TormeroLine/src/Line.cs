@@ -72,7 +72,7 @@ namespace Tormero.Line
                 if (segment.VerifyNodes() == false)
                     return false;
             }
-            foreach (var segment in this._HorizontalSegments)
+            foreach (var segment in this._VerticalSegments)
             {
                 if (segment.VerifyNodes() == false)
                     return false;
