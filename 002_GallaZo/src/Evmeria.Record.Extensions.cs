@@ -173,7 +173,7 @@ namespace GallaZo
             {
 
                 StationSetupV2 ssv2 = surveyFileRecord as StationSetupV2;
-                if (ssv2.SetupFlag.HasFlag(StationSetupV2.SetupFlags.StationByResection))
+                if (ssv2.SetupFlag.HasFlag(StationSetupV2.SetupFlags.Resection))
                 {
                     var resection = surveyFile.GetRecord(ssv2.OccupyID) as Resection;
                     metadata = surveyFile.GetRecord(resection.FinalPointID) as PointMetadata;
@@ -188,7 +188,7 @@ namespace GallaZo
                 if (surveyFileRecord is StationSetupV1)
                 {
                     StationSetupV1 ssv1 = surveyFileRecord as StationSetupV1;
-                    if (ssv1.SetupFlag.HasFlag(StationSetupV1.SetupFlags.StationByResection))
+                    if (ssv1.SetupFlag.HasFlag(StationSetupV1.SetupFlags.Resection))
                     {
                         var resection = surveyFile.GetRecord(ssv1.OccupyID) as Resection;
                         metadata = surveyFile.GetRecord(resection.FinalPointID) as PointMetadata;
@@ -246,13 +246,13 @@ namespace GallaZo
                 case TargetTypes.Prism:
                     targetName = Strings.Prism;
                     break;
-                case TargetTypes.Reflectorless:
+                case TargetTypes.DR:
                     targetName = Strings.Reflectorless;
                     break;
                 case TargetTypes.LongRange:
                     targetName = Strings.LongRange;
                     break;
-                case TargetTypes.OnInstrument:
+                case TargetTypes.OnGun:
                     targetName = Strings.OnInstrument;
                     break;
             }

@@ -17,15 +17,15 @@ namespace GallaZo
         {
             switch (direction)
             {
-                case Tormero.DataExchange.Directions.NORTH:
+                case Tormero.DataExchange.Directions.North:
                     return (shortLabel ? Strings.N : Strings.Northing);
-                case Tormero.DataExchange.Directions.SOUTH:
+                case Tormero.DataExchange.Directions.South:
                     return (shortLabel ? Strings.S : Strings.Southing);
-                case Tormero.DataExchange.Directions.EAST:
+                case Tormero.DataExchange.Directions.East:
                     return (shortLabel ? Strings.E : Strings.Easting);
-                case Tormero.DataExchange.Directions.WEST:
+                case Tormero.DataExchange.Directions.West:
                     return (shortLabel ? Strings.W : Strings.Westing);
-                case Tormero.DataExchange.Directions.ELEV:
+                case Tormero.DataExchange.Directions.Elevation:
                     return (shortLabel ? Strings.Elev : Strings.Elevation);
 
                 case Tormero.DataExchange.Directions.X:
@@ -46,15 +46,15 @@ namespace GallaZo
         {
             switch (direction)
             {
-                case Tormero.DataExchange.Directions.NORTH:
+                case Tormero.DataExchange.Directions.North:
                     return Strings.North;
-                case Tormero.DataExchange.Directions.SOUTH:
+                case Tormero.DataExchange.Directions.South:
                     return Strings.South;
-                case Tormero.DataExchange.Directions.EAST:
+                case Tormero.DataExchange.Directions.East:
                     return Strings.East;
-                case Tormero.DataExchange.Directions.WEST:
+                case Tormero.DataExchange.Directions.West:
                     return Strings.West;
-                case Tormero.DataExchange.Directions.ELEV:
+                case Tormero.DataExchange.Directions.Elevation:
                     return Strings.Elev;
 
                 case Tormero.DataExchange.Directions.X:
@@ -75,13 +75,13 @@ namespace GallaZo
         {
             switch (direction)
             {
-                case Tormero.DataExchange.Directions.NORTH:
+                case Tormero.DataExchange.Directions.North:
                     return Strings.FalseNorthOffset;
-                case Tormero.DataExchange.Directions.SOUTH:
+                case Tormero.DataExchange.Directions.South:
                     return Strings.FalseSouthOffset;
-                case Tormero.DataExchange.Directions.EAST:
+                case Tormero.DataExchange.Directions.East:
                     return Strings.FalseEastOffset;
-                case Tormero.DataExchange.Directions.WEST:
+                case Tormero.DataExchange.Directions.West:
                     return Strings.FalseWestOffset;
                 case Tormero.DataExchange.Directions.X:
                     return Strings.FalseXOffset;
@@ -99,15 +99,15 @@ namespace GallaZo
         {
             switch (direction)
             {
-                case Tormero.DataExchange.Directions.NORTH:
+                case Tormero.DataExchange.Directions.North:
                     return Strings.RmsNorth;
-                case Tormero.DataExchange.Directions.SOUTH:
+                case Tormero.DataExchange.Directions.South:
                     return Strings.RmsSouth;
-                case Tormero.DataExchange.Directions.EAST:
+                case Tormero.DataExchange.Directions.East:
                     return Strings.RmsEast;
-                case Tormero.DataExchange.Directions.WEST:
+                case Tormero.DataExchange.Directions.West:
                     return Strings.RmsWest;
-                case Tormero.DataExchange.Directions.ELEV:
+                case Tormero.DataExchange.Directions.Elevation:
                     return Strings.VRMS;
                 case Tormero.DataExchange.Directions.X:
                     return Strings.RmsX;
@@ -127,15 +127,15 @@ namespace GallaZo
         {
             switch (direction)
             {
-                case Tormero.DataExchange.Directions.NORTH:
+                case Tormero.DataExchange.Directions.North:
                     return (shortLabel ? Strings.RefN : Strings.ReferenceNorth);
-                case Tormero.DataExchange.Directions.SOUTH:
+                case Tormero.DataExchange.Directions.South:
                     return (shortLabel ? Strings.RefS : Strings.ReferenceSouth);
-                case Tormero.DataExchange.Directions.EAST:
+                case Tormero.DataExchange.Directions.East:
                     return (shortLabel ? Strings.RefE : Strings.ReferenceEast);
-                case Tormero.DataExchange.Directions.WEST:
+                case Tormero.DataExchange.Directions.West:
                     return (shortLabel ? Strings.RefW : Strings.ReferenceWest);
-                case Tormero.DataExchange.Directions.ELEV:
+                case Tormero.DataExchange.Directions.Elevation:
                 case Tormero.DataExchange.Directions.Z:
                     return (shortLabel ? Strings.RefElev : Strings.ReferenceElevation);
 
@@ -156,13 +156,13 @@ namespace GallaZo
         {
             switch (direction)
             {
-                case Tormero.DataExchange.Directions.NORTH:
+                case Tormero.DataExchange.Directions.North:
                     return Strings.DeltaNorth;
-                case Tormero.DataExchange.Directions.SOUTH:
+                case Tormero.DataExchange.Directions.South:
                     return Strings.DeltaSouth;
-                case Tormero.DataExchange.Directions.EAST:
+                case Tormero.DataExchange.Directions.East:
                     return Strings.DeltaEast;
-                case Tormero.DataExchange.Directions.WEST:
+                case Tormero.DataExchange.Directions.West:
                     return Strings.DeltaWest;
 
                 case Tormero.DataExchange.Directions.X:
@@ -182,15 +182,15 @@ namespace GallaZo
         {
             switch (direction)
             {
-                case Tormero.DataExchange.Directions.NORTH:
+                case Tormero.DataExchange.Directions.North:
                     return (shortLabel ? Strings.DesignN : Strings.DesignNorth);
-                case Tormero.DataExchange.Directions.SOUTH:
+                case Tormero.DataExchange.Directions.South:
                     return (shortLabel ? Strings.DesignS : Strings.DesignSouth);
-                case Tormero.DataExchange.Directions.EAST:
+                case Tormero.DataExchange.Directions.East:
                     return (shortLabel ? Strings.DesignE : Strings.DesignEast);
-                case Tormero.DataExchange.Directions.WEST:
+                case Tormero.DataExchange.Directions.West:
                     return (shortLabel ? Strings.DesignW : Strings.DesignWest);
-                case Tormero.DataExchange.Directions.ELEV:
+                case Tormero.DataExchange.Directions.Elevation:
                     return (shortLabel ? Strings.DesignElev : Strings.DesignElevation);
                 case Tormero.DataExchange.Directions.X:
                     return (shortLabel ? Strings.DesignX : Strings.DesignX);

@@ -13,101 +13,101 @@ namespace GallaZo
         {
             switch (csdType)
             {
-                case csdRecordTypes.eNullRecord:
+                case csdRecordTypes.csdUnknown:
                     return Strings.Undefined;
-                case csdRecordTypes.eEllipsoidRecord:
+                case csdRecordTypes.csdEllipsoid:
                     return Strings.Ellipsoid;
 
-                case csdRecordTypes.eDatumBaseType:
+                case csdRecordTypes.csdDatum:
                     return Strings.Datum;
-                case csdRecordTypes.eMolodenskyRecord:
+                case csdRecordTypes.csdMolodenskyDatum:
                     // Both Molodensky record types show the same name.
                     return Strings.Molodensky + " " + Strings.Datum;
-                case csdRecordTypes.eThreeParameterRecord:
+                case csdRecordTypes.csdThreeParameterDatum:
                     return "";
-                case csdRecordTypes.eSevenParameterRecord:
+                case csdRecordTypes.csdSevenParameterDatum:
                     return Strings.SevenParameter + " " + Strings.Datum;
-                case csdRecordTypes.eGridFileHorizontalRecord:
+                case csdRecordTypes.csdGridDatum:
                     return Strings.GridFile + " " + Strings.Datum;
-                case csdRecordTypes.eWGS8xDatumRecord:
+                case csdRecordTypes.csdWGS84Datum:
                     // No space is added between WGS84 and Datum, unlike the other datum names.
                     return Strings.WGS84 + Strings.Datum;
-                case csdRecordTypes.eMolodenskyBadekasRecord:
+                case csdRecordTypes.csdMolodenskyBadekasDatum:
                     return Strings.Molodensky + " " + Strings.Datum;
 
-                case csdRecordTypes.eGeoidBaseType:
+                case csdRecordTypes.csdGeoid:
                     return Strings.Geoid;
-                case csdRecordTypes.eGridFileVerticalRecord:
+                case csdRecordTypes.csdGridGeoid:
                     return Strings.GridFile + " " + Strings.Geoid;
-                case csdRecordTypes.eConstantSeparationGeoidRecord:
+                case csdRecordTypes.csdConstantSeparationGeoid:
                     return Strings.ConstantSeparation + " " + Strings.Geoid;
-                case csdRecordTypes.eSiteCalibratedRecord:
+                case csdRecordTypes.csdSiteCalibratedGeoidRecord:
                     return Strings.SiteCalibrated + " " + Strings.Geoid;
 
 
-                case csdRecordTypes.eProjectionBaseType:
+                case csdRecordTypes.csdZone:
                     return Strings.MappingPlaneZone;
-                case csdRecordTypes.eAlbersEqualAreaConicRecord:
+                case csdRecordTypes.csdAlbersEqualAreaConicZone:
                     return Strings.AlbersEqualAreaConic;
-                case csdRecordTypes.eCassiniRecord:
+                case csdRecordTypes.csdCassiniZone:
                     return Strings.Cassini;
-                case csdRecordTypes.eKrovakRecord:
+                case csdRecordTypes.csdKrovakZone:
                     return Strings.Krovak;
-                case csdRecordTypes.eLambertConformalOneParallelRecord:
+                case csdRecordTypes.csdLambertConformalConicOneParallelZone:
                     return Strings.LambertConformalOneParallel;
-                case csdRecordTypes.eMercatorRecord:
+                case csdRecordTypes.csdMercatorZone:
                     return Strings.Mercator;
-                case csdRecordTypes.eNewZealandMapGrid1949Record:
+                case csdRecordTypes.csdNewZealandMapGridZone:
                     return Strings.NewZealandMapGrid;
-                case csdRecordTypes.eObliqueConicRecord:
+                case csdRecordTypes.csdObliqueConformalConicZone:
                     return Strings.ObliqueConic;
-                case csdRecordTypes.eObliqueMercatorRecord:
+                case csdRecordTypes.csdObliqueMercatorAzimuthZone:
                     return Strings.ObliqueMercator;
-                case csdRecordTypes.eObliqueStereographicRecord:
+                case csdRecordTypes.csdObliqueStereographicZone:
                     return Strings.ObliqueStereo;
-                case csdRecordTypes.ePlaneRecord:
+                case csdRecordTypes.csdPlaneZone:
                     return Strings.Plane;
-                case csdRecordTypes.ePolarSetereographicRecord:
+                case csdRecordTypes.csdStereographicZone:
                     return Strings.Stereographic;
-                case csdRecordTypes.eRDStereographicRecord:
+                case csdRecordTypes.csdRDStereographicZone:
                     return Strings.RDStereographic;
-                case csdRecordTypes.eTransverseMercatorRecord:
+                case csdRecordTypes.csdTransverseMercatorZone:
                     return Strings.TransverseMercator;
-                case csdRecordTypes.eUKNationalGridRecord:
+                case csdRecordTypes.csdUnitedKingdomNationalGridZone:
                     return Strings.UKNatGrid;
-                case csdRecordTypes.eDenmarkProjectionZoneRecord:
+                case csdRecordTypes.csdDenmarkZone:
                     return Strings.Denmark;
-                case csdRecordTypes.eHungarianEOVNationalGridRecord:
+                case csdRecordTypes.csdHungarianEOVZone:
                     return Strings.HungarianEOV;
-                case csdRecordTypes.eLambertTwoParallelRecord:
+                case csdRecordTypes.csdLambertConformalConicTwoParallelZone:
                     return Strings.LambertTwoParallel;
-                case csdRecordTypes.eObliqueMercatorTwoPointRecord:
+                case csdRecordTypes.csdObliqueMercatorTwoPointsZone:
                     return Strings.ObliqueMercatorTwoPoints;
-                case csdRecordTypes.eDoubleStereographicRecord:
+                case csdRecordTypes.csdDoubleStereographicZone:
                     return Strings.DoubleStereo;
-                case csdRecordTypes.eGridZoneRecord:
+                case csdRecordTypes.csdGridZone:
                     return Strings.GridZone;
 
-                case csdRecordTypes.eZoneGroupTypeRecord:
+                case csdRecordTypes.csdZoneGroup:
                     return Strings.ZoneGroup;
 
-                case csdRecordTypes.eSiteBaseType:
+                case csdRecordTypes.csdSite:
                     return Strings.Site;
-                case csdRecordTypes.eZoneBasedSiteRecord:
+                case csdRecordTypes.csdZoneBasedSite:
                     return Strings.ZoneBasedSite;
-                case csdRecordTypes.eDirectCalibratedSiteRecord:
+                case csdRecordTypes.csdDirectCalibratedSite:
                     return Strings.DirectCalibratedSite;
 
-                case csdRecordTypes.ePreviousComputedBD:
+                case csdRecordTypes.csdPreviousComputedBD:
                     return "";
 
-                case csdRecordTypes.eLastRecordOrEndOfCompositeCollection:
+                case csdRecordTypes.csdRecordCollection:
                     return Strings.RecordCollection;
-                case csdRecordTypes.eLastDatumCollectionRecordOrEndOfCompositeCollection:
+                case csdRecordTypes.csdDatumRecordCollection:
                     return Strings.DatumRecordCollection;
-                case csdRecordTypes.Database:
+                case csdRecordTypes.csdDatabase:
                     return Strings.Database;
-                case csdRecordTypes.err:
+                case csdRecordTypes.csdError:
                     return "";
                 default:
                     return "";

@@ -62,7 +62,7 @@ namespace GallaZo
                 case KeyinPoint.CoordinateType.Grid:
                     coordinateType = Properties.Strings.Grid;
                     break;
-                case KeyinPoint.CoordinateType.LocalLLH:
+                case KeyinPoint.CoordinateType.Local_LLH:
                     coordinateType = Properties.Strings.LocalLLH;
                     break;
                 case KeyinPoint.CoordinateType.WGS84:
@@ -84,7 +84,7 @@ namespace GallaZo
                     break;
 
                 case KeyinPoint.CoordinateType.WGS84:
-                case KeyinPoint.CoordinateType.LocalLLH:
+                case KeyinPoint.CoordinateType.Local_LLH:
                     record.AddDataField(Properties.Strings.Latitude, recordEntry.Latitude.FormatLatitude(), DisplayItemType.LATITUDE);
                     record.AddDataField(Properties.Strings.Longitude, recordEntry.Longitude.FormatLongitude(), DisplayItemType.LONGITUDE);
                     record.AddDataField(Properties.Strings.Height, recordEntry.Height.FormatDistance(), DisplayItemType.HEIGHT);
@@ -110,13 +110,13 @@ namespace GallaZo
             DisplayItemType type = DisplayItemType.FILE;
             switch (recordEntry.FileType)
             {
-                case ExternalFile.ExternalFileTypes.Project:
+                case ExternalFile.ExternalFileTypes.ResultsText:
                     label = Properties.Strings.Results;
                     break;
-                case ExternalFile.ExternalFileTypes.Report:
+                case ExternalFile.ExternalFileTypes.XsltReport:
                     label = Properties.Strings.Report;
                     break;
-                case ExternalFile.ExternalFileTypes.Image:
+                case ExternalFile.ExternalFileTypes.Picture:
                     label = Properties.Strings.Picture;
                     // Pictures carry their own display type, so the viewer can treat them
                     // differently from other files.
@@ -204,19 +204,19 @@ namespace GallaZo
             if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.Resection))
                 setupFlags.Add(Properties.Strings.Resection);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.StationSetup2D))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.Force2D))
                 setupFlags.Add(Properties.Strings.StationSetup2D);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.ApplyEarthCurvature))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.EarthCurvatureCorrectionApplied))
                 setupFlags.Add(Properties.Strings.ApplyEarthCurvature);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.ApplyEarthRefraction))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.EarthRefractionCorrectionApplied))
                 setupFlags.Add(Properties.Strings.ApplyEarthRefraction);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.TrueAzimuth))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.TrueAzimuthMode))
                 setupFlags.Add(Properties.Strings.TrueAzimuth);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.ApplyPPM))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.AtmosphericPpmApplied))
                 setupFlags.Add(Properties.Strings.ApplyPpm);
 
             // The Flags list field is added only when at least one flag is set. No empty list is
@@ -237,7 +237,7 @@ namespace GallaZo
                 // vertical and the method text empty.
                 switch (recordEntry.HeightOfInstrumentMeasureMethod)
                 {
-                    case MeasureMarkMethod.Vertical:
+                    case MeasureMarkMethod.TrueVertical:
                         isSlant = false;
                         heightMethod = Properties.Strings.Vertical;
                         break;
@@ -269,7 +269,7 @@ namespace GallaZo
             // The refraction coefficient is shown only when the ApplyEarthRefraction flag is set,
             // and its value is then read directly. Ten decimals are used, for example 0.142 is
             // shown as 0.1420000000.
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.ApplyEarthRefraction))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.EarthRefractionCorrectionApplied))
                 record.AddDataField(Properties.Strings.RefractionCoefficient, recordEntry.EarthRefractionCorrectionFactor.Value.ToString("F10"), DisplayItemType.COMPUTED);
 
             if (recordEntry.PpmDryTemperature.HasValue)
@@ -288,7 +288,7 @@ namespace GallaZo
             // ApplyPPM flag. It is shown with one decimal, so 12.34 becomes 12.3.
             if (recordEntry.PpmFactor.HasValue)
             {
-                if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.ApplyPPM))
+                if (recordEntry.SetupFlag.HasFlag(StationSetupV1.SetupFlags.AtmosphericPpmApplied))
                     record.AddDataField(Properties.Strings.PPMApplied, recordEntry.PpmFactor.Value.ToString("F1"), DisplayItemType.COMPUTED);
                 else
                     record.AddDataField(Properties.Strings.RecordedPPM, recordEntry.PpmFactor.Value.ToString("F1"), DisplayItemType.COMPUTED);
@@ -378,19 +378,19 @@ namespace GallaZo
             if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.Resection))
                 setupFlags.Add(Properties.Strings.Resection);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.StationSetup2D))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.Force2D))
                 setupFlags.Add(Properties.Strings.StationSetup2D);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.ApplyEarthCurvature))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.EarthCurvatureCorrectionApplied))
                 setupFlags.Add(Properties.Strings.ApplyEarthCurvature);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.ApplyEarthRefraction))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.EarthRefractionCorrectionApplied))
                 setupFlags.Add(Properties.Strings.ApplyEarthRefraction);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.TrueAzimuth))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.TrueAzimuthMode))
                 setupFlags.Add(Properties.Strings.TrueAzimuth);
 
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.ApplyPPM))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.AtmosphericPpmApplied))
                 setupFlags.Add(Properties.Strings.ApplyPpm);
 
             // The Flags list field is added only when at least one flag is set. No empty list is
@@ -411,7 +411,7 @@ namespace GallaZo
                 // vertical and the method text empty.
                 switch (recordEntry.HeightOfInstrumentMeasureMethod)
                 {
-                    case MeasureMarkMethod.Vertical:
+                    case MeasureMarkMethod.TrueVertical:
                         isSlant = false;
                         heightMethod = Properties.Strings.Vertical;
                         break;
@@ -445,7 +445,7 @@ namespace GallaZo
             // The refraction coefficient is shown only when the ApplyEarthRefraction flag is set,
             // and its value is then read directly. Ten decimals are used, for example 0.142 is
             // shown as 0.1420000000.
-            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.ApplyEarthRefraction))
+            if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.EarthRefractionCorrectionApplied))
                 record.AddDataField(Properties.Strings.RefractionCoefficient, recordEntry.EarthRefractionCorrectionFactor.Value.ToString("F10"), DisplayItemType.COMPUTED);
 
             if (recordEntry.PpmDryTemperature.HasValue)
@@ -464,7 +464,7 @@ namespace GallaZo
             // ApplyPPM flag. It is shown with one decimal, so 12.34 becomes 12.3.
             if (recordEntry.PpmFactor.HasValue)
             {
-                if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.ApplyPPM))
+                if (recordEntry.SetupFlag.HasFlag(StationSetupV2.SetupFlags.AtmosphericPpmApplied))
                     record.AddDataField(Properties.Strings.PPMApplied, recordEntry.PpmFactor.Value.ToString("F1"), DisplayItemType.COMPUTED);
                 else
                     record.AddDataField(Properties.Strings.RecordedPPM, recordEntry.PpmFactor.Value.ToString("F1"), DisplayItemType.COMPUTED);

@@ -17,7 +17,7 @@ namespace GallaZo
             // access.
             var setup = surveyFileRecord as BR.StationSetup;
             bool resection = setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.Resection);
-            bool signalAndMulti = setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.MultiBacksight);
+            bool signalAndMulti = setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.MultipleBacksight);
 
             var occupy = GetRecordFromDatabase(surveyFile, setup.OccupyID) as BR.PointMetadata;
             var instrument = GetRecordFromDatabase(surveyFile, setup.InstrumentID) as BR.OpticalInstrument;
@@ -41,27 +41,27 @@ namespace GallaZo
             {
                 flags.Add(Properties.Strings.Resection);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.MultiBacksight))
+            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.MultipleBacksight))
             {
                 flags.Add(Properties.Strings.MultiBacksight);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.HorizontalAngleOnly))
+            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.Force2D))
             {
                 flags.Add(Properties.Strings.StationSetup2D);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.ApplyEarthCurvature))
+            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.EarthCurvatureCorrectionApplied))
             {
                 flags.Add(Properties.Strings.ApplyEarthCurvature);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.ApplyEarthRefraction))
+            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.EarthRefractionCorrectionApplied))
             {
                 flags.Add(Properties.Strings.ApplyEarthRefraction);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.TrueAzimuth))
+            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.TrueAzimuthMode))
             {
                 flags.Add(Properties.Strings.TrueAzimuth);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.ApplyPpm))
+            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.AtmosphericPpmApplied))
             {
                 flags.Add(Properties.Strings.ApplyPpm);
             }
@@ -83,7 +83,7 @@ namespace GallaZo
                 var measureMarkText = "";
                 switch (setup.HeightOfInstrumentMeasureMethod)
                 {
-                    case BR.MeasureMarkMethod.Vertical:
+                    case BR.MeasureMarkMethod.TrueVertical:
                         isSlantHeight = false;
                         measureMarkText = Properties.Strings.Vertical;
                         break;
@@ -137,7 +137,7 @@ namespace GallaZo
             {
                 newRecord.AddOpticalTargetField(Properties.Strings.FixedTarget, surveyFile, fixedBacksight.RecordId);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.ApplyEarthRefraction))
+            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.EarthRefractionCorrectionApplied))
             {
                 // EarthRefractionCorrectionFactor must hold a value whenever the
                 // ApplyEarthRefraction flag is set, or .Value throws. F10 keeps ten decimals
@@ -164,7 +164,7 @@ namespace GallaZo
             {
                 // The same factor is labelled either as applied or as merely recorded, depending
                 // on the ApplyPpm flag.
-                if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.ApplyPpm))
+                if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.AtmosphericPpmApplied))
                 {
                     newRecord.AddDataField(Properties.Strings.PPMApplied, setup.PpmFactor.Value.ToString("F1"), DisplayItemType.Generic);
                 }
@@ -306,15 +306,15 @@ namespace GallaZo
                     else
                     {
                         var flags = new List<string>();
-                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.HorizontalAngle))
+                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.HorizontalAngleUsed))
                         {
                             flags.Add(Properties.Strings.HA);
                         }
-                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.VerticalAngle))
+                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.VerticalAngleUsed))
                         {
                             flags.Add(Properties.Strings.VA);
                         }
-                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.Distance))
+                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.SlopeDistanceUsed))
                         {
                             flags.Add(Properties.Strings.SD);
                         }
@@ -406,13 +406,13 @@ namespace GallaZo
                 case BR.TargetTypes.Prism:
                     targetTypeName = Properties.Strings.Prism;
                     break;
-                case BR.TargetTypes.Reflectorless:
+                case BR.TargetTypes.DR:
                     targetTypeName = Properties.Strings.Reflectorless;
                     break;
                 case BR.TargetTypes.LongRange:
                     targetTypeName = Properties.Strings.LongRange;
                     break;
-                case BR.TargetTypes.OnInstrument:
+                case BR.TargetTypes.OnGun:
                     targetTypeName = Properties.Strings.OnInstrument;
                     break;
             }
@@ -444,7 +444,7 @@ namespace GallaZo
 
             // Custom prisms add no prism-type row, since their name would only repeat "Custom".
             // The constant and offsets below carry the detail instead.
-            if (opticalTarget.PrismType != BR.PrismTypes.Custom)
+            if (opticalTarget.PrismType != BR.PrismTypes.Others)
             {
                 string prismTypeString = GetPrismTypeName(opticalTarget.PrismType);
                 rootRecord.AddDataField(Properties.Strings.PrismType, prismTypeString, DisplayItemType.Generic);
@@ -473,7 +473,7 @@ namespace GallaZo
                 string measureMarkText = "";
                 switch (opticalTarget.MeasureMark)
                 {
-                    case BR.MeasureMarkMethod.Vertical:
+                    case BR.MeasureMarkMethod.TrueVertical:
                         measureMarkText = Properties.Strings.Vertical;
                         break;
                     case BR.MeasureMarkMethod.Slant:
@@ -500,28 +500,28 @@ namespace GallaZo
             string prismTypeName = "";
             switch (prismType)
             {
-                case BR.PrismTypes.Custom:
+                case BR.PrismTypes.Others:
                     prismTypeName = Properties.Strings.Custom;
                     break;
-                case BR.PrismTypes.Trimble:
+                case BR.PrismTypes.Trimble360Prism:
                     prismTypeName = "Trimble 360°(2mm)";
                     break;
                 // All three of these variants share one display name.
-                case BR.PrismTypes.LeicaMini:
-                case BR.PrismTypes.LeicaSlim:
-                case BR.PrismTypes.LeicaStandard:
+                case BR.PrismTypes.TrimbleMultiTrackTarget:
+                case BR.PrismTypes.TrimblePassiveMultiTrackTarget:
+                case BR.PrismTypes.TrimbleActiveMultiTrackTarget:
                     prismTypeName = Properties.Strings.VXMultitrack;
                     break;
-                case BR.PrismTypes.TrimbleAT360:
+                case BR.PrismTypes.TrimbleAT360ActiveTarget:
                     prismTypeName = "Trimble AT360";
                     break;
-                case BR.PrismTypes.Tormero360:
+                case BR.PrismTypes.Tormero360Prism:
                     prismTypeName = "Tormero Precision 360°(2mm)";
                     break;
-                case BR.PrismTypes.TrimbleR10Base:
+                case BR.PrismTypes.TrimbleR10360Prism:
                     prismTypeName = "Trimble R10 360°(2mm)";
                     break;
-                case BR.PrismTypes.RockRover:
+                case BR.PrismTypes.TrimbleTelescopicRod:
                     prismTypeName = Properties.Strings.TelescopicRod;
                     break;
             }

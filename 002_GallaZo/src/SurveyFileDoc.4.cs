@@ -27,13 +27,13 @@ namespace GallaZo
                 case Records.TargetTypes.Unknown:
                     s = Strings.Prism;
                     break;
-                case Records.TargetTypes.Reflectorless:
+                case Records.TargetTypes.DR:
                     s = Strings.Reflectorless;
                     break;
                 case Records.TargetTypes.LongRange:
                     s = Strings.LongRange;
                     break;
-                case Records.TargetTypes.OnInstrument:
+                case Records.TargetTypes.OnGun:
                     s = Strings.OnInstrument;
                     break;
             }
@@ -97,7 +97,7 @@ namespace GallaZo
                 string p = "";
                 switch (opticalTarget.MeasureMark)
                 {
-                    case Records.MeasureMarkMethod.Vertical:
+                    case Records.MeasureMarkMethod.TrueVertical:
                         p = Strings.Vertical;
                         break;
                     case Records.MeasureMarkMethod.Slant:
@@ -262,20 +262,20 @@ namespace GallaZo
             // UseRemote and IsNetworkBase each produce one of two labels, so the list always
             // contains exactly one source entry and one base-kind entry. Ntrip and VRS are added
             // only when their bit is set.
-            if ((gnssBase.Flags & Records.GnssBase.Flag.UseRemote) == 0)
+            if ((gnssBase.Flags & Records.GnssBase.BaseFlags.RemoteBase) == 0)
                 flags.Add(Strings.UserSet);
             else
                 flags.Add(Strings.Remote);
 
-            if ((gnssBase.Flags & Records.GnssBase.Flag.UseNtrip) != 0)
+            if ((gnssBase.Flags & Records.GnssBase.BaseFlags.NtripBase) != 0)
                 flags.Add(Strings.Ntrip);
 
-            if ((gnssBase.Flags & Records.GnssBase.Flag.IsNetworkBase) == 0)
+            if ((gnssBase.Flags & Records.GnssBase.BaseFlags.NetworkRtk) == 0)
                 flags.Add(Strings.SingleBase);
             else
                 flags.Add(Strings.Network);
 
-            if ((gnssBase.Flags & Records.GnssBase.Flag.UseVRS) != 0)
+            if ((gnssBase.Flags & Records.GnssBase.BaseFlags.VrsBase) != 0)
                 flags.Add(Strings.VRS);
 
             newGnssBase.AddListField(Strings.Flags, flags);
@@ -329,13 +329,13 @@ namespace GallaZo
             List<string> flags = new List<string>();
             // Each control flag bit is tested on its own, so any combination can be listed, and
             // the list may be empty.
-            if ((gnssControl.Flags & Records.GnssControl.ControlFlag.UseForHorizontal) != 0)
+            if ((gnssControl.Flags & Records.GnssControl.ControlFlags.UseHorizontal) != 0)
                 flags.Add(Strings.Horizontal);
-            if ((gnssControl.Flags & Records.GnssControl.ControlFlag.UseForVertical) != 0)
+            if ((gnssControl.Flags & Records.GnssControl.ControlFlags.UseVertical) != 0)
                 flags.Add(Strings.Vertical);
-            if ((gnssControl.Flags & Records.GnssControl.ControlFlag.UseOnlyCrude) != 0)
+            if ((gnssControl.Flags & Records.GnssControl.ControlFlags.Crude) != 0)
                 flags.Add(Strings.Crude);
-            if ((gnssControl.Flags & Records.GnssControl.ControlFlag.OriginOfTransformation) != 0)
+            if ((gnssControl.Flags & Records.GnssControl.ControlFlags.Origin) != 0)
                 flags.Add(Strings.Origin);
 
             newGnssControl.AddListField(Strings.Flags, flags);

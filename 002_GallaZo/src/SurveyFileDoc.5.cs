@@ -75,7 +75,7 @@ namespace GallaZo
             // Exactly one flag is always added, depending on the elevation option, so the Flags
             // row is always present for this record type.
             List<string> flags = new List<string>();
-            if (pointInDirection.Options.HasFlag(PointInDirection.PiDOptions.VertRecordElevation))
+            if (pointInDirection.Options.HasFlag(PointInDirection.PiDOptions.UseElevation))
             {
                 flags.Add(GallaZo.Properties.Strings.Elevation);
             }
@@ -89,7 +89,7 @@ namespace GallaZo
             // This tests the same option as the flag above, so the row label always agrees with
             // the flag. Only the label changes; VerticalDistanceElevation is shown as the value in
             // both cases.
-            if (pointInDirection.Options.HasFlag(PointInDirection.PiDOptions.VertRecordElevation))
+            if (pointInDirection.Options.HasFlag(PointInDirection.PiDOptions.UseElevation))
             {
                 record.AddDataField(GallaZo.Properties.Strings.Elevation, pointInDirection.VerticalDistanceElevation.FormatDistance(useDefaultReduction: true), DisplayItemType.ElevationDifference);
             }
@@ -238,7 +238,7 @@ namespace GallaZo
             // Here the laser range finder flag comes from the record's Options, not from bit 0 of
             // RecordFlags as in CreateGnssOffset. The row is added only when the flag is set.
             List<string> flags = new List<string>();
-            if (record.Options.HasFlag(GnssDistDistOffset.OffsetOptions.OffsetLaserRangeFinder))
+            if (record.Options.HasFlag(GnssDistDistOffset.OffsetOptions.LaserUsed))
             {
                 flags.Add(GallaZo.Properties.Strings.LaserRangeFinder);
             }

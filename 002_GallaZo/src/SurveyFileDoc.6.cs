@@ -28,7 +28,7 @@ namespace GallaZo
             if (point is null)
             {
                 mainStr = null;
-                if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DesignTINModel))
+                if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
                 {
                     subStr = T4.StakeoutDtm;
                 }
@@ -72,9 +72,9 @@ namespace GallaZo
             // only for TIN-model stakes.
             var flaglist = new System.Collections.Generic.List<string>()
             {
-                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.ValidDeltas) ? T4.ValidDeltas : T4.InvalidDeltas
+                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? T4.ValidDeltas : T4.InvalidDeltas
             };
-            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DesignTINModel))
+            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
                 flaglist.Add(T4.DTM);
             }
@@ -82,7 +82,7 @@ namespace GallaZo
 
             // A TIN-model design carries only an elevation, so only that one value is shown;
             // otherwise all three design coordinates are listed.
-            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DesignTINModel))
+            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
                 srec.AddDataField(T4.Design, record.DesignElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
             }
@@ -98,10 +98,10 @@ namespace GallaZo
 
             // When the valid-deltas flag is absent, every delta label gets a bracketed prefix such
             // as "[Invalid] Cut", so the values stay visible but are marked.
-            var incorrect = record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.ValidDeltas) ? "" :
+            var incorrect = record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? "" :
                 $"[{T4.Invalid}] ";
 
-            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DesignTINModel))
+            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
                 srec.AddDataField(incorrect + T4.DeltaElevation, record.DesignElevation.FormatDistance(), SC.DisplayItemType.DeltaElevation);
             }
@@ -157,7 +157,7 @@ namespace GallaZo
             }
 
             string subStr = null;
-            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DesignTINModel))
+            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
                 subStr = T4.StakeDTMCenterLine;
             }
@@ -200,9 +200,9 @@ namespace GallaZo
 
             var flaglist = new System.Collections.Generic.List<string>()
             {
-                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.ValidDeltas) ? T4.ValidDeltas : T4.InvalidDeltas
+                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? T4.ValidDeltas : T4.InvalidDeltas
             };
-            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DesignTINModel))
+            if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
                 flaglist.Add(T4.DTM);
             }
@@ -240,7 +240,7 @@ namespace GallaZo
             srec.AddDataField(Labels.DesignLabel(df[1].Label), df[1].Value, SC.DisplayItemType.DesignEasting);
             srec.AddDataField(Labels.DesignLabel(df[2].Label), df[2].Value, SC.DisplayItemType.DesignElevation);
 
-            var incorrect = record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.ValidDeltas) ? "" :
+            var incorrect = record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? "" :
                 $"[{T4.Invalid}] ";
 
             // The delta location uses the same station-and-offset condition as the design
@@ -332,7 +332,7 @@ namespace GallaZo
                 // The adjustment type decides how each id in the adjusted set is resolved:
                 // vertical key-in points go through their metadata id, any other type is read as a
                 // key-in point.
-                if (SFR.Adjustment.Types.VerticalKeyinPoint == record.AdjustmentType)
+                if (SFR.Adjustment.Types.Level == record.AdjustmentType)
                 {
                     var vertRec = GetRecordFromDatabase(surveyFile, adjustedPointId) as SFR.VerticalKeyinPoint;
                     // Ids that do not resolve to the expected record type are skipped, so the
@@ -393,7 +393,7 @@ namespace GallaZo
 
             var deltaFlags = new System.Collections.Generic.List<string>()
             {
-                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.ValidDeltas) ? T4.ValidDeltas : T4.InvalidDeltas
+                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? T4.ValidDeltas : T4.InvalidDeltas
             };
             // Slope staking lists only the validity flag; it has no DTM entry.
             srec.AddListField(T4.DeltaFlags, deltaFlags);
@@ -409,7 +409,7 @@ namespace GallaZo
             srec.AddDataField(T4.HorizontalDistanceToCenterline, record.HorizontalToCenterline.FormatDistance(), SC.DisplayItemType.DesignEasting);
             srec.AddDataField(T4.VerticalDistanceToCenterline, record.VerticalToCenterline.FormatDistance(), SC.DisplayItemType.DesignElevation);
             // Any slope other than the cut slope is shown as the fill slope.
-            srec.AddDataField(T4.UsedSlope, SFR.StakeoutSlope.SlopeUsed.CutSlope == record.UsedSlope ? T4.CutSlope : T4.FillSlope, SC.DisplayItemType.DeltaEasting);
+            srec.AddDataField(T4.UsedSlope, SFR.StakeoutSlope.SlopeUsed.Cut == record.UsedSlope ? T4.CutSlope : T4.FillSlope, SC.DisplayItemType.DeltaEasting);
 
             // Slopes are shown as percentages with three decimals, so 2.5 appears as "2.500%";
             // each is listed only when present.

@@ -52,7 +52,7 @@ namespace GallaZo
 			var flagList = new List<string>();
 			// Exactly one flag is ever listed: valid or invalid deltas, based on the
 			// ValidElevations bit alone.
-			flagList.Add(stakeoutPointSlope.DeltaFlags.HasFlag(StakeDeltaFlags.ValidElevations) ? Strings.ValidDeltas : Strings.InvalidDeltas);
+			flagList.Add(stakeoutPointSlope.DeltaFlags.HasFlag(StakeDeltaFlags.Valid) ? Strings.ValidDeltas : Strings.InvalidDeltas);
 			rec.AddListField(Strings.Flags, flagList);
 
 			rec.AddDataField(Strings.DesignAzimuth, stakeoutPointSlope.DesignAzimuth.FormatAzimuth(), DisplayItemType.Direction);
@@ -405,11 +405,11 @@ namespace GallaZo
 			{
 				case LevelObservation.LevelMethods.ThreeWire:
 					return Strings.ThreeWire;
-				case LevelObservation.LevelMethods.Onewire:
+				case LevelObservation.LevelMethods.SingleWire:
 					return Strings.SingleWire;
-				case LevelObservation.LevelMethods.HorizontalBackRodAddHeightOfInsGnSnFmcBs:
+				case LevelObservation.LevelMethods.TrigBnFn:
 					return Strings.Method + " - " + Strings.LevelingTrigBnFn;
-				case LevelObservation.LevelMethods.HorizontalBackRodAddHeightOfInsGnBsFmcFsBs:
+				case LevelObservation.LevelMethods.TrigBFFB:
 					return Strings.Method + " - " + Strings.LevelingTrigBFFB;
 				case LevelObservation.LevelMethods.Electronic:
 					return Strings.Electronic;
@@ -425,15 +425,15 @@ namespace GallaZo
 		{
 			switch (shotType)
 			{
-				case LevelReduced.ShotTypes.Unknown:
+				case LevelReduced.ShotTypes.Undefined:
 					break;
-				case LevelReduced.ShotTypes.StaticTurningPoint:
+				case LevelReduced.ShotTypes.TurningPoint:
 					shotTypeString = Strings.LevelTP;
 					return DisplayItemType.LevelTurningPoint;
-				case LevelReduced.ShotTypes.Benchmark:
+				case LevelReduced.ShotTypes.BenchMark:
 					shotTypeString = Strings.LevelBM;
 					return DisplayItemType.LevelBenchmark;
-				case LevelReduced.ShotTypes.StationShot:
+				case LevelReduced.ShotTypes.Sideshot:
 					shotTypeString = Strings.LevelSS;
 					return DisplayItemType.LevelStationShot;
 				case LevelReduced.ShotTypes.PegTest:
@@ -442,7 +442,7 @@ namespace GallaZo
 				case LevelReduced.ShotTypes.Stakeout:
 					shotTypeString = Strings.LevelStakeout;
 					return DisplayItemType.Staking;
-				case LevelReduced.ShotTypes.ControlBenchmark:
+				case LevelReduced.ShotTypes.ControlBenchMark:
 					shotTypeString = Strings.LevelCBM;
 					return DisplayItemType.LevelBenchmark;
 			}

@@ -62,7 +62,7 @@ namespace GallaZo
                 case GnssSurveyMethods.Float: method = Strings.MethodFloat; break;
                 case GnssSurveyMethods.Fix: method = Strings.MethodFix; break;
                 case GnssSurveyMethods.Code: method = Strings.MethodCode; break;
-                case GnssSurveyMethods.SBAS: method = Strings.MethodSbas; break;
+                case GnssSurveyMethods.WAAS: method = Strings.MethodSbas; break;
                 case GnssSurveyMethods.NetworkFloat: method = Strings.MethodNetworkFloat; break;
                 case GnssSurveyMethods.NetworkFix: method = Strings.MethodNetworkFix; break;
                 case GnssSurveyMethods.FromBase: method = Strings.MethodFromBase; break;

@@ -85,7 +85,7 @@ namespace GallaZo
                 case GnssSurveyMethods.Code:
                     method = GallaZo.Properties.Strings.MethodCode;
                     break;
-                case GnssSurveyMethods.Sbas:
+                case GnssSurveyMethods.WAAS:
                     method = GallaZo.Properties.Strings.MethodSbas;
                     break;
                 case GnssSurveyMethods.NetworkFloat:
@@ -97,7 +97,7 @@ namespace GallaZo
                 case GnssSurveyMethods.FromBase:
                     method = GallaZo.Properties.Strings.MethodFromBase;
                     break;
-                case GnssSurveyMethods.Rtx:
+                case GnssSurveyMethods.RTX:
                     method = GallaZo.Properties.Strings.MethodRtx;
                     break;
             }
@@ -212,7 +212,7 @@ namespace GallaZo
                 case GnssSurveyMethods.Code:
                     method = GallaZo.Properties.Strings.MethodCode;
                     break;
-                case GnssSurveyMethods.Sbas:
+                case GnssSurveyMethods.WAAS:
                     method = GallaZo.Properties.Strings.MethodSbas;
                     break;
                 case GnssSurveyMethods.NetworkFloat:
@@ -224,7 +224,7 @@ namespace GallaZo
                 case GnssSurveyMethods.FromBase:
                     method = GallaZo.Properties.Strings.MethodFromBase;
                     break;
-                case GnssSurveyMethods.Rtx:
+                case GnssSurveyMethods.RTX:
                     method = GallaZo.Properties.Strings.MethodRtx;
                     break;
             }
@@ -346,7 +346,7 @@ namespace GallaZo
                 case GnssSurveyMethods.Code:
                     method = GallaZo.Properties.Strings.MethodCode;
                     break;
-                case GnssSurveyMethods.Sbas:
+                case GnssSurveyMethods.WAAS:
                     method = GallaZo.Properties.Strings.MethodSbas;
                     break;
                 case GnssSurveyMethods.NetworkFloat:
@@ -358,7 +358,7 @@ namespace GallaZo
                 case GnssSurveyMethods.FromBase:
                     method = GallaZo.Properties.Strings.MethodFromBase;
                     break;
-                case GnssSurveyMethods.Rtx:
+                case GnssSurveyMethods.RTX:
                     method = GallaZo.Properties.Strings.MethodRtx;
                     break;
             }

@@ -65,15 +65,15 @@ namespace GallaZo
 			if (reducedObsv.ComputedWorstResidual != null)
 			{
 				newRecord.AddDataField(Properties.Strings.WorstResidual,
-									   ((reducedObsv.ComputedWorstResidual ?? 0.0).
+									   (((double?)(reducedObsv.ComputedWorstResidual ?? 0.0)).
 									   FormatDistance(useInternational: true)),
 									   DisplayItemType.DistanceWire);
 			}
 
 			// Fill in the measurement summary info
-			if (LevelReduced.ShotTypes.Rise == reducedObsv.ShotType || LevelReduced.ShotTypes.Drop == reducedObsv.ShotType || reducedObsv.ShotType == LevelReduced.ShotTypes.Point)
+			if (LevelReduced.ShotTypes.Rise == reducedObsv.ShotType || LevelReduced.ShotTypes.Drop == reducedObsv.ShotType || reducedObsv.ShotType == LevelReduced.ShotTypes.TurningPoint)
 			{
-				if (reducedObsv.BacksightOrForesight == LevelReduced.BacksightOrForesightTypes.BackSight)
+				if (reducedObsv.BacksightOrForesight == LevelReduced.BacksightOrForesightTypes.Backsight)
 				{
 					LevelingCommonCode_ShowLevelReduced_Helper_bs(newRecord, reducedObsv, transitionDisallowed);
 				}
@@ -82,11 +82,11 @@ namespace GallaZo
 					LevelingCommonCode_ShowLevelReduced_Helper_FS(newRecord, reducedObsv, transitionDisallowed);
 				}
 			}
-			else if (LevelReduced.ShotTypes.InterveningSideShot == reducedObsv.ShotType || LevelReduced.ShotTypes.InterveningStakeout == reducedObsv.ShotType)
+			else if (LevelReduced.ShotTypes.Sideshot == reducedObsv.ShotType || LevelReduced.ShotTypes.Stakeout == reducedObsv.ShotType)
 			{
 				// Side shots and stakeouts taken between turning points are foresight only; a
 				// backsight here is treated as a corrupt file.
-				if (reducedObsv.BacksightOrForesight == LevelReduced.BacksightOrForesightTypes.BackSight)
+				if (reducedObsv.BacksightOrForesight == LevelReduced.BacksightOrForesightTypes.Backsight)
 				{
 					throw new InvalidOperationException("not normal to have a Level SS/STK point as your backsight!");
 				}
@@ -97,7 +97,7 @@ namespace GallaZo
 			}
 			else if (LevelReduced.ShotTypes.PegTest == reducedObsv.ShotType)
 			{
-				if (reducedObsv.BacksightOrForesight == LevelReduced.BacksightOrForesightTypes.BackSight)
+				if (reducedObsv.BacksightOrForesight == LevelReduced.BacksightOrForesightTypes.Backsight)
 				{
 					LevelingCommonCode_ShowLevelReduced_Helper_bs(newRecord, reducedObsv, transitionDisallowed);
 				}
@@ -134,7 +134,7 @@ namespace GallaZo
 			var loopRecord = GetRecordFromDatabase(surveyFile, levelReduced.LoopID) as LevelLoopOpen;
 			string summary = (loopRecord == null) ? null : loopRecord.LoopName;
 
-			bool isFS = (levelReduced.BacksightOrForesight == LevelReduced.BacksightOrForesightTypes.ForeSight);
+			bool isFS = (levelReduced.BacksightOrForesight == LevelReduced.BacksightOrForesightTypes.Foresight);
 			string fsOrBs = isFS ? Properties.Strings.FS : Properties.Strings.BS;
 
 			PointMetadata point = surveyFile.GetRecord(levelReduced.PointID) as PointMetadata;
@@ -146,7 +146,7 @@ namespace GallaZo
 			{
 				pointName = point.PointName;
 			}
-			else if (levelReduced.ShotType == LevelReduced.ShotTypes.Point)
+			else if (levelReduced.ShotType == LevelReduced.ShotTypes.TurningPoint)
 			{
 				// The counter is created lazily and lives on the document, so turning point
 				// numbers keep counting across every reduced shot rendered through this instance;
@@ -204,7 +204,7 @@ namespace GallaZo
 			{
 				// Neither turning point, nor peg test, invalid!  
 
-				if (levelReduced.ShotType != LevelReduced.ShotTypes.Point && LevelReduced.ShotTypes.PegTest != levelReduced.ShotType)
+				if (levelReduced.ShotType != LevelReduced.ShotTypes.TurningPoint && LevelReduced.ShotTypes.PegTest != levelReduced.ShotType)
 				{
 					throw new InvalidOperationException(
 						"level loop T2TP or Peg Test invalid reduced shot type!");
@@ -231,10 +231,10 @@ namespace GallaZo
 			string observation = "";
 			switch (rawObserv.Method)
 			{
-				case LevelObservation.LevelMethods.ThreeWireLevel:
+				case LevelObservation.LevelMethods.ThreeWire:
 					observation = Properties.Strings.ThreeWire;
 					break;
-				case LevelObservation.LevelMethods.SingleWireLevel:
+				case LevelObservation.LevelMethods.SingleWire:
 					observation = Properties.Strings.SingleWire;
 					break;
 				case LevelObservation.LevelMethods.TrigBnFn:
@@ -243,7 +243,7 @@ namespace GallaZo
 					observation += LevelObservation.LevelMethods.TrigBnFn == rawObserv.Method ?
 						Properties.Strings.LevelingTrigBnFn : Properties.Strings.LevelingTrigBFFB;
 					break;
-				case LevelObservation.LevelMethods.ElectronicLevel:
+				case LevelObservation.LevelMethods.Electronic:
 					observation = Properties.Strings.ElectronicLevel;
 					break;
 				default:
@@ -257,7 +257,7 @@ namespace GallaZo
 			newRecord.AddOutlineDataField(indent, Properties.Strings.LevelObservation, observation, raisedOrLowered);
 			switch (rawObserv.Method)
 			{
-				case LevelObservation.LevelMethods.ThreeWireLevel:
+				case LevelObservation.LevelMethods.ThreeWire:
 					newRecord.AddOutlineDataField(indent + 1, Properties.Strings.UpperWire,
 						(rawObserv.UpperWire).FormatDistance(useInternational: true),
 						DisplayItemType.DistanceWire);
@@ -271,7 +271,7 @@ namespace GallaZo
 						(rawObserv.StadiaConstant).FormatDistance(useInternational: true),
 						DisplayItemType.Item);
 					break;
-				case LevelObservation.LevelMethods.SingleWireLevel:
+				case LevelObservation.LevelMethods.SingleWire:
 					newRecord.AddOutlineDataField(indent + 1, Properties.Strings.CenterWire,
 						(rawObserv.CenterWire).FormatDistance(useInternational: true),
 						DisplayItemType.DistanceWire);
@@ -293,7 +293,7 @@ namespace GallaZo
 								useInternational: true),
 							DisplayItemType.DistanceSlope);
 					break;
-				case LevelObservation.LevelMethods.ElectronicLevel:
+				case LevelObservation.LevelMethods.Electronic:
 					newRecord.AddOutlineDataField(indent + 1, Properties.Strings.VerticalDistance,
 						(rawObserv.RodReading).FormatDistance(
 							useInternational: true),
@@ -338,16 +338,16 @@ namespace GallaZo
 				case VerticalKeyinPoint.ClassificationType.Averaged:
 					classification = Properties.Strings.Averaged;
 					break;
-				case VerticalKeyinPoint.ClassificationType.COGO:
+				case VerticalKeyinPoint.ClassificationType.Cogo:
 					classification = Properties.Strings.Cogo;
 					break;
 				case VerticalKeyinPoint.ClassificationType.Control:
 					classification = Properties.Strings.Control;
 					break;
-				case VerticalKeyinPoint.ClassificationType.DerivedFromBaseSetup:
+				case VerticalKeyinPoint.ClassificationType.FromBaseSetup:
 					classification = Properties.Strings.FromBaseSetup;
 					break;
-				case VerticalKeyinPoint.ClassificationType.ModifiedFromNetworkAdjustment:
+				case VerticalKeyinPoint.ClassificationType.NetworkAdjusted:
 					classification = Properties.Strings.NetworkAdjusted;
 					break;
 				case VerticalKeyinPoint.ClassificationType.Normal:
@@ -397,7 +397,7 @@ namespace GallaZo
 			// The flag line is always shown, so a reader can tell whether the cut or fill below is
 			// trustworthy.
 			newRecord.AddDataField(Properties.Strings.Flags,
-				level.DeltaFlags.HasFlag(StakeDeltaFlags.DeltasValid) ? Properties.Strings.ValidDeltas : Properties.Strings.InvalidDeltas,
+				level.DeltaFlags.HasFlag(StakeDeltaFlags.Valid) ? Properties.Strings.ValidDeltas : Properties.Strings.InvalidDeltas,
 				DisplayItemType.Item);
 			if (level.DesignElevation != null)
 			{
@@ -411,7 +411,7 @@ namespace GallaZo
 				// invalid deltas the label is wrapped in the invalid format but the value is still
 				// shown.
 				double? val = level.DeltaElevation;
-				string str = level.DeltaFlags.HasFlag(StakeDeltaFlags.DeltasValid) ?
+				string str = level.DeltaFlags.HasFlag(StakeDeltaFlags.Valid) ?
 					(((val.GetValueOrDefault() < 0.0) && (val.HasValue)) ? Properties.Strings.Cut : Properties.Strings.Fill) :
 					string.Format(Properties.Strings.InvalidWithSquareBrackets,
 					(((val.GetValueOrDefault() < 0.0) && (val.HasValue)) ? Properties.Strings.Cut : Properties.Strings.Fill));
@@ -455,11 +455,11 @@ namespace GallaZo
 				throw new ArgumentNullException("observation to prism A or B cannot be null!");
 
 			// Bit0 is checked first, so if both bits are set prism A is reported.
-			if (offset.Flags.HasFlag(OpticalDualPrismOffset.OffsetFlags.Bit0))
+			if (offset.Flags.HasFlag(OpticalDualPrismOffset.OffsetFlags.UsePrismAHeight))
 			{
 				newRecord.AddDataField(Properties.Strings.HeightOfRodUsed + ": ", Properties.Strings.PrismA, DisplayItemType.Item);
 			}
-			else if (offset.Flags.HasFlag(OpticalDualPrismOffset.OffsetFlags.Bit1))
+			else if (offset.Flags.HasFlag(OpticalDualPrismOffset.OffsetFlags.UsePrismBHeight))
 			{
 				newRecord.AddDataField(Properties.Strings.HeightOfRodUsed + ": ", Properties.Strings.PrismB, DisplayItemType.Item);
 			}

@@ -47,15 +47,15 @@ namespace GallaZo
             // Unrecognised modes display as None and never show a scale row.
             switch (projection.ProjectionScaleFactorMode)
             {
-                case Projection.ScaleFactorMode.CombinedFactorMode:
+                case Projection.ScaleFactorMode.CombinedFactor:
                     mode = Properties.Strings.CombinedFactor;
                     showFactorInput = true;
                     break;
-                case Projection.ScaleFactorMode.GridAndSeaLevelFactorMode:
+                case Projection.ScaleFactorMode.GridAndSeaLevel:
                     mode = Properties.Strings.GridAndSeaLevel;
                     showFactorInput = true;
                     break;
-                case Projection.ScaleFactorMode.AutoMapPlaneOriginScaleMode:
+                case Projection.ScaleFactorMode.AutoMapSeaLevel:
                     mode = Properties.Strings.AutomatedMappingPlane;
                     break;
                 default:
@@ -102,10 +102,10 @@ namespace GallaZo
             // added.
             switch (projection.AzimuthDirection)
             {
-                case Projection.AzimuthFormats.NorthAzimuth:
+                case Projection.AzimuthFormats.North:
                     azimuthFormat = Properties.Strings.NorthAzimuth;
                     break;
-                case Projection.AzimuthFormats.SouthAzimuth:
+                case Projection.AzimuthFormats.South:
                     azimuthFormat = Properties.Strings.SouthAzimuth;
                     break;
             }
@@ -116,16 +116,16 @@ namespace GallaZo
             // Orientations other than the four listed leave the grid type row empty.
             switch (projection.ProjectionGridOrientation)
             {
-                case Projection.GridOrientation.NORTH_EAST:
+                case Projection.GridOrientation.NorthEast:
                     gridType = $"{Properties.Strings.North} {Properties.Strings.East}";
                     break;
-                case Projection.GridOrientation.NORTH_WEST:
+                case Projection.GridOrientation.NorthWest:
                     gridType = $"{Properties.Strings.North} {Properties.Strings.West}";
                     break;
-                case Projection.GridOrientation.SOUTH_EAST:
+                case Projection.GridOrientation.SouthEast:
                     gridType = $"{Properties.Strings.South} {Properties.Strings.East}";
                     break;
-                case Projection.GridOrientation.SOUTH_WEST:
+                case Projection.GridOrientation.SouthWest:
                     gridType = $"{Properties.Strings.South} {Properties.Strings.West}";
                     break;
             }
@@ -214,22 +214,22 @@ namespace GallaZo
                         // The keep flag marks horizontal use and the vertical flag marks vertical
                         // use. Both flags together show as horizontal plus vertical, and neither
                         // shows as not used.
-                        if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.GC_KEEP) && residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.GC_VERTICAL))
+                        if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.UseHorizontal) && residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.UseVertical))
                         {
                             usedFor = $"{Properties.Strings.Horizontal} + {Properties.Strings.Vertical}";
                         }
-                        else if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.GC_KEEP))
+                        else if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.UseHorizontal))
                         {
                             usedFor = Properties.Strings.Horizontal;
                         }
-                        else if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.GC_VERTICAL))
+                        else if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.UseVertical))
                         {
                             usedFor = Properties.Strings.Vertical;
                         }
                         record.AddOutlineDataField(3, Properties.Strings.UsedFor, usedFor, DisplayItemType.Warning);
                         // Horizontal residuals are listed only for points kept horizontally, and
                         // only when both north and east are stored.
-                        if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.GC_KEEP))
+                        if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.UseHorizontal))
                         {
                             if (residual.ResidualNorth != null && residual.ResidualEast != null)
                             {
@@ -240,7 +240,7 @@ namespace GallaZo
                         }
                         // The vertical residual is listed only for points used vertically, and
                         // only when a value is stored.
-                        if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.GC_VERTICAL))
+                        if (residual.Flags.HasFlag(GnssCalibrationResiduals.GnssControlPointResidual.ControlFlags.UseVertical))
                         {
                             if(residual.ResidualVertical != null)
                             {
@@ -283,10 +283,10 @@ namespace GallaZo
                 // latitude, so the formatter and display type depend on the zone type.
                 switch(projection.CsdZoneType)
                 {
-                    case Projection.csdRecordTypes.csdHotineObliqueMercator:
-                    case Projection.csdRecordTypes.csdTwoPointObliqueMercator:
-                    case Projection.csdRecordTypes.csdStatenePlane:
-                    case Projection.csdRecordTypes.csdUKNationalGrid:
+                    case Projection.csdRecordTypes.csdObliqueMercatorAzimuthZone:
+                    case Projection.csdRecordTypes.csdObliqueMercatorTwoPointsZone:
+                    case Projection.csdRecordTypes.csdPlaneZone:
+                    case Projection.csdRecordTypes.csdUnitedKingdomNationalGridZone:
                         record.AddOutlineDataField(2, Properties.Strings.Angle, projection.OrientationOne.FormatAngle(), DisplayItemType.Angle);
                         break;
                     default:
@@ -361,7 +361,7 @@ namespace GallaZo
             record.AddOutlineDataField(2, Properties.Strings.Type, projection.CsdDatumType.Name(), DisplayItemType.CoordinateSystemDefinition);
             // Rotations apply only to the csdModDatum type and need all three axes stored. They
             // are formatted to five decimals.
-            if (projection.CsdDatumType == Projection.csdRecordTypes.csdModDatum &&
+            if (projection.CsdDatumType == Projection.csdRecordTypes.csdSevenParameterDatum &&
                 projection.RotateX != null && projection.RotateY != null && projection.RotateZ != null)
             {
                 record.AddOutlineDataField(2, Properties.Strings.Rotation + " X", projection.RotateX.FormatAngle(5), DisplayItemType.Angle);
@@ -371,15 +371,15 @@ namespace GallaZo
 
             // Translations are shown for both csdModDatum and csdMolDatum, and only when all three
             // axes are stored.
-            if ((projection.CsdDatumType == Projection.csdRecordTypes.csdModDatum ||
-                projection.CsdDatumType == Projection.csdRecordTypes.csdMolDatum) &&
+            if ((projection.CsdDatumType == Projection.csdRecordTypes.csdSevenParameterDatum ||
+                projection.CsdDatumType == Projection.csdRecordTypes.csdMolodenskyDatum) &&
                 projection.TranslateX != null && projection.TranslateY != null && projection.TranslateZ != null)
             {
                 record.AddOutlineDataField(2, Properties.Strings.Translation + " X", projection.TranslateX.FormatDistance(3), DisplayItemType.Location);
                 record.AddOutlineDataField(2, Properties.Strings.Translation + " Y", projection.TranslateY.FormatDistance(3), DisplayItemType.Location);
                 record.AddOutlineDataField(2, Properties.Strings.Translation + " Z", projection.TranslateZ.FormatDistance(3), DisplayItemType.Location);
             }
-            if (projection.CsdDatumType == Projection.csdRecordTypes.csdModDatum &&
+            if (projection.CsdDatumType == Projection.csdRecordTypes.csdSevenParameterDatum &&
                 projection.ScalePPM != null)
             {
                 // The datum scale is shown as ppm with four decimals, so a stored 1.0000125 shows

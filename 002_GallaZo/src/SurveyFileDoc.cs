@@ -195,7 +195,7 @@ namespace GallaZo
             }
 
             bool sfOpen = false;
-            SurveyFile sf = new SurveyFile(SurveyDatabase.DatabaseMode.ViewingUseEditingRecordTypes);
+            SurveyFile sf = new SurveyFile(SurveyDatabase.DatabaseMode.ReadOnly);
             // The survey file is opened on a worker thread; the stream is disposed right after, so
             // every record must be read from sf.Records from here on, not from DocumentsStream.
             sfOpen = await Task.Factory.StartNew(() =>
@@ -289,10 +289,6 @@ namespace GallaZo
                             // shot replaces the earlier one.
                             RepetitionDictionary[repetitionRecord.FinalShotID] = repetitionRecord.RecordId;
                             break;
-                        case SurveyFileRecord.RecordType.RawEvent:
-                            break;
-                        case SurveyFileRecord.RecordType.ProcessedEvent:
-                            break;
                     }
                 }
 
@@ -310,8 +306,8 @@ namespace GallaZo
                             break;
                         case SurveyFileRecord.RecordType.Note:
                             break;
-                        case SurveyFileRecord.RecordType.LineMetadata:
-                        case SurveyFileRecord.RecordType.ScanLineMetadata:
+                        case SurveyFileRecord.RecordType.Polyline:
+                        case SurveyFileRecord.RecordType.Alignment:
                             LoadDocLine(sf, dbRecord);
                             break;
                     }
@@ -397,7 +393,7 @@ namespace GallaZo
                 retLayer = LayersList.FirstOrDefault((x) => ((EvmeriaLayerSurveyFile)x).LayerId.ID == reduction.LayerID.ID) as EvmeriaLayerSurveyFile;
                 if (retLayer == null)
                 {
-                    retLayer = new EvmeriaLayerSurveyFile(layerRecord.Name, layerRecord.Options.HasFlag(Layer.LayerOptions.ReduceVisible), layerRecord.RecordId);
+                    retLayer = new EvmeriaLayerSurveyFile(layerRecord.Name, layerRecord.Options.HasFlag(Layer.LayerOptions.Visible), layerRecord.RecordId);
                     LayersList.Add(retLayer);
                 }
             }
@@ -499,7 +495,7 @@ namespace GallaZo
 
             // Only background raster images tied to a record are mapped; the map holds the point
             // name so the second pass can find the point created from that name.
-            if (extFile.FileType == ExternalFile.ExternalFileTypes.BackgroundRasterImage && extFile.LinkedRecordID.ID != 0)
+            if (extFile.FileType == ExternalFile.ExternalFileTypes.Picture && extFile.LinkedRecordID.ID != 0)
             {
                 //Only while background images need a database record!
                 var record = surveyFile.Records.Database[extFile.LinkedRecordID];
@@ -521,7 +517,7 @@ namespace GallaZo
         {
             ExternalFile extFile = (ExternalFile)sfRecord;
 
-            if (extFile.FileType == ExternalFile.ExternalFileTypes.BackgroundRasterImage && extFile.LinkedRecordID.ID != 0)
+            if (extFile.FileType == ExternalFile.ExternalFileTypes.Picture && extFile.LinkedRecordID.ID != 0)
             {
                 //Only while background images need a database record!
                 if (!mapExternalFiles.ContainsKey(extFile.RecordId))

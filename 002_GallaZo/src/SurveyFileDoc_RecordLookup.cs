@@ -19,7 +19,7 @@ namespace GallaZo
 
             switch(record.Type)
             {
-                case SurveyFileRecord.RecordType.POLYLINE:
+                case SurveyFileRecord.RecordType.Polyline:
                     var polylinepath = new Tormero.Line.Line();
 
                     // Every polyline begins at a stored point. When that point is deleted, the
@@ -30,23 +30,23 @@ namespace GallaZo
 
                     foreach(var seg in (record as SurveyFileDll.Records.Polyline).Segments)
                     {
-                        switch(seg.Flags & SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TYPE_FLAGS)
+                        switch(seg.Flags & SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TypeMask)
                         {
-                            case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.LINE:
+                            case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TypeLine:
                                 var ending = LookupPoint(surveyFile, (PointMetadata)surveyFile.Records.Database[seg.PointID]);
                                 polylinepath.AddSegment(new Tormero.Line.LineSegment(starting, ending));
                                 // Each segment begins where the previous one ended, so the segment
                                 // order in the record is the order along the line.
                                 starting = ending;
                                 break;
-                            case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.ARC:
+                            case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TypeArc:
                                 var arc_center = new Location(seg.RadiusEasting, seg.RadiusNorthing);
                                 var arc_end = LookupPoint(surveyFile, (PointMetadata)surveyFile.Records.Database[seg.PointID]);
 
                                 var arc = new Tormero.Line.ArcSegment(starting,
                                     arc_center,
                                     arc_end,
-                                   ((seg.Flags & SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CCW) == SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CCW) ? Tormero.Core.CurveDirection.CounterClockwise : Tormero.Core.CurveDirection.Clockwise);
+                                   ((seg.Flags & SurveyFileDll.Records.Polyline.Segment.SegmentFlags.OptionCurveLeft) == SurveyFileDll.Records.Polyline.Segment.SegmentFlags.OptionCurveLeft) ? Tormero.Core.CurveDirection.CounterClockwise : Tormero.Core.CurveDirection.Clockwise);
 
                                 Tormero.Line.ArcSegment.CreationFlags arc_creationflags = 0;
 
@@ -54,19 +54,19 @@ namespace GallaZo
                                 // groups. Each group is mapped on its own and OR'd into one value.
                                 // A combination that is not listed adds nothing, which leaves the
                                 // arc with no flags from that group.
-                                switch(seg.Flags & SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CENTER_KNOWN_FLAGS)
+                                switch(seg.Flags & SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CenterKnownMask)
                                 {
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CENTER_KNOWN_CHORD_CHORD:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CENTERKNOWN_CHORD;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CenterKnownChordChord:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CenterKnownChord;
                                         break;
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CENTER_KNOWN_CHORD_MIDPC:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CENTERKNOWN_CHORD | Tormero.Line.ArcSegment.CreationFlags.MIDPC;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CenterKnownChordMidPc:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CenterKnownChord | Tormero.Line.ArcSegment.CreationFlags.MidPC;
                                         break;
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CENTER_KNOWN_RAD_CHORD:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CENTERKNOWN_RAD | Tormero.Line.ArcSegment.CreationFlags.CHORD;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CenterKnownRadChord:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CenterKnownRadius | Tormero.Line.ArcSegment.CreationFlags.ChordKnown;
                                         break;
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CENTER_KNOWN_RAD_MIDPT:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CENTERKNOWN_RAD | Tormero.Line.ArcSegment.CreationFlags.MIDPT;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.CenterKnownRadMidPt:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CenterKnownRadius | Tormero.Line.ArcSegment.CreationFlags.MidPT;
                                         break;
                                     default:
                                         arc_creationflags |= 0;
@@ -76,25 +76,25 @@ namespace GallaZo
                                 // The tangency group is mapped the same way. Each file value is
                                 // paired with the Tormero flag it maps to, even where the two
                                 // names are spelled differently.
-                                switch(seg.Flags & SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TANGENCY_FLAGS)
+                                switch(seg.Flags & SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TangencyMask)
                                 {
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TANGENCY_INPT_OUTPT:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INPT_OUTPT;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TangencyInPtOutPt:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInPtOutPt;
                                         break;
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TANGENCY_INPT_TANG:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INTPT_INTAN;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TangencyInPtTan:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInPtInTan;
                                         break;
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TANGENCY_INTAN_OUTPT:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INPT_OUTAN;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TangencyInTanOutPt:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInPtOutTan;
                                         break;
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TANGENCY_INTAN_OUTTAN:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INTAN_OUTAN;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TangencyInTanOutTan:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInTanOutTan;
                                         break;
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TANGENCY_OUTTAN:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_OUTAN;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TangencyOutTan:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyOutTan;
                                         break;
-                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TANGENCY_INTAN:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INTAN;
+                                    case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TangencyInTan:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInTan;
                                         break;
                                     default:
                                         arc_creationflags |= 0;
@@ -140,7 +140,7 @@ namespace GallaZo
 
                     return polylinepath;
 
-                case SurveyFileRecord.RecordType.ALIGNMENT:
+                case SurveyFileRecord.RecordType.Alignment:
 
                     var alignment = new Tormero.Line.Line();
                     ILocation last_ending;
@@ -171,13 +171,13 @@ namespace GallaZo
 
                     foreach(var seg in (record as SurveyFileDll.Records.Alignment).Segments)
                     {
-                        switch(seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TYPE)
+                        switch(seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeMask)
                         {
                             ///-------------------------------------------------------------------------------------------------
                             // LINE segment.
                             ///-------------------------------------------------------------------------------------------------
 
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.LINE:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeLine:
                                 var next_hseg_end = new Tormero.Core.Location(seg.Easting,
                                                                               seg.Northing,
                                                                               seg.Elevation);
@@ -192,7 +192,7 @@ namespace GallaZo
                             // ARC segment.
                             ///-------------------------------------------------------------------------------------------------
 
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.ARC_CPN:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeArc:
                                 var center = new Location(seg.ParamA,
                                                           seg.ParamB,
                                                           seg.ParamC);
@@ -202,7 +202,7 @@ namespace GallaZo
                                 var arc = new Tormero.Line.ArcSegment(last_ending,
                                     center,
                                     arc_next_hseg_end,
-                                   ((seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CW) == SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CW) ? Tormero.Core.CurveDirection.CounterClockwise : Tormero.Core.CurveDirection.Clockwise);
+                                   ((seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.OptionCurveLeft) == SurveyFileDll.Records.Alignment.Segment.SegmentFlags.OptionCurveLeft) ? Tormero.Core.CurveDirection.CounterClockwise : Tormero.Core.CurveDirection.Clockwise);
 
                                 ///-------------------------------------------------------------------------------------------------
                                 // Decode Flags.
@@ -212,19 +212,19 @@ namespace GallaZo
 
                                 // The same center-known mapping is used for polyline arcs. Any
                                 // unlisted combination contributes no flags.
-                                switch(seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CENTER_KNOWN_FLAGS)
+                                switch(seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CenterKnownMask)
                                 {
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CENTER_KNOWN_CHORD_CHORD:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CENTERKNOWN_CHORD;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CenterKnownChordChord:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CenterKnownChord;
                                         break;
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CENTER_KNOWN_CHORD_MIDPC:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CENTERKNOWN_CHORD | Tormero.Line.ArcSegment.CreationFlags.MIDPC;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CenterKnownChordMidPc:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CenterKnownChord | Tormero.Line.ArcSegment.CreationFlags.MidPC;
                                         break;
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CENTER_KNOWN_RAD_CHORD:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CENTERKNOWN_RAD | Tormero.Line.ArcSegment.CreationFlags.CHORD;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CenterKnownRadChord:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CenterKnownRadius | Tormero.Line.ArcSegment.CreationFlags.ChordKnown;
                                         break;
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CENTER_KNOWN_RAD_MIDPT:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CENTERKNOWN_RAD | Tormero.Line.ArcSegment.CreationFlags.MIDPT;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CenterKnownRadMidPt:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.CenterKnownRadius | Tormero.Line.ArcSegment.CreationFlags.MidPT;
                                         break;
                                     default:
                                         arc_creationflags |= 0;
@@ -232,25 +232,25 @@ namespace GallaZo
                                 }
 
                                 // The same tangency mapping is used for polyline arcs.
-                                switch(seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TANGENCY_FLAGS)
+                                switch(seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TangencyMask)
                                 {
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TANGENCY_INPT_OUTPT:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INPT_OUTPT;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TangencyInPtOutPt:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInPtOutPt;
                                         break;
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TANGENCY_INPT_TANG:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INTPT_INTAN;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TangencyInPtTan:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInPtInTan;
                                         break;
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TANGENCY_INTAN_OUTPT:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INPT_OUTAN;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TangencyInTanOutPt:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInPtOutTan;
                                         break;
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TANGENCY_INTAN_OUTTAN:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INTAN_OUTAN;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TangencyInTanOutTan:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInTanOutTan;
                                         break;
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TANGENCY_OUTTAN:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_OUTAN;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TangencyOutTan:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyOutTan;
                                         break;
-                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TANGENCY_INTAN:
-                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TANGENCY_INTAN;
+                                    case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TangencyInTan:
+                                        arc_creationflags |= Tormero.Line.ArcSegment.CreationFlags.TangencyInTan;
                                         break;
                                     default:
                                         arc_creationflags |= 0;
@@ -271,11 +271,11 @@ namespace GallaZo
                             // Spiral Segment
                             ///-------------------------------------------------------------------------------------------------
 
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.SPIRAL_SPA_SPB_SPO_SPI:
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.SPIRAL_SIA_SIB_SIO_SII:
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.SPIRAL_SPA_SPB_SPO_SII:
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.SPIRAL_SIA_SIB_SOP_SPI:
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.SPIRAL_SSA_SIB_SPG_SPD:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeSpiralClothoid:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeSpiralCubic:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeSpiralBloss:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeSpiralKorean:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeSpiralNSW:
                                 var srl_next_hseg_end = new Tormero.Core.Location(seg.Easting,
                                                                                   seg.Northing,
                                                                                   seg.Elevation);
@@ -292,30 +292,30 @@ namespace GallaZo
                                     throw new InvalidOperationException("spiral radius is zero!");
                                 }
 
-                                var subtype = Tormero.Line.SpiralSegment.SpiralSubType.SPA_SPB_SPO_SPI;
+                                var subtype = Tormero.Line.SpiralSegment.SpiralSubType.Clothoid;
                                 // The low four bits of the flags pick the spiral subtype. Only 3,
                                 // 8, 9, 10 and 11 are accepted, and any other value throws, so the
                                 // initial value assigned above is always either overwritten or
                                 // never used.
                                 if(3 == ((int)seg.Flags & 0xF))
                                 {
-                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.SPA_SPB_SPO_SPI;
+                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.Clothoid;
                                 }
                                 else if(8 == ((int)seg.Flags & 0xF))
                                 {
-                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.SIA_SIB_SIO_SII;
+                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.Cubic;
                                 }
                                 else if(9 == ((int)seg.Flags & 0xF))
                                 {
-                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.SPA_SPB_SPO_SII;
+                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.Bloss;
                                 }
                                 else if(10 == ((int)seg.Flags & 0xF))
                                 {
-                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.SIA_SIB_SPO_SPI;
+                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.KoreanCubicParabola;
                                 }
                                 else if(11 == ((int)seg.Flags & 0xF))
                                 {
-                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.SSA_SIB_SPG_SPD;
+                                    subtype = Tormero.Line.SpiralSegment.SpiralSubType.NSWCubicParabola;
                                 }
                                 else
                                 {
@@ -328,15 +328,15 @@ namespace GallaZo
                                                                          seg.ParamA ?? 0,
                                                                          seg.ParamB ?? 0,
                                                                          seg.ParamC ?? 0,
-                                                                         ((seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.IS_RIGHT) != 0) ? true : false,
-                                                                         ((seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CW) == SurveyFileDll.Records.Alignment.Segment.SegmentFlags.CW) ? Tormero.Core.CurveDirection.CounterClockwise : Tormero.Core.CurveDirection.Clockwise);
+                                                                         ((seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.OptionStartFlat) != 0) ? true : false,
+                                                                         ((seg.Flags & SurveyFileDll.Records.Alignment.Segment.SegmentFlags.OptionCurveLeft) == SurveyFileDll.Records.Alignment.Segment.SegmentFlags.OptionCurveLeft) ? Tormero.Core.CurveDirection.CounterClockwise : Tormero.Core.CurveDirection.Clockwise);
 
                                 alignment.AddSegment(srl);
                                 last_ending = srl_next_hseg_end;
 
                                 break;
 
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.VERT_GRADE:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeVLine:
                                 var grade_end_vertex = new Tormero.Core.Location(seg.Easting,
                                                                             seg.Northing,
                                                                             seg.Elevation);
@@ -352,7 +352,7 @@ namespace GallaZo
                                 last_ending_vertical = grade_end_vertex;
                                 break;
 
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.VERT_PRC:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeVArc:
                                 var prc_end_vertex = new Tormero.Core.Location(seg.Easting,
                                                                             seg.Northing,
                                                                             seg.Elevation);
@@ -369,7 +369,7 @@ namespace GallaZo
                                 break;
 
 
-                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.VERT_CIRCULAR_ARC_CBS_GIN_GOUT_RAD:
+                            case SurveyFileDll.Records.Alignment.Segment.SegmentFlags.TypeVCirCurve:
                                 var cur_end_vertex = new Tormero.Core.Location(seg.Easting,
                                                                             seg.Northing,
                                                                             seg.Elevation);
@@ -459,57 +459,57 @@ namespace GallaZo
             {
                 switch(CurrentUnits.AngleUnits)
                 {
-                    case SurveyFileDll.Records.Units.AngleUnit.DEGREES:
-                        Tormero.DataExchange.FormatExtensions.DefaultAngleUnit = Tormero.DataExchange.AngleUnits.Degrees;
+                    case SurveyFileDll.Records.Units.AngleUnit.Degree:
+                        Tormero.DataExchange.FormatExtensions.DefaultAngleUnit = Tormero.DataExchange.AngleUnits.Degree;
                         break;
 
-                    case SurveyFileDll.Records.Units.AngleUnit.DG:
-                        Tormero.DataExchange.FormatExtensions.DefaultAngleUnit = Tormero.DataExchange.AngleUnits.Gon;
+                    case SurveyFileDll.Records.Units.AngleUnit.Grad:
+                        Tormero.DataExchange.FormatExtensions.DefaultAngleUnit = Tormero.DataExchange.AngleUnits.Grad;
                         break;
 
-                    case SurveyFileDll.Records.Units.AngleUnit.MILS:
+                    case SurveyFileDll.Records.Units.AngleUnit.Mils:
                         Tormero.DataExchange.FormatExtensions.DefaultAngleUnit = Tormero.DataExchange.AngleUnits.Mil;
                         break;
                 }
 
                 switch(CurrentUnits.DistanceUnits)
                 {
-                    case SurveyFileDll.Records.Units.DistanceUnit.FEET:
-                        Tormero.DataExchange.FormatExtensions.DefaultDistanceUnit = Tormero.DataExchange.DistanceUnits.US_Survey_Feet;
+                    case SurveyFileDll.Records.Units.DistanceUnit.UsFeet:
+                        Tormero.DataExchange.FormatExtensions.DefaultDistanceUnit = Tormero.DataExchange.DistanceUnits.UsFeet;
                         break;
 
-                    case SurveyFileDll.Records.Units.DistanceUnit.INTL_FEET:
-                        Tormero.DataExchange.FormatExtensions.DefaultDistanceUnit = Tormero.DataExchange.DistanceUnits.International_Feet;
+                    case SurveyFileDll.Records.Units.DistanceUnit.InternationalFeet:
+                        Tormero.DataExchange.FormatExtensions.DefaultDistanceUnit = Tormero.DataExchange.DistanceUnits.InternationalFeet;
                         break;
 
-                    case SurveyFileDll.Records.Units.DistanceUnit.METERS:
+                    case SurveyFileDll.Records.Units.DistanceUnit.Meters:
                         Tormero.DataExchange.FormatExtensions.DefaultDistanceUnit = Tormero.DataExchange.DistanceUnits.Meters;
                         break;
                 }
 
                 switch(CurrentUnits.TemperatureUnits)
                 {
-                    case Units.TemperatureUnit.FAHRENHEIT:
+                    case Units.TemperatureUnit.Farenheit:
                         Tormero.DataExchange.FormatExtensions.DefaultTemperatureUnit = Tormero.DataExchange.TemperatureUnits.Fahrenheit;
                         break;
 
-                    case Units.TemperatureUnit.CELSIUSE:
-                        Tormero.DataExchange.FormatExtensions.DefaultTemperatureUnit = Tormero.DataExchange.TemperatureUnits.Celsius;
+                    case Units.TemperatureUnit.Celcius:
+                        Tormero.DataExchange.FormatExtensions.DefaultTemperatureUnit = Tormero.DataExchange.TemperatureUnits.Celcius;
                         break;
                 }
 
                 switch(CurrentUnits.AirPressureUnits)
                 {
-                    case Units.AirPressureUnit.BARS:
+                    case Units.AirPressureUnit.Bars:
                         Tormero.DataExchange.FormatExtensions.DefaultAirPressureUnit = Tormero.DataExchange.AirPressureUnits.Bars;
                         break;
 
-                    case Units.AirPressureUnit.INCH_HG:
-                        Tormero.DataExchange.FormatExtensions.DefaultAirPressureUnit = Tormero.DataExchange.AirPressureUnits.InchesHg;
+                    case Units.AirPressureUnit.InHg:
+                        Tormero.DataExchange.FormatExtensions.DefaultAirPressureUnit = Tormero.DataExchange.AirPressureUnits.InHg;
                         break;
 
-                    case Units.AirPressureUnit.MILLIBARS:
-                        Tormero.DataExchange.FormatExtensions.DefaultAirPressureUnit = Tormero.DataExchange.AirPressureUnits.Millibars;
+                    case Units.AirPressureUnit.Hpa:
+                        Tormero.DataExchange.FormatExtensions.DefaultAirPressureUnit = Tormero.DataExchange.AirPressureUnits.Hpa;
                         break;
                 }
             }
@@ -518,30 +518,30 @@ namespace GallaZo
             {
                 switch(CurrentProjection.AzimuthDirection)
                 {
-                    case Projection.AzimuthFormats.QUADRANTS:
+                    case Projection.AzimuthFormats.Quadrants:
                         Tormero.DataExchange.FormatExtensions.DefaultAzimuthFormat = Tormero.DataExchange.AzimuthFormats.Quadrants;
                         break;
 
-                    case Projection.AzimuthFormats.DECIMAL_DEGREES:
+                    case Projection.AzimuthFormats.DecimalDegrees:
                         Tormero.DataExchange.FormatExtensions.DefaultAzimuthFormat = Tormero.DataExchange.AzimuthFormats.Bearing;
                         break;
                 }
 
                 switch(CurrentProjection.ProjectionGridOrientation)
                 {
-                    case Projection.GridOrientation.LEFT:
+                    case Projection.GridOrientation.Left:
                         Tormero.DataExchange.FormatExtensions.DefaultGridDirection = Tormero.DataExchange.GridOrientations.GridLeft;
                         break;
 
-                    case Projection.GridOrientation.RIGHT:
+                    case Projection.GridOrientation.Right:
                         Tormero.DataExchange.FormatExtensions.DefaultGridDirection = Tormero.DataExchange.GridOrientations.GridRight;
                         break;
 
-                    case Projection.GridOrientation.NORTH:
+                    case Projection.GridOrientation.North:
                         Tormero.DataExchange.FormatExtensions.DefaultGridDirection = Tormero.DataExchange.GridOrientations.GridNorth;
                         break;
 
-                    case Projection.GridOrientation.AZIMUTH:
+                    case Projection.GridOrientation.Azimuth:
                         Tormero.DataExchange.FormatExtensions.DefaultGridDirection = Tormero.DataExchange.GridOrientations.GridAz;
                         break;
                 }
@@ -556,99 +556,99 @@ namespace GallaZo
             {
                 switch(surveyFileRecord.Type)
                 {
-                    case SurveyFileRecord.RecordType.NOTE:
+                    case SurveyFileRecord.RecordType.Note:
                         return CreateNote(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.UNITS:
+                    case SurveyFileRecord.RecordType.Units:
                         return CreateUnits(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.PROJECTION:
+                    case SurveyFileRecord.RecordType.Projection:
                         return CreateProjection(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.POINT_KEYIN:
+                    case SurveyFileRecord.RecordType.PointKeyin:
                         return CreatePointKeyin(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.EXTERNAL_FILE:
+                    case SurveyFileRecord.RecordType.ExternalFile:
                         return CreateExternalFile(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.STATION_SETUP_V1:
+                    case SurveyFileRecord.RecordType.StationSetupV1:
                         return CreateStationSetupV1(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.OPTICAL_INSTRUMENT_V1:
+                    case SurveyFileRecord.RecordType.OpticalInstrumentV1:
                         return CreateOpticalInstrumentV1(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.OPTICAL_TARGET_V1:
+                    case SurveyFileRecord.RecordType.OpticalTargetV1:
                         return CreateOpticalTargetV1(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.OPTICAL_OBSERVATION:
+                    case SurveyFileRecord.RecordType.OpticalObservation:
                         {
                             // Check shots are left out of the document. The metadata is fetched
                             // before the classification is tested.
                             var optobs = surveyFileRecord as SurveyFileDll.Records.OpticalObservation;
                             optobs.GetMetadata(surveyFile);
-                            if(SurveyFileDll.Records.OpticalObservation.ClassificationType.CHECK_SHOT == optobs.Classification)
+                            if(SurveyFileDll.Records.OpticalObservation.ClassificationType.Check == optobs.Classification)
                             {
                                 return null;
                             }
                             return CreateOpticalObservation(surveyFile, surveyFileRecord);
                         }
-                    case SurveyFileRecord.RecordType.GNSS_BASE:
+                    case SurveyFileRecord.RecordType.GnssBase:
                         return CreateGnssBase(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_CONTROL:
+                    case SurveyFileRecord.RecordType.GnssControl:
                         return CreateGnssControl(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_ANTENNA:
+                    case SurveyFileRecord.RecordType.GnssAntenna:
                         return CreateGnssAntenna(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_ANTENNA_V1:
+                    case SurveyFileRecord.RecordType.GnssAntenna_V1:
                         return CreateGnssAntenna_V1(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_INSTRUMENT:
+                    case SurveyFileRecord.RecordType.GnssInstrument:
                         return CreateGnssInstrument(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_OBSERVATION_V1:
+                    case SurveyFileRecord.RecordType.GnssObservationV1:
                         return CreateGnssObservationV1(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.OPTICAL_OFFSET_DISTANCE:
+                    case SurveyFileRecord.RecordType.OpticalOffsetDistance:
                         return CreateOpticalOffsetDistance(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.OPTICAL_OFFSET_ANGLE:
+                    case SurveyFileRecord.RecordType.OpticalOffsetAngle:
                         return CreateOpticalOffsetAngle(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_OBSERVATION_COORDINATE_V1:
+                    case SurveyFileRecord.RecordType.GnssObservationCoordinateV1:
                         return CreateGnssObservationCoordinateV1(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.POINT_IN_DIRECTION:
+                    case SurveyFileRecord.RecordType.PointInDirection:
                         return CreatePointInDirection(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_OFFSET:
+                    case SurveyFileRecord.RecordType.GnssOffset:
                         return CreateGnssOffset(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.SHOOT_FROM_TWO_ENDS:
+                    case SurveyFileRecord.RecordType.ShootFromTwoEnds:
                         return CreateShootFromTwoEnds(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.STAKEOUT_POINT:
+                    case SurveyFileRecord.RecordType.StakeoutPoint:
                         return CreateStakeoutPoint(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.STAKEOUT_LINE:
+                    case SurveyFileRecord.RecordType.StakeoutLine:
                         return CreateStakeoutLine(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.REMOTE_ELEVATION:
+                    case SurveyFileRecord.RecordType.RemoteElevation:
                         return CreateRemoteElevation(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.ADJUSTMENTS:
+                    case SurveyFileRecord.RecordType.Adjustments:
                         return CreateAdjustments(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.STAKEOUT_SLOPE:
+                    case SurveyFileRecord.RecordType.StakeoutSlope:
                         return CreateStakeoutSlope(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.STAKEOUT_POINT_SLOPE:
+                    case SurveyFileRecord.RecordType.StakeoutPointSlope:
                         return CreateStakeoutPointSlope(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.OPTICAL_TARGET:
+                    case SurveyFileRecord.RecordType.OpticalTarget:
                         return CreateOpticalTarget(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.OPTICAL_INSTRUMENT:
+                    case SurveyFileRecord.RecordType.OpticalInstrument:
                         return CreateOpticalInstrument(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.LEVEL_LOOP_OPEN:
+                    case SurveyFileRecord.RecordType.LevelLoopOpen:
                         return CreateLevelLoopOpen(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.LEVEL_PEG_TEST:
+                    case SurveyFileRecord.RecordType.LevelPegTest:
                         return CreateLevelPegTest(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.LEVEL_LOOP_CLOSE:
+                    case SurveyFileRecord.RecordType.LevelLoopClose:
                         return CreateLevelLoopClose(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.LEVEL_REDUCED:
+                    case SurveyFileRecord.RecordType.LevelReduced:
                         return CreateLevelReduced(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.POINT_VERTICAL_KEYIN:
+                    case SurveyFileRecord.RecordType.PointVerticalKeyin:
                         return CreatePointVerticalKeyin(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.LEVEL_STAKEOUT:
+                    case SurveyFileRecord.RecordType.LevelStakeout:
                         return CreateLevelStakeout(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.DUAL_PRISM_OFFSET:
+                    case SurveyFileRecord.RecordType.DualPrismOffset:
                         return CreateDualPrismOffset(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.STATION_SETUP_V2:
+                    case SurveyFileRecord.RecordType.StationSetupV2:
                         return CreateStationSetupV2(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.STATION_SETUP:
+                    case SurveyFileRecord.RecordType.StationSetup:
                         return CreateStationSetup(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_OBSERVATION:
+                    case SurveyFileRecord.RecordType.GnssObservation:
                         return CreateGnssObservation(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_OBSERVATION_COORDINATE:
+                    case SurveyFileRecord.RecordType.GnssObservationCoordinate:
                         return CreateGnssObservationCoordinate(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_DIST_DIST_OFFSET_V1:
+                    case SurveyFileRecord.RecordType.GnssDistDistOffsetV1:
                         return CreateGnssDistDistOffsetV1(surveyFile, surveyFileRecord);
-                    case SurveyFileRecord.RecordType.GNSS_DIST_DIST_OFFSET:
+                    case SurveyFileRecord.RecordType.GnssDistDistOffset:
                         return CreateGnssDistDistOffset(surveyFile, surveyFileRecord);
                     default:
                         break;

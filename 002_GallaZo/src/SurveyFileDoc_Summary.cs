@@ -96,7 +96,7 @@ namespace GallaZo
                         case Feature.FeatureAttribute.AttributeTypes.IDextendedAttribute:
                             type = DisplayItemType.SpecialDevice;
                             break;
-                        case Feature.FeatureAttribute.AttributeTypes.LinkToFile:
+                        case Feature.FeatureAttribute.AttributeTypes.File:
                             type = DisplayItemType.File;
                             // Link values are resolved relative to the document's Path. An empty
                             // value leaves no linked file but still shows "---" as text.
@@ -213,18 +213,18 @@ namespace GallaZo
 
             switch (units.AngleUnits)
             {
-                case Units.AngleUnit.DegreesMinutesSeconds: field = Properties.Strings.Degrees; break;
-                case Units.AngleUnit.Grads: field = Properties.Strings.Grads; break;
-                case Units.AngleUnit.DecimalDegrees: field = Properties.Strings.DeciDegrees; break;
+                case Units.AngleUnit.Degree: field = Properties.Strings.Degrees; break;
+                case Units.AngleUnit.Grad: field = Properties.Strings.Grads; break;
+                case Units.AngleUnit.DecimalDegree: field = Properties.Strings.DeciDegrees; break;
                 default: field = ""; break;
             }
             record.AddDataField(Properties.Strings.Angle, field, DisplayItemType.Field4);
 
             switch (units.DistanceUnits)
             {
-                case Units.DistanceUnit.FeetInternational: field = Properties.Strings.InternationalFeet; break;
+                case Units.DistanceUnit.InternationalFeet: field = Properties.Strings.InternationalFeet; break;
                 case Units.DistanceUnit.Meters: field = Properties.Strings.Meters; break;
-                case Units.DistanceUnit.FeetUs: field = Properties.Strings.USSurveyFeet; break;
+                case Units.DistanceUnit.UsFeet: field = Properties.Strings.USSurveyFeet; break;
                 default: field = ""; break;
             }
             record.AddDataField(Properties.Strings.Distance, field, DisplayItemType.Field9);
@@ -236,17 +236,17 @@ namespace GallaZo
 
             switch (units.TemperatureUnits)
             {
-                case Units.TemperatureUnit.Celsius: field = Properties.Strings.TemperatureCelcius; break;
-                case Units.TemperatureUnit.Fahrenheit: field = Properties.Strings.TemperatureFahrenheit; break;
+                case Units.TemperatureUnit.Celcius: field = Properties.Strings.TemperatureCelcius; break;
+                case Units.TemperatureUnit.Farenheit: field = Properties.Strings.TemperatureFahrenheit; break;
                 default: field = ""; break;
             }
             record.AddDataField(Properties.Strings.Temperature, field, DisplayItemType.Field6);
 
             switch (units.AirPressureUnits)
             {
-                case Units.AirPressureUnit.Hectopascal: field = Properties.Strings.PressureHpa; break;
-                case Units.AirPressureUnit.InchesOfMercury: field = Properties.Strings.PressureInHg; break;
-                case Units.AirPressureUnit.MillimetersOfMercury: field = Properties.Strings.PressureMmHg; break;
+                case Units.AirPressureUnit.Hpa: field = Properties.Strings.PressureHpa; break;
+                case Units.AirPressureUnit.InHg: field = Properties.Strings.PressureInHg; break;
+                case Units.AirPressureUnit.MmHg: field = Properties.Strings.PressureMmHg; break;
                 default: field = ""; break;
             }
             record.AddDataField(Properties.Strings.Pressure, field, DisplayItemType.Field5);

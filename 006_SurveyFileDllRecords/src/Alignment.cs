@@ -165,7 +165,22 @@ namespace SurveyFileDll.Records
                 CreationArc2Tangent     = 0x4000,
                 CreationArc2Midord      = 0x5000,
                 CreationArc2External    = 0x6000,
-                CreationArc2Mask        = 0xF000
+                CreationArc2Mask        = 0xF000,
+
+                // Bits 16-23 of the 32 stored: how an arc was fitted (center known, tangency).
+                CenterKnownRadChord     = 0x10000,
+                CenterKnownRadMidPt     = 0x20000,
+                CenterKnownChordChord   = 0x30000,
+                CenterKnownChordMidPc   = 0x40000,
+                CenterKnownMask         = 0xF0000,
+
+                TangencyInPtOutPt       = 0x100000,
+                TangencyInPtTan         = 0x200000,
+                TangencyInTanOutPt      = 0x300000,
+                TangencyInTanOutTan     = 0x400000,
+                TangencyOutTan          = 0x500000,
+                TangencyInTan           = 0x600000,
+                TangencyMask            = 0xF00000
             }
 
             /// <summary>

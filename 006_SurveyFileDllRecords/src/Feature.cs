@@ -92,7 +92,7 @@ namespace SurveyFileDll.Records
             /// The values are numbered from Number = 0 in declaration order. New types belong at
             /// the end so that stored values keep their meaning.
             /// </summary>
-            public enum AttributeTypes { Number, Integer, Text, Date, Time, List, File, Photo };
+            public enum AttributeTypes { Number, Integer, Text, Date, Time, List, File, Photo, ExtendedAttribute, IDextendedAttribute, SymbolLibraryLink };
 
             EnumField<AttributeTypes> _attributeType = new EnumField<AttributeTypes>("AttributeType");
             VariableStringField _attributeName = new VariableStringField("AttributeName");

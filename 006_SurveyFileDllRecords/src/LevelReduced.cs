@@ -67,7 +67,10 @@ namespace SurveyFileDll.Records
             Sideshot = 2,
             PegTest = 3,
             Stakeout = 4,
-            ControlBenchMark = 5
+            ControlBenchMark = 5,
+            Rise = 6,
+            Drop = 7,
+            PointOnBM = 8
         }
         #endregion
 

@@ -88,7 +88,9 @@ namespace SurveyFileDll.Records
         {
             Debug = 1,
             System = 2,
-            User = 3
+            User = 3,
+            Image = 4,
+            Ruler = 5
         }
         #endregion Enum
     }

@@ -261,7 +261,9 @@ namespace SurveyFileDll.Records
         public enum AzimuthFormats
         {
             North = 0,
-            South = 1
+            South = 1,
+            Quadrants = 2,
+            DecimalDegrees = 3
         }
         public AzimuthFormats AzimuthDirection
         {
@@ -324,7 +326,11 @@ namespace SurveyFileDll.Records
             ScaleFactor_None = 0x0000,
             ScaleFactor_Combined = 0x0020,
             ScaleFactor_Sealevel = 0x0040,
-            ScaleFactor_Automap = 0x0060
+            ScaleFactor_Automap = 0x0060,
+            // Mapping plane bits; the record's code sets bits up to 0x0060 only, so these take
+            // the next two.
+            AutomaticMappingPlane = 0x0080,
+            MappingPlaneGround = 0x0100
         }
         public GridOrientation ProjectionGridOrientation
         {
@@ -604,7 +610,11 @@ namespace SurveyFileDll.Records
             NorthEast = 0,
             NorthWest = 1,
             SouthEast = 2,
-            SouthWest = 3
+            SouthWest = 3,
+            Left = 4,
+            Right = 5,
+            North = 6,
+            Azimuth = 7
         }
         public bool ComputedGroundScale
         {
@@ -681,7 +691,13 @@ namespace SurveyFileDll.Records
             csdRecordCollection = 0x8000,
             csdDatumRecordCollection = 0x8001,	// csdDatumRecordCollection
             csdDatabase = 0x4000,
-            csdGeneralRecordType = 0xFF00
+            csdGeneralRecordType = 0xFF00,
+            // Kinds named by callers that the values above do not cover; each takes the next free
+            // value of its group.
+            csdThreeParameterDatum = 0x0207,
+            csdMolodenskyBadekasDatum = 0x0208,
+            csdPreviousComputedBD = 0x4001,
+            csdError = 0xFFFF
         }
         #region Site Based Calibration
         /// <summary>

@@ -5,6 +5,7 @@ namespace SurveyFileDll.Records
     /// </summary>
     public enum PrismTypes
     {
+        Unknown = -1,
         Others = 0,
         Trimble360Prism = 1,
         TrimbleMultiTrackTarget = 2,

@@ -24,7 +24,8 @@ namespace SurveyFileDll.Records
         {
             Degree,
             Grad,
-            DecimalDegree
+            DecimalDegree,
+            Mils
         }
 
         public enum DistanceUnit
@@ -44,7 +45,8 @@ namespace SurveyFileDll.Records
         {
             MmHg,
             Hpa,
-            InHg
+            InHg,
+            Bars
         }
 
         /// <summary>
