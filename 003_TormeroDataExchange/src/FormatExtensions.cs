@@ -317,8 +317,10 @@ namespace Tormero.DataExchange
             double degrees;
             // RadiansToDms is read here as packed degrees, where the digits after the separator
             // are two of minutes followed by seconds. The string surgery below depends on that
-            // layout.
-            degrees = angle.RadiansToDms().Value;
+            // layout. The seconds are first rounded to the places shown, so 10°59'59.9999" at
+            // precision 0 carries to 11°00'00" instead of printing 60 seconds.
+            double shownSeconds = Math.Round(angle.Value * 648000.0 / Math.PI, (int)(precision ?? DefaultAnglePrecision));
+            degrees = ((double?)(shownSeconds * Math.PI / 648000.0)).RadiansToDms().Value;
 
 
             // Four fixed fraction digits hold MM and SS; each unit of precision adds one
