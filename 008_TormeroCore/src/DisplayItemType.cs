@@ -261,10 +261,12 @@ namespace Tormero.Core
         Project,
         File,
         ProjectFile,
-        CloudActivityFolder,
-        CloudActivityLinkedFolder,
-        CloudActivityPoint,
-        CloudActivitySurvey,
+        // The feed's rows carry the link types the details screen opens: a folder acted on
+        // (with the event's overlay), a parent folder (without), a file, a survey file.
+        CloudActivityFolder = Directory,
+        CloudActivityLinkedFolder = Project,
+        CloudActivityPoint = File,
+        CloudActivitySurvey = ProjectFile,
         CloudActivityShowProgress,
 
         // Activity-feed event rows with details.

@@ -197,6 +197,12 @@ namespace Evmeria.Tests.Core
             Assert.All(without, t => Assert.False(HasDetails(t)));
             Assert.Equal(19, Enum.GetValues<DisplayItemType>().Count(HasDetails));
 
+            // The feed's folder and file rows are the types the details screen opens as links.
+            Assert.Equal(DisplayItemType.Directory, DisplayItemType.CloudActivityFolder);
+            Assert.Equal(DisplayItemType.Project, DisplayItemType.CloudActivityLinkedFolder);
+            Assert.Equal(DisplayItemType.File, DisplayItemType.CloudActivityPoint);
+            Assert.Equal(DisplayItemType.ProjectFile, DisplayItemType.CloudActivitySurvey);
+
             Assert.True(DisplayItemType.Divider.IsCategory());
             Assert.True(DisplayItemType.HeadingSecondary.IsCategory());
             Assert.False(DisplayItemType.CloudActivityFolderAdded.IsCategory());
