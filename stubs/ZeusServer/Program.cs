@@ -1,6 +1,8 @@
 // Stand-in for the LANTALIA cloud file service that 007_ZeusApi talks to (the real service cannot be
 // had). ASP.NET Core on Kestrel, every call under /lantalia/. Start:
-//   dotnet run --project stubs/ZeusServer -- --urls http://127.0.0.1:5080 --seed stubs/ZeusServer/seed.example.json --files <folder>
+//   dotnet run --project stubs/ZeusServer -- --urls http://127.0.0.1:5080 --seed $PWD/stubs/ZeusServer/seed.example.json --files $PWD/cloudfiles
+// (dotnet run starts in the project folder, so give the paths whole). <files>/<file space ShortName>/ holds the
+// files of each file space, e.g. cloudfiles/sync/ for the example seed.
 using System;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Builder;
