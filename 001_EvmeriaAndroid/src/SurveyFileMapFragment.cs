@@ -11,7 +11,6 @@ using Android.Widget;
 using GallaZo;
 
 using Tormero.Core;
-using GallaZo.Servers;
 
 namespace Evmeria.Android
 {
