@@ -1084,25 +1084,25 @@ namespace Android.App
 				switch (f.State)
 				{
 					case FragmentState.Initializing:
-						f.OnCreate(f.SavedState);
 						f.State = FragmentState.Created;
+						f.OnCreate(f.SavedState);
 						break;
 					case FragmentState.Created:
 						CreateView(f);
+						f.State = FragmentState.ActivityCreated;
 						f.OnActivityCreated(f.SavedState);
 						f.SavedState = null;
-						f.State = FragmentState.ActivityCreated;
 						break;
 					case FragmentState.ActivityCreated:
 						f.State = FragmentState.Stopped;
 						break;
 					case FragmentState.Stopped:
-						f.OnStart();
 						f.State = FragmentState.Started;
+						f.OnStart();
 						break;
 					case FragmentState.Started:
-						f.OnResume();
 						f.State = FragmentState.Resumed;
+						f.OnResume();
 						break;
 				}
 			}
@@ -1111,12 +1111,12 @@ namespace Android.App
 				switch (f.State)
 				{
 					case FragmentState.Resumed:
-						f.OnPause();
 						f.State = FragmentState.Started;
+						f.OnPause();
 						break;
 					case FragmentState.Started:
-						f.OnStop();
 						f.State = FragmentState.Stopped;
+						f.OnStop();
 						break;
 					case FragmentState.Stopped:
 						f.State = FragmentState.ActivityCreated;
@@ -1129,8 +1129,8 @@ namespace Android.App
 						f.State = FragmentState.Created;
 						break;
 					case FragmentState.Created:
-						f.OnDestroy();
 						f.State = FragmentState.Initializing;
+						f.OnDestroy();
 						break;
 				}
 			}

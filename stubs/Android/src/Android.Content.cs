@@ -249,7 +249,7 @@ namespace Android.Content
 						map.Add(new XElement("int", new XAttribute("name", kv.Key), new XAttribute("value", Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
 				}
 				Directory.CreateDirectory(Path.GetDirectoryName(path));
-				new XDocument(new XDeclaration("1.0", "utf-8", "yes"), map).Save(path);
+				File.WriteAllText(path, "<?xml version='1.0' encoding='utf-8' standalone='yes' ?>\n" + map + "\n");
 				return true;
 			}
 		}
