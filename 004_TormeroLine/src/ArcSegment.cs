@@ -352,28 +352,16 @@ namespace Tormero.Line
             Side EndSide = VectorMath.SideOfLine( point, RadiusPoint, Vertex2 );
 
             flip = false;
-            // A point behind either bounding ray, with respect to the turn direction, projects
-            // through the far side of the center, so its scale factor is reversed later.
-            if( CurveDirection.Right == TurnDirection )
-            {
-                // A point exactly on a radius line counts as behind it only when the dot product
-                // is negative and not within the zero-distance tolerance.
-                if( ( BaseSide == Side.Left || ( BaseSide == Side.On && (baseDot < 0 ? true: false) && !Validate.IsZeroDistance(baseDot) ) ) ||
-                    ( EndSide  == Side.Right  || ( EndSide  == Side.On && (endDot < 0 ? true : false) && !Validate.IsZeroDistance(endDot) ) ) )
-                {
-                    flip = true;
-                }
-            
-            }
-            if( TurnDirection == CurveDirection.Left )
-            {
-                if( ( BaseSide == Side.Right || ( BaseSide == Side.On && (baseDot < 0 ? true : false) && !Validate.IsZeroDistance(baseDot) ) ) ||
-                    ( EndSide  == Side.Left  || ( EndSide  == Side.On && (endDot < 0 ? true : false) && !Validate.IsZeroDistance(endDot) ) ) )
-                {
-                    flip = true;
-                }
-
-            }
+            // A point behind a bounding ray, with respect to the turn direction, projects through
+            // the far side of the center, so its scale factor is reversed later. A small arc is
+            // left behind either ray; a large arc leaves uncovered only the gap behind both.
+            // A point exactly on a radius line counts as behind it only when the dot product is
+            // negative and not within the zero-distance tolerance.
+            bool baseOnBehind = BaseSide == Side.On && (baseDot < 0 ? true : false) && !Validate.IsZeroDistance(baseDot);
+            bool endOnBehind = EndSide == Side.On && (endDot < 0 ? true : false) && !Validate.IsZeroDistance(endDot);
+            bool behindBase = ( CurveDirection.Right == TurnDirection ? BaseSide == Side.Left : BaseSide == Side.Right ) || baseOnBehind;
+            bool behindEnd = ( CurveDirection.Right == TurnDirection ? EndSide == Side.Right : EndSide == Side.Left ) || endOnBehind;
+            flip = IsLarge ? ( behindBase && behindEnd ) : ( behindBase || behindEnd );
 
             // A large arc covers more than half the circle, so any direction from the center is
             // accepted and only the flip flag picks which side is used.

@@ -252,9 +252,10 @@ namespace Tormero.Line
                 // A single straight segment encloses nothing, so no area is reported.
                 if (this._HorizontalSegments.Count == 1 && this._HorizontalSegments[0] is LineSegment)
                     return null;
-                // This applies the shoelace formula over the chords. Each arc or spiral then adds
-                // its circular segment area, which is negated for left turns, so that the bulge is
-                // added or removed to match the turn.
+                // This applies the shoelace formula over the chords, positive for a
+                // counter-clockwise loop. Each arc or spiral then adds its circular segment area,
+                // which is negated for right (clockwise) turns, so that the bulge is added or
+                // removed to match the turn.
                 double? total = 0;
                 foreach(var segment in this.HorizontalSegments)
                 {
@@ -267,7 +268,7 @@ namespace Tormero.Line
                     if (segment is ArcSegment)
                     {
                         circSegmentArea = ((segment as ArcSegment).SegmentArea).Abs();
-                        if ((segment as ArcSegment).TurnDirection == CurveDirection.Left)
+                        if ((segment as ArcSegment).TurnDirection == CurveDirection.Right)
                         {
                             circSegmentArea = -circSegmentArea;
                         }
@@ -275,7 +276,7 @@ namespace Tormero.Line
                     else if (segment is SpiralSegment)
                     {
                         circSegmentArea = ((segment as SpiralSegment).SegmentArea).Abs();
-                        if ((segment as SpiralSegment).TurnDirection == CurveDirection.Left)
+                        if ((segment as SpiralSegment).TurnDirection == CurveDirection.Right)
                         {
                             circSegmentArea = -circSegmentArea;
                         }
@@ -630,12 +631,12 @@ namespace Tormero.Line
                 lastSegment = firstSegment;
 
             var firstNormals = new UnitNormals();
-            // The first normal is rotated a quarter turn so it runs along the alignment's start
-            // direction rather than across it. The ray from the start location along it is then
-            // intersected with a line through the point.
+            // The first normal (to the left) is rotated a quarter turn so it runs back from the
+            // alignment's start rather than across it. The ray from the start location along it is
+            // then intersected with a line through the point.
             var firstLocation = this.Interpolate(firstSegment.StartStation, out firstNormals);
-            double? tempNormal = -firstNormals.X;
-            firstNormals.X = firstNormals.Y;
+            double? tempNormal = firstNormals.X;
+            firstNormals.X = -firstNormals.Y;
             firstNormals.Y = tempNormal;
 
             var lastNormals = new UnitNormals();
@@ -643,8 +644,8 @@ namespace Tormero.Line
 
             // The last normal is rotated the opposite way, so the ray from the end location points
             // forward past the end of the alignment.
-            tempNormal = lastNormals.X;
-            lastNormals.X = -lastNormals.Y;
+            tempNormal = -lastNormals.X;
+            lastNormals.X = lastNormals.Y;
             lastNormals.Y = tempNormal;
 
             double? firstRatio = null, lastRatio = null;
@@ -687,7 +688,7 @@ namespace Tormero.Line
 
                 projection = parallelR1;
                 offset = distanceS1R1;
-                if (VectorMath.SideOfLine(point, projection, firstLocation) == Side.Left)
+                if (VectorMath.SideOfLine(point, projection, firstLocation) == Side.Right)
                     offset = -offset;
 
                 if (firstSegment.Vertex1.LocationValidVertical() && firstSegment.Vertex2.LocationValidVertical())
@@ -727,7 +728,7 @@ namespace Tormero.Line
 
                 projection = parallelR2;
                 offset = distanceS2R2;
-                if (VectorMath.SideOfLine(point, lastLocation, projection) == Side.Left)
+                if (VectorMath.SideOfLine(point, lastLocation, projection) == Side.Right)
                 {
                     offset = -offset;
                 }

@@ -233,7 +233,7 @@ namespace Tormero.Line
                 if (dx == 0.0)
                     return norms;
 
-                norms.Y = dx > 0.0 ? -1.0 : 1.0;
+                norms.Y = dx > 0.0 ? 1.0 : -1.0;
                 norms.X = 0.0;
 
                 return norms;

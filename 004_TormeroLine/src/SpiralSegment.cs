@@ -438,14 +438,14 @@ namespace Tormero.Line
                                      DefinedLength, grade, COGO_Tiny, spiralDist, deltaZero, xZero, yZero,
                                      out location, out double? tangentAtPoint, SpiralType );
 
-            // Direction returned as the unit normal. Using the absolute tangent with a sign flip
-            // sets the side on which offsets are applied.
-            double? normalAngle = -1.0 * SurveyMath.Abs( tangentAtPoint );
-            double? cosAngle = SurveyMath.Cos( normalAngle );
-            double? sinAngle = SurveyMath.Sin( normalAngle );
+            // The unit normal to the left of travel, the side on which positive offsets are
+            // applied. The deflection added to the start tangent turns like an azimuth (positive
+            // for right hands), so the tangent azimuth here is Azimuth plus that deflection, and
+            // its left normal is (-cos, sin) with X east and Y north.
+            double? tangentAzimuth = Azimuth + ( tangentAtPoint - ( Math.PI / 2.0 - Azimuth ) );
 
-            ux = cosAngle ?? 0.0;
-            uy = sinAngle ?? 0.0;
+            ux = -SurveyMath.Cos( tangentAzimuth ) ?? 0.0;
+            uy = SurveyMath.Sin( tangentAzimuth ) ?? 0.0;
 
             return true;
         }
@@ -535,8 +535,8 @@ namespace Tormero.Line
                     }
                     else
                     {
-                        double? dAzimuth1 = SurveyMath.RobustAtan2( prevUx, -prevUy );
-                        double? dAzimuth2 = SurveyMath.RobustAtan2( ux, -uy );
+                        double? dAzimuth1 = SurveyMath.RobustAtan2( prevUy, -prevUx );
+                        double? dAzimuth2 = SurveyMath.RobustAtan2( uy, -ux );
 
                         if ( dAzimuth1 == null || dAzimuth2 == null )
                         {
@@ -650,8 +650,8 @@ namespace Tormero.Line
                             Interpolate( lowStation, out ILocation location1, out double ux1, out double uy1 );
                             Interpolate( lowStation + increment, out ILocation location2, out double ux2, out double uy2 );
 
-                            double? dAzimuth1 = SurveyMath.RobustAtan2( ux1, -uy1 );
-                            double? dAzimuth2 = SurveyMath.RobustAtan2( ux2, -uy2 );
+                            double? dAzimuth1 = SurveyMath.RobustAtan2( uy1, -ux1 );
+                            double? dAzimuth2 = SurveyMath.RobustAtan2( uy2, -ux2 );
 
                             if ( dAzimuth1 == null || dAzimuth2 == null )
                             {
@@ -736,7 +736,7 @@ namespace Tormero.Line
                     return normals;
                 }
 
-                normals.Y = dx > 0.0 ? -1.0 : 1.0;
+                normals.Y = dx > 0.0 ? 1.0 : -1.0;
                 normals.X = 0.0;
 
                 return normals;
@@ -790,8 +790,8 @@ namespace Tormero.Line
             newEnd.X = newEnd.X + endNormal.X;
             newEnd.Y = newEnd.Y + endNormal.Y;
 
-            double? az1 = SurveyMath.RobustAtan2( startNormal.Y, startNormal.X );
-            double? az2 = SurveyMath.RobustAtan2( endNormal.Y, endNormal.X );
+            double? az1 = SurveyMath.RobustAtan2( startNormal.X, startNormal.Y );
+            double? az2 = SurveyMath.RobustAtan2( endNormal.X, endNormal.Y );
 
             if ( az1 == null || az2 == null )
             {
@@ -2205,9 +2205,10 @@ namespace Tormero.Line
             temp.Traverse( Math.PI / 2.0 - startAzimuth.Value, along.Value, 0.0 );
             temp.Z = null;
 
-            // Across is always laid off at azimuth + 90°. For left hands, across arrives already
-            // negative, which puts the point on the other side.
-            double? perpendicularAzimuth = SurveyMath.Mod2Pi( startAzimuth + Math.PI / 2.0 );
+            // Across is always laid off at azimuth + 90°, to the right of travel; startAzimuth is
+            // the math angle here, so that is startAzimuth - 90°. For left hands, across arrives
+            // already negative, which puts the point on the other side.
+            double? perpendicularAzimuth = SurveyMath.Mod2Pi( startAzimuth - Math.PI / 2.0 );
 
             // Then perpendicular to it
             ILocation point = new Location( temp );
