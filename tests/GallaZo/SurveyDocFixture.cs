@@ -36,7 +36,7 @@ namespace Evmeria.Tests.GallaZo
         /// <summary>
         /// A job with units, a projection, two layers (one hidden), key-in and observed points, a
         /// station setup with an observation, GNSS base and observation, a polyline (a line and a
-        /// clockwise quarter arc), an alignment, notes and a deleted point.
+        /// clockwise quarter arc), an alignment, notes, a point code and a deleted point.
         /// </summary>
         public static SurveyDocFixture Job()
         {
@@ -55,6 +55,7 @@ namespace Evmeria.Tests.GallaZo
             var antenna = f.Add(new GnssAntenna { Measured = 1.8, IniType = "R10", SerialNumber = "" });
             var gnssBase = f.Add(new GnssBase { BasePointID = cp1.RecordId, BaseAntennaID = antenna.RecordId, Corrections = "RTCM3", IpAddress = "", NtripMountpoint = "" });
             var g1 = f.Point("G1", "gnss shot", 1200, 2100, 52, control);
+            f.Add(new Feature { MetadataID = g1.RecordId, FxlName = "", UserCodeName = "TREE", AutolineCode = "L1" });
             f.Add(new GnssObservation { GnssBaseID = gnssBase.RecordId, RoverAntennaID = antenna.RecordId, MetadataID = g1.RecordId, BaselineX = 1, BaselineY = 2, BaselineZ = 3, SurveyMethod = GnssSurveyMethods.Fix });
             var polyline = new Polyline { Description = "fence", StartPointID = cp1.RecordId, StartStation = 0 };
             polyline.Segments.Add(new Polyline.Segment { Flags = Polyline.Segment.SegmentFlags.TypeLine, PointID = cp2.RecordId });

@@ -67,7 +67,7 @@ namespace Evmeria.Tests.GallaZo
         }
 
         [Fact]
-        public async Task SearchPointsByTextVisibleOnlyOrAllAndByRegion()
+        public async Task SearchPointsByNameDescriptionCodeVisibleOnlyOrAllAndByRegion()
         {
             var manager = new DocumentManager();
             await SurveyDocFixture.Job().OpenAsync(manager);
@@ -80,6 +80,8 @@ namespace Evmeria.Tests.GallaZo
             Assert.Empty(Found());
             await manager.SearchPointsAsync("STAKE", () => { }, CancellationToken.None, false);
             Assert.Equal(new[] { "H1" }, Found());
+            await manager.SearchPointsAsync("tree l1", () => { }, CancellationToken.None, true);
+            Assert.Equal(new[] { "G1" }, Found());
 
             // The region covers CP1 and P100 only (X east, Y north).
             await manager.SearchPointsAsync(new Extents { Top = 1060, Left = 1990, Bottom = 990, Right = 2060 }, () => { }, CancellationToken.None, true);
