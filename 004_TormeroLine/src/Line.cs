@@ -911,7 +911,9 @@ namespace Tormero.Line
                     if (horiznotalSegments.MoveNext() == false)
                         yield break;
                 }                
-                while(verticalSegments.Current.ContainsStation(currentStation) == false)
+                // A line without a profile, or one whose profile has run out, has no current
+                // vertical segment; its stations are given no elevation.
+                while(verticalSegments.Current != null && verticalSegments.Current.ContainsStation(currentStation) == false)
                 {
                     // When walking backward, a vertical segment that does not reach the current
                     // horizontal segment's end stops the search. That station is then given no
@@ -927,7 +929,7 @@ namespace Tormero.Line
                         break;
                 }
                 ILocation result = horiznotalSegments.Current.Interpolate(currentStation);
-                if (anyVerticals)
+                if (anyVerticals && verticalSegments.Current != null)
                 {
                     double? elevation, grade;
                     verticalSegments.Current.ElevationAndGradeAtStation(currentStation, out elevation, out grade);

@@ -68,6 +68,14 @@ namespace Evmeria.Tests.Line
             Assert.Equal(9, stations.Count);
             Assert.All(stations, s => Assert.True(s.Z.HasValue));
             Assert.Equal(101, stations[1].Z.Value, 9);
+
+            var plan = new TLine();
+            plan.AddSegment(new LineSegment(At(0, 0), At(0, 100)));
+            plan.Restation();
+            Assert.Equal(new double?[] { 0, 25, 50, 75, 100 }, plan.StationLocations(0, 25).Select(l => l.Y));
+            plan.AddSegment(new GradeSegment(At(0, 0, 1), At(0, 50, 2)));
+            plan.Restation();
+            Assert.Equal(new double?[] { 1, 1.5, 2, null, null }, plan.StationLocations(0, 25).Select(l => l.Z));
         }
 
         [Fact]
