@@ -30,14 +30,14 @@ namespace Evmeria.Tests.GallaZo
             var manager = AppCore.Instance.DocManager;
             var doc = await SurveyDocFixture.Job().OpenAsync(manager);
 
-            // The world covers the visible points and the lines: the alignment starts at (0, 0) and
-            // the polyline's arc counts with its whole circle (centre (2100, 1100), radius 100).
+            // The world covers the visible points and the lines: the alignment starts at (0, 0), and
+            // each arc counts with its whole circle (radius 100 about (2100, 1100) and (-100, 250)).
             var world = manager.GetVisibleWorldExtents();
-            Assert.Equal((1200.0, 0.0, 0.0, 2200.0), (world.Top.Value, world.Left.Value, world.Bottom.Value, world.Right.Value));
+            Assert.Equal((1200.0, -200.0, 0.0, 2200.0), (world.Top.Value, world.Left.Value, world.Bottom.Value, world.Right.Value));
 
             var map = new Map();
             var initial = map.GetInitialZoomExtents();
-            Assert.Equal((1260.0, -110.0, -60.0, 2310.0), (initial.Top.Value, initial.Left.Value, initial.Bottom.Value, initial.Right.Value));
+            Assert.Equal((1260.0, -320.0, -60.0, 2320.0), (initial.Top.Value, initial.Left.Value, initial.Bottom.Value, initial.Right.Value));
 
             map.ZoomExtents();
             var view = map.MapTransformer.WorldViewPort;

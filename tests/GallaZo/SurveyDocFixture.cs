@@ -36,7 +36,7 @@ namespace Evmeria.Tests.GallaZo
         /// <summary>
         /// A job with units, a projection, two layers (one hidden), key-in and observed points, a
         /// station setup with an observation, GNSS base and observation, a polyline (a line and a
-        /// clockwise quarter arc), an alignment, notes, a point code and a deleted point.
+        /// clockwise quarter arc), an alignment (a line and a quarter arc curving left), notes, a point code and a deleted point.
         /// </summary>
         public static SurveyDocFixture Job()
         {
@@ -63,6 +63,7 @@ namespace Evmeria.Tests.GallaZo
             f.Add(polyline);
             var alignment = new Alignment { Description = "road", StartNorthing = 0, StartEasting = 0, StartElevation = 0, StartStation = 0 };
             alignment.Segments.Add(new Alignment.Segment { Flags = Alignment.Segment.SegmentFlags.TypeLine, Northing = 250, Easting = 0, Elevation = 0 });
+            alignment.Segments.Add(new Alignment.Segment { Flags = Alignment.Segment.SegmentFlags.TypeArc | Alignment.Segment.SegmentFlags.OptionCurveLeft, Northing = 350, Easting = -100, Elevation = 0, ParamA = -100, ParamB = 250 });
             f.Add(alignment);
             f.Add(new Note { NoteType = Note.NoteTypes.User, NoteText = "checked twice", LinkedRecord = keyin.RecordId });
             f.Add(new Note { NoteType = Note.NoteTypes.User, NoteText = "job note" });

@@ -24,11 +24,11 @@ namespace Evmeria.Tests.GallaZo
             Assert.Equal(new[] { ("Control", true), ("Hidden", false) }, doc.LayersList.Select(l => (l.Name, l.Visible)));
 
             // The polyline runs 100 north, then a clockwise quarter arc of radius 100; the
-            // alignment is one 250 tangent.
-            var lengths = manager.GetListOfVisibleLines().Select(l => l.HorizontalLength.Value).OrderBy(x => x).ToList();
+            // alignment runs 250 north, then a quarter arc of radius 100 curving left.
+            var lengths = manager.GetListOfVisibleLines().Select(l => l.HorizontalLength.Value).ToList();
             Assert.Equal(2, lengths.Count);
-            Assert.Equal(250, lengths[0], 6);
-            Assert.Equal(100 + Math.PI * 50, lengths[1], 6);
+            Assert.Equal(100 + Math.PI * 50, lengths[0], 6);
+            Assert.Equal(250 + Math.PI * 50, lengths[1], 6);
 
             Assert.Equal(new[] { DisplayItemType.Settings, DisplayItemType.Projection, DisplayItemType.GPSPOINT, DisplayItemType.StationSetup,
                 DisplayItemType.OpticalObservation, DisplayItemType.GnssAntenna, DisplayItemType.GnssBase, DisplayItemType.Observation,
