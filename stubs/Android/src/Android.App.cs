@@ -950,6 +950,8 @@ namespace Android.App
 		public abstract int BackStackEntryCount { get; }
 		public abstract bool PopBackStackImmediate(string name, [Android.Runtime.GeneratedEnum] PopBackStackFlags flags);
 		public abstract bool ExecutePendingTransactions();
+		/// <summary>The fragments now added (not a platform member: the host shows them).</summary>
+		public abstract IReadOnlyList<Fragment> Fragments { get; }
 	}
 
 	sealed class FragmentManagerImpl : FragmentManager
@@ -978,6 +980,8 @@ namespace Android.App
 
 		// No transaction is put on the back stack here (the app never asks for it), so it stays empty.
 		public override int BackStackEntryCount => 0;
+
+		public override IReadOnlyList<Fragment> Fragments => active.Where(f => f.Added).ToList();
 
 		public override bool PopBackStackImmediate(string name, PopBackStackFlags flags)
 		{
