@@ -162,9 +162,10 @@ namespace Evmeria.Android
 		/// </summary>
 		public override void OnDestroy()
 		{
-            // The notification is cancelled and AppCore is released before the static instance is
-            // cleared. After this, Instance returns null.
+            // The notification is cancelled, the polling timer stopped and AppCore released before the
+            // static instance is cleared. After this, Instance returns null.
             Shutdown();
+            StopCloudActivityTimer();
             AppCore.Instance.DeregisterPlatformCore();
             AppCore.CleanUpInstance();
 			sAppServiceInstance = null;

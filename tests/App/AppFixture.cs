@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using AndroidHost;
+using Evmeria.Tests.GallaZo;
+using Evmeria.Tests.Zeus;
+using Xunit;
+
+namespace Evmeria.Tests.App
+{
+    /// <summary>
+    /// The service stand-in on a loopback port (tests/Zeus) whose "sync" file space holds a survey file
+    /// built with 006's Save (jobs/site.survey) and photo.jpg; each test starts the app on a fresh device.
+    /// </summary>
+    public sealed class AppFixture : IDisposable
+    {
+        public readonly ZeusServerFixture Server = new ZeusServerFixture();
+
+        public AppFixture()
+        {
+            File.WriteAllBytes(Path.Combine(Server.Folder, "jobs", "site.survey"), SurveyDocFixture.Job().Save());
+            File.SetLastWriteTimeUtc(Path.Combine(Server.Folder, "jobs", "site.survey"), Server.Start.AddHours(1));
+        }
+
+        public void Dispose() { Server.Dispose(); }
+    }
+
+    /// <summary>Starts the app through the host on a device with its own storage; stops it after the test.</summary>
+    [Collection("AppCore")]
+    public abstract class AppTest : IClassFixture<AppFixture>, IDisposable
+    {
+        protected readonly AppFixture Fixture;
+        protected readonly string Data = Directory.CreateTempSubdirectory("device").FullName;
+        protected Device Device;
+
+        protected AppTest(AppFixture fixture) { Fixture = fixture; }
+
+        /// <summary>Starts the app and waits for the login screen, or for the feed when it logs in.</summary>
+        protected string Start(bool logIn = true)
+        {
+            Device = Device.Start(Fixture.Server.Url, Data);
+            string screen = Device.Until("MainLoginFragment");
+            if (!logIn)
+                return screen;
+            Run("type edit_organization demo");
+            Run("type edit_user sam");
+            Run("type edit_password survey123");
+            return Run("tap login_button", "MainCloudActivityFragment");
+        }
+
+        /// <summary>Restarts the device: the app is closed and launched again on the same storage.</summary>
+        protected void Restart()
+        {
+            Device.Stop();
+            Device = Device.Start(Fixture.Server.Url, Data);
+        }
+
+        /// <summary>Does a command; with <paramref name="until"/>, waits for the screen to show that text.</summary>
+        protected string Run(string command, string until = null) => Device.Run(command, until);
+
+        public void Dispose()
+        {
+            Device?.Stop();
+            Directory.Delete(Data, true);
+        }
+    }
+}
