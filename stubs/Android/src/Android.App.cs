@@ -326,6 +326,7 @@ namespace Android.App
 			var info = top == null ? null : SearchManagerInstance.GetSearchableInfo(top.ComponentName);
 			if (info == null)
 				return false;
+			top.SearchRequested = false;
 			SubmitSearch(info, query);
 			return true;
 		}

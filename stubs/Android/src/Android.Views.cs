@@ -542,7 +542,19 @@ namespace Android.Views
 			}
 		}
 
+		static readonly Dictionary<string, Type> viewTypes = new Dictionary<string, Type>();
+
 		internal static Type FindViewType(string name)
+		{
+			lock (viewTypes)
+			{
+				if (!viewTypes.TryGetValue(name, out var type))
+					viewTypes[name] = type = LookUpViewType(name);
+				return type;
+			}
+		}
+
+		static Type LookUpViewType(string name)
 		{
 			var own = typeof(View).Assembly;
 			if (!name.Contains('.'))
@@ -550,7 +562,7 @@ namespace Android.Views
 			if (name.StartsWith("android."))
 			{
 				string simple = name.Substring(name.LastIndexOf('.') + 1);
-				return FindViewType(simple);
+				return LookUpViewType(simple);
 			}
 			var assemblies = new List<Assembly>();
 			if (Application.AppAssembly != null)
