@@ -205,11 +205,16 @@ namespace Evmeria.Android
 		/// <param name = "handler">Handler.</param>
 		public void RegisterHandler(Handler handler)
 		{
-			// don't add handlers that are already in our list
-			if( HandlerList.Find( item => item == handler) != null)
-				return;
+			// Handlers are added and removed on the UI thread while messages are sent from worker
+			// threads and timers, so every use of the list holds its lock.
+			lock(HandlerList)
+			{
+				// don't add handlers that are already in our list
+				if( HandlerList.Find( item => item == handler) != null)
+					return;
 
-			HandlerList.Add(handler);
+				HandlerList.Add(handler);
+			}
 		}
 
 		/// <summary>
@@ -218,6 +223,7 @@ namespace Evmeria.Android
 		/// <param name = "handler">Handler.</param>
 		public void DeregisterHandler(Handler handler)
 		{
+			lock(HandlerList)
 			if( HandlerList.Find( item => item == handler) != null)
 				HandlerList.Remove(handler);
 		}
@@ -229,6 +235,7 @@ namespace Evmeria.Android
 		{
 			bool cleanupNullHandlers = false;
 			// Notify all of our handlers
+			lock(HandlerList)
 			foreach(Handler handler in HandlerList)
 			{
 				// Null entries are only noted inside the loop and removed afterwards, because
@@ -240,6 +247,7 @@ namespace Evmeria.Android
 			}
 
 			// Clean up handlers with a null reference
+			lock(HandlerList)
 			if(cleanupNullHandlers)
 				HandlerList.RemoveAll( item => (item == null) );
 		}
@@ -251,6 +259,7 @@ namespace Evmeria.Android
 		{
 			bool cleanupNullHandlers = false;
 			// Notify all of our handlers
+			lock(HandlerList)
 			foreach( Handler handler in HandlerList)
 			{
 				if(handler != null)
@@ -260,6 +269,7 @@ namespace Evmeria.Android
 			}
 
 			// Clean up handlers with a null reference
+			lock(HandlerList)
 			if(cleanupNullHandlers)
 				HandlerList.RemoveAll( item => (item == null) );
 		}
@@ -271,6 +281,7 @@ namespace Evmeria.Android
 		{
 			bool cleanupNullHandlers = false;
 			// Notify all of our handlers
+			lock(HandlerList)
 			foreach(Handler handler in HandlerList)
 			{
 				if(handler != null)
@@ -285,6 +296,7 @@ namespace Evmeria.Android
 			}
 
 			// Clean up handlers with a null reference
+			lock(HandlerList)
 			if(cleanupNullHandlers)
 				HandlerList.RemoveAll( item => (item == null) );
 		}
