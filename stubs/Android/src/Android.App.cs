@@ -225,6 +225,26 @@ namespace Android.App
 			}
 		}
 
+		System.Xml.Linq.XElement manifest;
+
+		/// <summary>The app's manifest (Properties/AndroidManifest.xml beside the resources folder), or null.</summary>
+		internal System.Xml.Linq.XElement Manifest
+		{
+			get
+			{
+				if (manifest == null && ResourceDirectory != null)
+				{
+					string file = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(ResourceDirectory)), "Properties", "AndroidManifest.xml");
+					if (File.Exists(file))
+						manifest = System.Xml.Linq.XDocument.Load(file).Root;
+				}
+				return manifest;
+			}
+		}
+
+		/// <summary>The app's label from its manifest (what an activity without a label of its own shows).</summary>
+		internal string Label => Manifest?.Element("application")?.Attribute(Android.Content.Res.ResourceTable.AndroidNs + "label")?.Value;
+
 		/// <summary>"port" or "land".</summary>
 		public string Orientation => Metrics.WidthPixels > Metrics.HeightPixels ? "land" : "port";
 
@@ -587,7 +607,7 @@ namespace Android.App
 			fragments = new FragmentManagerImpl(this);
 			actionBar = new ActionBar(this);
 			var label = GetType().GetCustomAttribute<ActivityAttribute>()?.Label;
-			actionBar.Title = label == null ? GetType().Name : Resources.Table.ResolveText(label);
+			actionBar.Title = Resources.Table.ResolveText(label ?? Application.Current.Label ?? GetType().Name);
 		}
 
 		// ---- lifecycle, driven by Application ----
@@ -1530,13 +1550,11 @@ namespace Android.App
 		public virtual SearchableInfo GetSearchableInfo(ComponentName componentName)
 		{
 			var table = Application.Current.Resources.Table;
-			if (componentName?.Type == null || table.Directory == null)
-				return null;
-			string manifest = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(table.Directory)), "Properties", "AndroidManifest.xml");
-			if (!File.Exists(manifest))
+			var manifest = Application.Current.Manifest;
+			if (componentName?.Type == null || manifest == null)
 				return null;
 			var android = Android.Content.Res.ResourceTable.AndroidNs;
-			var activity = System.Xml.Linq.XDocument.Load(manifest).Descendants("activity")
+			var activity = manifest.Descendants("activity")
 				.FirstOrDefault(e => (string)e.Attribute(android + "name") == componentName.ClassName);
 			var meta = activity?.Elements("meta-data").FirstOrDefault(e => (string)e.Attribute(android + "name") == "android.app.searchable");
 			int xml = table.ResolveReference((string)meta?.Attribute(android + "resource"));
