@@ -1093,11 +1093,14 @@ namespace Android.App
 		}
 
 		// ---- states ----
+		/// <summary>Moves every fragment to the activity's new state, then runs the transactions their
+		/// callbacks committed meanwhile, as the platform's fragment manager does.</summary>
 		internal void DispatchState(FragmentState newState)
 		{
 			state = newState;
 			foreach (var f in active.ToList())
 				MoveToState(f, newState);
+			ExecutePendingTransactions();
 		}
 
 		void MoveToState(Fragment f, FragmentState target)

@@ -647,13 +647,6 @@ namespace Android.Content.Res
 			return name.StartsWith("android:") ? name.Substring(8) : name;
 		}
 
-		public string GetResourceTypeName(int id)
-		{
-			NameOf(id, null);
-			Table.TryGetName(id, out var kind, out _);
-			return kind;
-		}
-
 		/// <summary>The XML file of a layout, menu or xml resource, chosen for the current orientation.</summary>
 		internal XElement GetXml(int id, string kind, string folder)
 		{

@@ -37,10 +37,49 @@ namespace Android.OS
 
 		public bool IsCurrentThread => Thread == System.Threading.Thread.CurrentThread;
 
+		/// <summary>
+		/// The UI thread's synchronization context, as the platform's runtime installs it: an await begun on
+		/// the UI thread continues there, queued on the looper.
+		/// </summary>
+		sealed class LooperSynchronizationContext : SynchronizationContext
+		{
+			readonly Looper looper;
+
+			public LooperSynchronizationContext(Looper looper) { this.looper = looper; }
+
+			public override void Post(SendOrPostCallback d, object state)
+			{
+				looper.Enqueue(() => d(state), 0, null);
+			}
+
+			public override void Send(SendOrPostCallback d, object state)
+			{
+				if (looper.IsCurrentThread)
+				{
+					d(state);
+					return;
+				}
+				using (var done = new ManualResetEventSlim())
+				{
+					looper.Enqueue(() => { try { d(state); } finally { done.Set(); } }, 0, null);
+					done.Wait();
+				}
+			}
+
+			public override SynchronizationContext CreateCopy() { return this; }
+		}
+
 		/// <summary>Makes the calling thread the UI thread.</summary>
 		public static void PrepareMainLooper()
 		{
-			main.Thread = System.Threading.Thread.CurrentThread;
+			main.BindToCurrentThread();
+		}
+
+		void BindToCurrentThread()
+		{
+			Thread = System.Threading.Thread.CurrentThread;
+			if (!(SynchronizationContext.Current is LooperSynchronizationContext))
+				SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext(this));
 		}
 
 		internal static long Now => Environment.TickCount64;
@@ -92,7 +131,7 @@ namespace Android.OS
 		/// <summary>Runs messages on the calling thread until <see cref="Quit"/> is called.</summary>
 		public void Loop()
 		{
-			Thread = System.Threading.Thread.CurrentThread;
+			BindToCurrentThread();
 			Entry e;
 			while ((e = Next(-1)) != null)
 				e.Action();
@@ -104,7 +143,7 @@ namespace Android.OS
 		/// </summary>
 		public int RunPending(int waitMillis = 0)
 		{
-			Thread = System.Threading.Thread.CurrentThread;
+			BindToCurrentThread();
 			int count = 0;
 			Entry e = Next(waitMillis);
 			while (e != null)
@@ -247,10 +286,8 @@ namespace Android.OS
 		}
 
 		public bool ContainsKey(string key) { return Map.ContainsKey(key); }
-		public int Size() { return Map.Count; }
 		public ICollection<string> KeySet() { return Map.Keys; }
 		public object Get(string key) { return Map.TryGetValue(key, out var v) ? v : null; }
-		public void Remove(string key) { Map.Remove(key); }
 
 		public string GetString(string key) { return Get<string>(key, null); }
 		public string GetString(string key, string defaultValue) { return Get<string>(key, null) ?? defaultValue; }
