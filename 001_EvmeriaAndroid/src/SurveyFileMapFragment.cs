@@ -131,7 +131,9 @@ namespace Evmeria.Android
                 SurveyMap.PointSearchListener = Activity as SurveyFileMapView.IPointSearchByRegionListener;
             }
 
-            GoogleMap = FragmentManager.FindFragmentByTag<SurveyFileGoogleMapFragment>(GoogleMapFragmentTag);
+            // A map fragment added in OnStart is not found until its transaction has run, so the
+            // one OnStart created is kept then.
+            GoogleMap = FragmentManager.FindFragmentByTag<SurveyFileGoogleMapFragment>(GoogleMapFragmentTag) ?? GoogleMap;
             // -1 is the "no type saved" marker from OnCreate, so the shared map type is only
             // overwritten when a real type was saved.
             if(GoogleMap != null && -1 != GoogleMapType)
