@@ -367,8 +367,15 @@ namespace Evmeria.Android
 				switch(EventData.Event.Type)
 				{
 				case DisplayItemType.CloudLink: return (Resource.Drawable.Cloud);
-				case DisplayItemType.CloudNew: return (Resource.Drawable.NewCloudActivity);
-				case DisplayItemType.CloudDeleted: return (Resource.Drawable.DeletedCloudActivity);
+				case DisplayItemType.CloudNew:
+				case DisplayItemType.CloudActivityFolderAdded:
+				case DisplayItemType.CloudActivityFolderUndeleted:
+				case DisplayItemType.CloudActivityFolderCopied: return (Resource.Drawable.NewCloudActivity);
+				case DisplayItemType.CloudDeleted:
+				case DisplayItemType.CloudActivityFolderDeleted: return (Resource.Drawable.DeletedCloudActivity);
+				case DisplayItemType.CloudActivityFolderChanged:
+				case DisplayItemType.CloudActivityFolderRenamed:
+				case DisplayItemType.CloudActivityFolderMoved: return (Resource.Drawable.NewCloudEdit);
 				case DisplayItemType.CloudMissing: return (Resource.Drawable.MissingCloudActivity);
 				case DisplayItemType.CloudEditNew: return (Resource.Drawable.NewCloudEdit);
 				case DisplayItemType.CloudEditOld: return (Resource.Drawable.OldCloudEdit);

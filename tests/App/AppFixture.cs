@@ -9,7 +9,8 @@ namespace Evmeria.Tests.App
 {
     /// <summary>
     /// The service stand-in on a loopback port (tests/Zeus) whose "sync" file space holds a survey file
-    /// built with 006's Save (jobs/site.survey) and photo.jpg; each test starts the app on a fresh device.
+    /// built with 006's Save (jobs/site.survey), photo.jpg and log/day1..60.txt; each test starts the app
+    /// on a fresh device.
     /// </summary>
     public sealed class AppFixture : IDisposable
     {
@@ -19,6 +20,15 @@ namespace Evmeria.Tests.App
         {
             File.WriteAllBytes(Path.Combine(Server.Folder, "jobs", "site.survey"), SurveyDocFixture.Job().Save());
             File.SetLastWriteTimeUtc(Path.Combine(Server.Folder, "jobs", "site.survey"), Server.Start.AddHours(1));
+            // Sixty older files, one a day, so the feed has more than its first page of 50.
+            Directory.CreateDirectory(Path.Combine(Server.Folder, "log"));
+            for (int day = 1; day <= 60; day++)
+            {
+                string log = Path.Combine(Server.Folder, "log", "day" + day + ".txt");
+                File.WriteAllText(log, "log " + day);
+                File.SetLastWriteTimeUtc(log, Server.Start.AddDays(-day));
+            }
+            Directory.SetLastWriteTimeUtc(Path.Combine(Server.Folder, "log"), Server.Start.AddDays(-1));
         }
 
         public void Dispose() { Server.Dispose(); }
@@ -56,6 +66,14 @@ namespace Evmeria.Tests.App
 
         /// <summary>Does a command; with <paramref name="until"/>, waits for the screen to show that text.</summary>
         protected string Run(string command, string until = null) => Device.Run(command, until);
+
+        /// <summary>The position of the first list row on the screen showing <paramref name="text"/>.</summary>
+        protected static int Row(string screen, string text)
+        {
+            var match = System.Text.RegularExpressions.Regex.Match(screen, @"\[(\d+)\] [^\n]*" + System.Text.RegularExpressions.Regex.Escape(text));
+            Assert.True(match.Success, "no row shows " + text + " in\n" + screen);
+            return int.Parse(match.Groups[1].Value);
+        }
 
         public void Dispose()
         {
