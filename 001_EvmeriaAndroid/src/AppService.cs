@@ -365,7 +365,7 @@ namespace Evmeria.Android
 			// create our base path for the current folder
 			string basePath = Path.Combine(PathToDeviceFiles, fixedPath);
 			// Make sure we have exactly 1 trailing slash
-			basePath = basePath.Trim(FileDetails.Slash) + "/";
+			basePath = basePath.TrimEnd(FileDetails.Slash) + "/";
 
 			// A missing folder gives an empty list, not an exception.
 			if(!Directory.Exists(basePath))
