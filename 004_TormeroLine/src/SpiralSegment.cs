@@ -544,7 +544,8 @@ namespace Tormero.Line
                         }
 
                         // The two end tangents meet at a point that bounds the curve between the
-                        // samples. A crossing of both legs brackets a hit.
+                        // samples. A line crossing one leg (and so the chord) or both legs enters
+                        // that triangle and may cut the curve.
                         ILocation tangentsCross = VectorMath.LineXLine( prevLocation, dAzimuth1.Value, location,
                                                                         dAzimuth2.Value );
 
@@ -558,7 +559,7 @@ namespace Tormero.Line
                             IList<ILocation> firstHits = firstLeg.Intersect( locPoint, dAzimuth );
                             IList<ILocation> secondHits = secondLeg.Intersect( locPoint, dAzimuth );
 
-                            if ( firstHits != null && firstHits.Count > 0 && secondHits != null && secondHits.Count > 0 )
+                            if ( firstHits != null && firstHits.Count > 0 || secondHits != null && secondHits.Count > 0 )
                             {
                                 ListOfIntervals.Add( station - dIncrement );
                             }
@@ -585,9 +586,9 @@ namespace Tormero.Line
         }
 
         /// <summary>
-        /// Narrows the intervals by re-sampling tenfold each pass until the step is about zero
-        /// distance. At most two separate crossings are followed; the second interval is set aside
-        /// and handled after the first.
+        /// Narrows the intervals by re-sampling tenfold each pass until the step is under 0.01, then
+        /// takes the crossing with the chord. At most two separate crossings are followed; the
+        /// second interval is set aside and handled after the first.
         /// </summary>
         public IList<ILocation> Intersect( ILocation startPoint, double azimuth )
         {
@@ -601,7 +602,6 @@ namespace Tormero.Line
                 return null;
             }
 
-            ILocation start = Vertex1;
             IList<double> intervals = new List<double>();
             double increment = 0.0;
             double lowStation = StartStation;
@@ -636,9 +636,10 @@ namespace Tormero.Line
                     intervals.RemoveAt( 0 );
                     highStation = lowStation + increment;
 
-                    // Each pass shrinks the step tenfold, so a 100-long spiral reaches tolerance
-                    // after a few passes.
-                    if ( Validate.IsZeroDistance( SurveyMath.Abs( increment / 5.0 ) ) )
+                    // Each pass shrinks the step tenfold. It stops at a step under 0.01, while the
+                    // samples still lie well apart: legs within the tolerance of the line count as
+                    // lying on it and would lose the interval.
+                    if ( SurveyMath.Abs( increment ) < 100.0 * Constants.XYTolerance )
                     {
                         if ( Validate.IsZeroDistance( SurveyMath.Abs( increment ) ) )
                         {
@@ -647,46 +648,24 @@ namespace Tormero.Line
                         }
                         else
                         {
-                            Interpolate( lowStation, out ILocation location1, out double ux1, out double uy1 );
-                            Interpolate( lowStation + increment, out ILocation location2, out double ux2, out double uy2 );
+                            Interpolate( lowStation, out ILocation location1, out _, out _ );
+                            Interpolate( lowStation + increment, out ILocation location2, out _, out _ );
 
-                            double? dAzimuth1 = SurveyMath.RobustAtan2( uy1, -ux1 );
-                            double? dAzimuth2 = SurveyMath.RobustAtan2( uy2, -ux2 );
+                            // Over so short a step the chord stands for the curve, so the hit is
+                            // where the line crosses the chord; a chord parallel to it gives location1.
+                            double? chordAzimuth = location1.Azimuth( location2 );
+                            ILocation intersection = ( chordAzimuth == null ? null :
+                                VectorMath.LineXLine( location1, chordAzimuth.Value, startPoint, azimuth ) ) ?? location1;
 
-                            if ( dAzimuth1 == null || dAzimuth2 == null )
+                            // A sample lying on the line flags the intervals on both sides of it,
+                            // which give the same hit.
+                            if ( !result.Exists( hit => hit.Compare( intersection, Constants.XYTolerance, null ) ) )
                             {
-                                throw new InvalidOperationException( "dAzimuth1/dAzimuth2 is/are null!" );
+                                result.Add( intersection );
                             }
-
-                            ILocation intersection = VectorMath.LineXLine( location1, dAzimuth1.Value, location2,
-                                                                           dAzimuth2.Value );
-
-                            // Parallel tangents give no intersection. It falls back to the chord
-                            // direction from Vertex1, then to location1.
-                            if ( intersection == null )
-                            {
-                                if ( !Validate.IsZeroDistance( location1.HorizontalDistance( location2 ) ) )
-                                {
-                                    double? dAzimuthSmallSegment = start.Azimuth( location2 );
-
-                                    if ( dAzimuthSmallSegment == null )
-                                    {
-                                        throw new InvalidOperationException( "dAzimuthSmallSegment is null!" );
-                                    }
-
-                                    ILocation crossing = VectorMath.LineXLine( location1, dAzimuthSmallSegment.Value,
-                                                                               startPoint, azimuth );
-
-                                    intersection = crossing ?? location1;
-                                }
-                                else
-                                {
-                                    intersection = location1;
-                                }
-                            }
-
-                            result.Add( intersection );
                         }
+
+                        intervals.Clear();
 
                         if ( hasSecondInterval && !secondIntervalDone )
                         {

@@ -154,6 +154,13 @@ namespace Evmeria.Tests.Line
             Assert.Equal(100 - Math.Sqrt(7500), hit.X.Value, 6);
             Assert.Equal(150, hit.Y.Value, 6);
             Assert.Empty(line.Intersect(At(-50, 250), Math.PI / 2));
+
+            // north across the spiral halfway along it
+            var spiral = line.HorizontalSegments.Last();
+            var mid = spiral.Interpolate(spiral.StartStation + 25);
+            var cut = Assert.Single(line.Intersect(At(mid.X.Value, 0), 0));
+            Assert.Equal(mid.X.Value, cut.X.Value, 9);
+            Assert.Equal(mid.Y.Value, cut.Y.Value, 6);
         }
 
         [Fact]
@@ -264,6 +271,8 @@ namespace Evmeria.Tests.Line
             Assert.Equal(12.5 * Math.PI, station.Value, 9);
             Assert.True(arc.ProjectsOn(new Location(5, -5), out bool flip));
             Assert.True(flip); // the gap behind both ends
+            Assert.True(arc.StationOffsetOfPoint(new Location(10, 5), out station, out offset, out projection));
+            Assert.Equal(5 * Math.PI, station.Value, 9); // behind the centre on the end radius, so on the arc
         }
 
         [Fact]
