@@ -353,6 +353,14 @@ namespace Evmeria.Android
                 tabEventArgs.FragmentTransaction.Detach(existingFragment);
             }
 
+            // The street map sits in the map tab's view, so it is detached with that tab (the map
+            // tab attaches it again when it starts); else a relaunch finds no view to put it in.
+            Fragment googleMap = this.FragmentManager.FindFragmentByTag("GoogleMap");
+            if (tag == TAB_MAP && googleMap != null)
+            {
+                tabEventArgs.FragmentTransaction.Detach(googleMap);
+            }
+
             this.CleanUpDetails();
         }
 

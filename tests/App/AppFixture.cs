@@ -3,6 +3,7 @@ using System.IO;
 using AndroidHost;
 using Evmeria.Tests.GallaZo;
 using Evmeria.Tests.Zeus;
+using SurveyFileDll.Records;
 using Xunit;
 
 namespace Evmeria.Tests.App
@@ -18,7 +19,11 @@ namespace Evmeria.Tests.App
 
         public AppFixture()
         {
-            File.WriteAllBytes(Path.Combine(Server.Folder, "jobs", "site.survey"), SurveyDocFixture.Job().Save());
+            // The job of tests/GallaZo and a point with geodetic coordinates for the street map.
+            var job = SurveyDocFixture.Job();
+            var reduction = job.Add(new PointReduction { North = 1150, East = 1950, Elevation = 50, Latitude = 49.25 * Math.PI / 180, Longitude = -123.1 * Math.PI / 180, Height = 30, LayerID = job.Layer("Geo", true).RecordId });
+            job.Add(new PointMetadata { PointName = "GEO1", PointDescription = "gps mark", ReductionID = reduction.RecordId });
+            File.WriteAllBytes(Path.Combine(Server.Folder, "jobs", "site.survey"), job.Save());
             File.SetLastWriteTimeUtc(Path.Combine(Server.Folder, "jobs", "site.survey"), Server.Start.AddHours(1));
             // Sixty older files, one a day, so the feed has more than its first page of 50.
             Directory.CreateDirectory(Path.Combine(Server.Folder, "log"));

@@ -39,12 +39,17 @@ namespace AndroidHost
 			return device;
 		}
 
-		/// <summary>Finishes every activity (the app unbinds its service) and lets it wind down.</summary>
+		/// <summary>Finishes the activities one by one from the top, as backing out of the app does (the
+		/// last one unbinds the app's service), letting each wind down.</summary>
 		public void Stop()
 		{
-			foreach (var activity in app.Activities.Reverse())
-				activity.Finish();
-			Settle();
+			for (var top = app.TopActivity; top != null; top = app.TopActivity)
+			{
+				top.Finish();
+				Settle();
+				if (app.TopActivity == top)
+					break;
+			}
 		}
 
 		/// <summary>Runs the UI thread's messages until none came for <paramref name="quietMs"/> (at most <paramref name="maxMs"/>).</summary>
