@@ -19,10 +19,11 @@ namespace Evmeria.Tests.App
 
         public AppFixture()
         {
-            // The job of tests/GallaZo and a point with geodetic coordinates for the street map.
+            // The job of tests/GallaZo and a keyed-in point with geodetic coordinates for the street map.
             var job = SurveyDocFixture.Job();
             var reduction = job.Add(new PointReduction { North = 1150, East = 1950, Elevation = 50, Latitude = 49.25 * Math.PI / 180, Longitude = -123.1 * Math.PI / 180, Height = 30, LayerID = job.Layer("Geo", true).RecordId });
-            job.Add(new PointMetadata { PointName = "GEO1", PointDescription = "gps mark", ReductionID = reduction.RecordId });
+            var geo1 = job.Add(new PointMetadata { PointName = "GEO1", PointDescription = "gps mark", ReductionID = reduction.RecordId });
+            reduction.HorizontalSourceID = job.Add(new KeyinPoint { SourceType = KeyinPoint.CoordinateType.Grid, Northing = 1150, Easting = 1950, Elevation = 50, MetadataID = geo1.RecordId }).RecordId;
             File.WriteAllBytes(Path.Combine(Server.Folder, "jobs", "site.survey"), job.Save());
             File.SetLastWriteTimeUtc(Path.Combine(Server.Folder, "jobs", "site.survey"), Server.Start.AddHours(1));
             // Sixty older files, one a day, so the feed has more than its first page of 50.

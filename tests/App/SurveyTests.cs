@@ -115,6 +115,12 @@ namespace Evmeria.Tests.App
             screen = Run("row PointListView " + Row(screen, "CP1 | iron pin"), "RawDataListView");
             Assert.Contains("== PointDetailsActivity: \"CP1\"", screen);
             Assert.Contains("Northing | 1,000.000 m", screen);
+            screen = Run("row PointListView " + Row(Run("back"), "GEO1 | gps mark"), "RawDataListView");
+            Assert.Contains("[12] <none_icon> | Coordinate Derivation", screen);
+            screen = Run("row RawDataListView 13", "RecordDetailsListView"); // the row below the screen's last
+            Assert.Contains("North | 1,150.000 m", screen);
+            Assert.Contains("== RecordDetailsActivity: \"Key In: GEO1\"", screen);
+            Run("back");
             Run("back");
             screen = Run("search nail", "PointListView rows 1");
             Assert.Contains("== PointSearchActivity: \"Search: nail\"", screen);
