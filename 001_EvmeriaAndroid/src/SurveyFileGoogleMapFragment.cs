@@ -197,7 +197,6 @@ namespace Evmeria.Android
                 }
             }
             // Adds new ones for new visible areas
-            LatLng position = new LatLng(0, 0);
             MarkerOptions markerOptions = new MarkerOptions();
             foreach(IPoint pt in PointList)
             {
@@ -206,8 +205,8 @@ namespace Evmeria.Android
                 if(!pt.GeodeticValid2D())
                     continue;
 
-                position.Latitude = pt.LatitudeDecimal().Value;
-                position.Longitude = pt.LongitudeDecimal().Value;
+                // LatLng is immutable in the bindings, so each point gets its own.
+                LatLng position = new LatLng(pt.LatitudeDecimal().Value, pt.LongitudeDecimal().Value);
 
                 // Check that point is visible
                 if(PositionVisible(position, south, west, north, east))
