@@ -15,7 +15,7 @@ namespace Evmeria.Tests.App
         public void FeedShowsTheCloudsEventsAndRefreshesOnItsTimer()
         {
             string screen = Start();
-            Assert.Contains("User added sam", screen);
+            Assert.Matches(@"sam added \d+ items", screen);
             Assert.Contains("photo.jpg", screen);
             File.WriteAllText(Path.Combine(Fixture.Server.Folder, "fresh.txt"), "new");
             Assert.Contains("fresh.txt", Run("wait 100", "fresh.txt"));
@@ -35,7 +35,7 @@ namespace Evmeria.Tests.App
         {
             string screen = Start();
             screen = Run("row mobile_activity_list " + Row(screen, "photo.jpg"));
-            Assert.Contains("== CloudActivityDetailsActivity: \"User added sam", screen);
+            Assert.Matches(@"== CloudActivityDetailsActivity: ""sam added \d+ items""", screen);
             Assert.Contains("<NewCloudActivity> | ", screen);
             Assert.Contains("site.survey", screen);
         }
