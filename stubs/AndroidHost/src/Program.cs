@@ -2,6 +2,8 @@
 // It launches the MainLauncher activity as Android does, runs the UI loop and reads one command a line
 // from standard input, printing the screen after each (see Device.Run for the commands).
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
 
 namespace AndroidHost
 {
@@ -26,9 +28,23 @@ namespace AndroidHost
 			}
 			var device = Device.Start(server, data);
 			Console.WriteLine(device.Run("screen"));
-			string line;
-			while ((line = Console.ReadLine()) != null)
+			// Standard input is read on its own thread, so the UI loop (and the app's timers and
+			// downloads posting to it) keeps running while the host waits for the next command.
+			var lines = new BlockingCollection<string>();
+			new Thread(() =>
 			{
+				string read;
+				while ((read = Console.ReadLine()) != null)
+					lines.Add(read);
+				lines.CompleteAdding();
+			}) { IsBackground = true }.Start();
+			while (!lines.IsCompleted)
+			{
+				if (!lines.TryTake(out string line, 0))
+				{
+					device.Pump(50);
+					continue;
+				}
 				if (line.Trim() == "quit")
 					break;
 				Console.WriteLine(device.Run(line));
