@@ -71,7 +71,7 @@ namespace Evmeria.Tests.App
         }
 
         /// <summary>Does a command; with <paramref name="until"/>, waits for the screen to show that text.</summary>
-        protected string Run(string command, string until = null) => Device.Run(command, until);
+        protected string Run(string command, string until = null, int timeoutMs = 15000) => Device.Run(command, until, timeoutMs);
 
         /// <summary>The position of the first list row on the screen showing <paramref name="text"/>.</summary>
         protected static int Row(string screen, string text)

@@ -18,7 +18,7 @@ namespace Evmeria.Tests.App
             Assert.Matches(@"sam added \d+ items", screen);
             Assert.Contains("photo.jpg", screen);
             File.WriteAllText(Path.Combine(Fixture.Server.Folder, "fresh.txt"), "new");
-            Assert.Contains("fresh.txt", Run("wait 100", "fresh.txt"));
+            Assert.Contains("fresh.txt", Run("wait 100", "fresh.txt", 25000)); // the timer ticks every 15 s
         }
 
         [Fact]
