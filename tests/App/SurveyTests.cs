@@ -74,13 +74,15 @@ namespace Evmeria.Tests.App
         }
 
         [Fact]
-        public void StreetMapShowsGeodeticPointsAndZoomsToTheirExtents()
+        public void StreetMapShowsTheGeodeticPointsInViewAndZoomsToTheirExtents()
         {
             OpenSurvey();
             string screen = Run("tap SurveyFileGoogleMapButton", "marker \"GEO1\"");
             Assert.Contains("SurveyFileMapView #SurveyFileMap (gone)", screen);
             Assert.Contains("marker \"GEO1\" gps mark", screen);
             Assert.Contains("camera 49.25,-123.1", screen);
+            Assert.Contains("markers 0", Run("drag 2000 0"));
+            Assert.Contains("marker \"GEO1\"", Run("tap ZoomExtentsButton"));
             Assert.Contains("SurveyFileMapView #SurveyFileMap frame", Run("tap SurveyFileMapButton"));
         }
 

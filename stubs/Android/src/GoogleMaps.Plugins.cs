@@ -21,12 +21,52 @@ namespace Android.Gms.Maps
 		void OnMapReady(GoogleMap googleMap);
 	}
 
-	/// <summary>The view that shows a map.</summary>
-	public class MapView : FrameLayout
+	/// <summary>The view that shows a map; a drag pans and a pinch zooms its camera, as the map's own gestures do.</summary>
+	public class MapView : FrameLayout, ScaleGestureDetector.IOnScaleGestureListener, GestureDetector.IOnGestureListener
 	{
-		public MapView(Context context) : base(context) { Map = new GoogleMap(this); }
+		readonly ScaleGestureDetector pinch;
+		readonly GestureDetector pan;
+
+		public MapView(Context context) : base(context)
+		{
+			Map = new GoogleMap(this);
+			pinch = new ScaleGestureDetector(context, this);
+			pan = new GestureDetector(context, this);
+		}
 
 		public GoogleMap Map { get; }
+
+		public override bool OnTouchEvent(MotionEvent e)
+		{
+			pinch.OnTouchEvent(e);
+			if (!pinch.IsInProgress)
+				pan.OnTouchEvent(e);
+			return true;
+		}
+
+		public bool OnScale(ScaleGestureDetector detector)
+		{
+			var camera = Map.CameraPosition;
+			Map.MoveCamera(CameraUpdateFactory.NewCameraPosition(CameraPosition.FromLatLngZoom(camera.Target, camera.Zoom + (float)Math.Log(detector.ScaleFactor, 2))));
+			return true;
+		}
+
+		public bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY)
+		{
+			var camera = Map.CameraPosition;
+			double world = GoogleMap.WorldSize(camera.Zoom, Map.Density);
+			var target = new LatLng(GoogleMap.Latitude(GoogleMap.Y(camera.Target.Latitude) + distanceY / world), GoogleMap.Longitude(GoogleMap.X(camera.Target.Longitude) + distanceX / world));
+			Map.MoveCamera(CameraUpdateFactory.NewCameraPosition(CameraPosition.FromLatLngZoom(target, camera.Zoom)));
+			return true;
+		}
+
+		public bool OnScaleBegin(ScaleGestureDetector detector) { return true; }
+		public void OnScaleEnd(ScaleGestureDetector detector) { }
+		public bool OnDown(MotionEvent e) { return true; }
+		public bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) { return false; }
+		public void OnLongPress(MotionEvent e) { }
+		public void OnShowPress(MotionEvent e) { }
+		public bool OnSingleTapUp(MotionEvent e) { return false; }
 	}
 
 	public class MapFragment : Android.App.Fragment
