@@ -137,6 +137,8 @@ namespace Evmeria.Tests.App
             screen = Run("row record_items_list " + Row(screen, "Station Setup | CP1"), "RecordDetailsListView");
             Assert.Contains("== RecordDetailsActivity: \"Station Setup: CP1\"", screen);
             Assert.Contains("Backsight Point | CP2 | nail", screen);
+            Assert.Contains("== PointDetailsActivity: \"CP2\"", Run("row RecordDetailsListView " + Row(screen, "Backsight Point"), "RawDataListView"));
+            Run("back");
             Run("back");
             screen = Run("search P100", "RawDataSearchActivity");
             Assert.Contains("== RawDataSearchActivity: \"Search: P100\"", screen);
