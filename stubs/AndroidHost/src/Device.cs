@@ -115,7 +115,7 @@ namespace AndroidHost
 				case "screen":
 					return null;
 				case "tap":
-					return Find(arg) is View tapped ? (tapped.PerformClick() ? null : "! " + arg + " does nothing when tapped") : "! no view " + arg;
+					return Find(arg) is View tapped ? (tapped.PerformClick() ? null : "! " + arg + " does nothing when tapped") : "! no view " + arg + " on screen";
 				case "type":
 				{
 					var words = arg.Split(' ', 2);
@@ -268,10 +268,8 @@ namespace AndroidHost
 		/// <summary>The shown view of the top activity with this id name, else one showing this text.</summary>
 		View Find(string name)
 		{
-			var all = Views(app.TopActivity?.Window).ToList();
-			return all.FirstOrDefault(v => v.IsShown && IdName(v.Id) == name)
-				?? all.FirstOrDefault(v => IdName(v.Id) == name)
-				?? all.FirstOrDefault(v => v.IsShown && v is TextView tv && tv.Text == name);
+			var shown = Views(app.TopActivity?.Window).Where(v => v.IsShown).ToList();
+			return shown.FirstOrDefault(v => IdName(v.Id) == name) ?? shown.FirstOrDefault(v => v is TextView tv && tv.Text == name);
 		}
 
 		static IEnumerable<IMenuItem> Items(IMenu menu)
