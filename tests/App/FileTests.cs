@@ -61,7 +61,7 @@ namespace Evmeria.Tests.App
 
             Run("longrow FilesListView " + Row(screen, "photo.jpg"));
             Assert.Contains("dialog \"Delete files\"", Run("menu FilesMenuOptionDeleteSelected"));
-            screen = Run("dialog yes");
+            screen = Run("dialog yes", "toast:");
             Assert.Contains("toast: The files were deleted.", screen);
             Assert.False(File.Exists(Local("photo.jpg")));
             Assert.DoesNotContain("<MatProgypsDocInPTSmall> | photo.jpg", screen);

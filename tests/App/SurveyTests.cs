@@ -39,10 +39,10 @@ namespace Evmeria.Tests.App
         {
             string start = Map(OpenSurvey());
             Assert.Contains("text \"600 m\"", start);
-            string zoomed = Map(Run("pinch 2 360 640"));
+            string zoomed = Map(Run("pinch 2 360 640", "300 m"));
             Assert.Contains("text \"300 m\"", zoomed);
             Assert.NotEqual(zoomed, Map(Run("drag -300 100")));
-            Assert.Equal(start, Map(Run("tap ZoomExtentsButton")));
+            Assert.Equal(start, Map(Run("tap ZoomExtentsButton", "600 m")));
         }
 
         [Fact]
@@ -95,7 +95,7 @@ namespace Evmeria.Tests.App
             Assert.Contains("== SurveyMapOptionsActivity", screen);
             Assert.Contains("[checked] Point Name", screen);
             Assert.Contains("[checked] Description", Run("row List 1"));
-            Assert.Contains("text \"gps mark\"", Run("back"));
+            Assert.Contains("text \"gps mark\"", Run("back", "gps mark"));
         }
 
         [Fact]
@@ -106,7 +106,7 @@ namespace Evmeria.Tests.App
             string screen = Run("menu MapSettingsMenuLayersButton");
             Assert.Contains("[checked] Control", screen);
             Run("row List " + Row(screen, "Hidden"));
-            Assert.Contains("text \"H1\"", Run("back"));
+            Assert.Contains("text \"H1\"", Run("back", "text \"H1\""));
         }
 
         [Fact]
