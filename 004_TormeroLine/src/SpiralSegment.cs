@@ -193,6 +193,9 @@ namespace Tormero.Line
 
                 // Compute the dot product of point with the normal we computed
                 dCosTheta = VectorMath.DotProduct( point, projectionPoint, temploc ) / dDist;
+                // Close to the spiral the point lies almost along the tangent, where rounding can
+                // carry the cosine just past 1; it is clamped.
+                dCosTheta = dCosTheta.HasValue ? Math.Clamp( dCosTheta.Value, -1.0, 1.0 ) : null;
 
                 // The point lies to the higher station
                 if ( 0.0 < dCosTheta )

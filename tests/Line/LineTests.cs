@@ -125,6 +125,12 @@ namespace Evmeria.Tests.Line
             Assert.True(spiral.StationOffsetOfPoint(At(mid.X.Value - 3 * ux, mid.Y.Value - 3 * uy), out double? station, out double? offset, out ILocation projection));
             Assert.Equal(spiral.StartStation + 25, station.Value, 3);
             Assert.Equal(-3, offset.Value, 3);
+
+            // on a spiral heading 0.7 the point lies nearly along the tangent, where the cosine rounds past 1
+            var turned = new SpiralSegment(SpiralSegment.SpiralSubType.Clothoid, At(200, 200), At(233.752, 236.842), 0.7, 50, 200, true, CurveDirection.Right) { EndStation = 50 };
+            Assert.True(turned.StationOffsetOfPoint(turned.Interpolate(10), out station, out offset, out projection));
+            Assert.Equal(10, station.Value, 4);
+            Assert.Equal(0, offset.Value, 4);
             var outer = (SpiralSegment)spiral.OffsetSegment(5);
             Assert.Equal(205, outer.Vertex1.Y.Value, 9);
         }
