@@ -290,6 +290,10 @@ namespace Tormero.DataExchange
                     return angle.FormatGrad(precision);
                 case AngleUnits.DecimalDegree:
                     return angle.FormatDecimalDegree(precision);
+                case AngleUnits.Mil:
+                    // 6400 mils to the circle, so a right angle is 1600; four decimals by default,
+                    // as for grads.
+                    return angle.HasValue ? (angle.Value * 3200.0 / Math.PI).ToString("F" + (precision ?? 4)) : "---";
                 default:
                     throw new ArgumentOutOfRangeException("Unknown angle unit!");
             }
@@ -478,10 +482,13 @@ namespace Tormero.DataExchange
                             // Metric stations are 1000 m long. For example, 1234.5 m at precision
                             // 3 gives "1+234.500". The offset format "000." always shows three
                             // whole digits.
-                            station = (int)((double)distance.Value / 1000);
-                            // % keeps the sign of the dividend, and the int cast truncates toward
-                            // zero, so station and offset both come from the same truncated split.
-                            stationOffset = (double)distance.Value % 1000;
+                            // The distance is rounded to the places shown before the split, so
+                            // 1999.9996 at precision 3 gives "2+000.000". % keeps the sign of the
+                            // dividend, and the int cast truncates toward zero, so station and
+                            // offset both come from the same truncated split.
+                            distanceConvert = Math.Round(distance.Value, (int)(precision ?? DefaultDistancePrecision));
+                            station = (int)((double)distanceConvert.Value / 1000);
+                            stationOffset = (double)distanceConvert.Value % 1000;
 
                             string num = "000.";
                             for (int i = 0; i < (precision == null ? DefaultDistancePrecision : precision); i++)
@@ -494,9 +501,9 @@ namespace Tormero.DataExchange
                     case DistanceUnits.UsFeet:
                         {
                             // Foot stations are 100 ft long, and the conversion happens before the
-                            // split. For example, 1234.5 ft gives "12+34.500", with the offset
-                            // padded to two whole digits.
-                            distanceConvert = distance * Constants.MetersToUSFeet;
+                            // split and the rounding to the places shown. For example, 1234.5 ft
+                            // gives "12+34.500", with the offset padded to two whole digits.
+                            distanceConvert = Math.Round(distance.Value * Constants.MetersToUSFeet, (int)(precision ?? DefaultDistancePrecision));
                             station = (int)((double)distanceConvert.Value / 100);
                             stationOffset = (double)distanceConvert.Value % 100;
                             string num = "00.";
@@ -507,7 +514,7 @@ namespace Tormero.DataExchange
                         }
                     case DistanceUnits.InternationalFeet:
                         {
-                            distanceConvert = distance * Constants.MetersToInternationFeet;
+                            distanceConvert = Math.Round(distance.Value * Constants.MetersToInternationFeet, (int)(precision ?? DefaultDistancePrecision));
                             station = (int)((double)distanceConvert.Value / 100);
                             stationOffset = (double)distanceConvert.Value % 100;
 

@@ -694,49 +694,18 @@ namespace Tormero.Line
         }
 
         /// <summary>
-        /// Unit normal to the chord from Vertex1 to Vertex2, flipped to the left side of it. It is
-        /// not the spiral's true normal at atPoint.
+        /// Unit normal to the left of the spiral at atPoint, taken at the point's station. A point
+        /// off the segment's station range returns the default normals.
         /// </summary>
         public UnitNormals GetUnitNormals( ILocation atPoint )
         {
             UnitNormals normals = new UnitNormals();
 
-            double? dx = Vertex2.X - Vertex1.X;
-            double? dy = Vertex2.Y - Vertex1.Y;
-
-            if ( dx == null || dy == null )
+            if ( StationOffsetOfPoint( atPoint, out double? station, out _, out _ ) &&
+                 Interpolate( station.Value, out _, out double ux, out double uy ) )
             {
-                return normals;
-            }
-
-            // A horizontal chord has a vertical normal. A zero-length chord returns the default
-            // normals.
-            if ( dy == 0.0 )
-            {
-                if ( dx == 0.0 )
-                {
-                    return normals;
-                }
-
-                normals.Y = dx > 0.0 ? 1.0 : -1.0;
-                normals.X = 0.0;
-
-                return normals;
-            }
-
-            // Normal (1, −dx/dy) scaled to unit length. With dx = 3 and dy = 4 the result is (0.8,
-            // −0.6).
-            double? scale = SurveyMath.Sqrt( 1.0 + ( dx * dx ) / ( dy * dy ) );
-
-            normals.X = 1.0 / scale;
-            normals.Y = -( dx / dy ) / scale;
-
-            ILocation normalTip = new Location( Vertex1.X + normals.X, Vertex1.Y + normals.Y, 0.0 );
-
-            if ( VectorMath.SideOfLine( normalTip, Vertex1, Vertex2 ) == Side.Right )
-            {
-                normals.X = -normals.X;
-                normals.Y = -normals.Y;
+                normals.X = ux;
+                normals.Y = uy;
             }
 
             return normals;
@@ -821,7 +790,34 @@ namespace Tormero.Line
             throw new InvalidOperationException( "dLength is null!" );
         }
 
-        public double? SegmentArea => 0.0;
+        /// <summary>
+        /// Area between the spiral and its chord, positive like ArcSegment's. It is half the
+        /// integral of x dy - y dx along the spiral from Vertex1, by Simpson's rule over the
+        /// stations; the chord back to Vertex1 adds nothing.
+        /// </summary>
+        public double? SegmentArea
+        {
+            get
+            {
+                const int steps = 64;
+                double step = DefinedLength / steps;
+                double? sum = 0.0;
+
+                for ( int i = 0; i <= steps; i++ )
+                {
+                    if ( !Interpolate( StartStation + i * step, out ILocation location, out double ux, out double uy ) )
+                    {
+                        return null;
+                    }
+
+                    // The tangent is (uy, -ux), so x dy - y dx is -(x ux + y uy).
+                    double? cross = -( ( location.X - Vertex1.X ) * ux + ( location.Y - Vertex1.Y ) * uy );
+                    sum += ( i == 0 || i == steps ? 1 : ( i % 2 == 1 ? 4 : 2 ) ) * cross;
+                }
+
+                return SurveyMath.Abs( 0.5 * sum * step / 3.0 );
+            }
+        }
 
         public bool IsEqual( ISegment lhs )
         {

@@ -22,6 +22,8 @@ namespace Evmeria.Tests.DataExchange
             Assert.Equal("328.08 usft", ((double?)100).FormatDistance(2, DistanceUnits.UsFeet, true));
             Assert.Equal("1+234.500", ((double?)1234.5).FormatStation(3, DistanceUnits.Meters));
             Assert.Equal("12+34.50", ((double?)(1234.5 * Constants.USFeetToMeters)).FormatStation(2, DistanceUnits.UsFeet));
+            Assert.Equal("2+000.000", ((double?)1999.9996).FormatStation(3, DistanceUnits.Meters));
+            Assert.Equal("20+00.00", ((double?)(1999.9996 * Constants.USFeetToMeters)).FormatStation(2, DistanceUnits.UsFeet));
             Assert.Equal("2.5 h", ((double?)25000).FormatArea(1, AreaUnits.Hectares, true));
             Assert.Equal("---", ((double?)null).FormatDistance());
             Assert.Equal("---", ((double?)null).FormatStation());
@@ -48,6 +50,7 @@ namespace Evmeria.Tests.DataExchange
             Assert.Equal("11°00'00\"", Deg(10 + 59 / 60.0 + 59.9999 / 3600.0).FormatDms(0));
             Assert.Equal("100.0000", Deg(90).FormatAngle(null, AngleUnits.Grad));
             Assert.Equal("-45.00000", Deg(-45).FormatAngle(null, AngleUnits.DecimalDegree));
+            Assert.Equal("1600.0", Deg(90).FormatAngle(1, AngleUnits.Mil));
             Assert.Equal("---", ((double?)null).FormatAngle(0, AngleUnits.Grad));
             Assert.Throws<ArgumentOutOfRangeException>(() => angle.FormatAngle(0, (AngleUnits)99));
         }

@@ -8,6 +8,7 @@ namespace Evmeria.Tests.DataExchange
     using Tormero.DataExchange;
     using Xunit;
 
+    [Collection("AppCore")] // sets FormatExtensions' default unit, which opening a survey file also sets
     public class ParameterTests
     {
         private class Pt : Location, IPoint
@@ -51,6 +52,25 @@ namespace Evmeria.Tests.DataExchange
             Assert.True(area.Validate("0"));
             var vertical = new ParameterVertDistance("VD");
             Assert.True(vertical.Validate("-2"));
+        }
+
+        [Fact]
+        public void TypedDistancesAreInTheUserUnit()
+        {
+            FormatExtensions.DefaultDistanceUnit = DistanceUnits.UsFeet;
+            try
+            {
+                var distance = new ParameterHorizDistance("HD") { GetPointRecordsCallback = Lookup };
+                Assert.True(distance.Validate("100"));
+                Assert.Equal(100 * Constants.USFeetToMeters, distance.Value.Value, 12);
+                Assert.Equal("100.000", distance.ToString());
+                Assert.True(distance.Validate("a-b")); // computed from points: already meters
+                Assert.Equal(Math.Sqrt(200), distance.Value.Value, 12);
+            }
+            finally
+            {
+                FormatExtensions.DefaultDistanceUnit = DistanceUnits.Meters;
+            }
         }
 
         [Fact]

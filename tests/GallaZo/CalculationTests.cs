@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Evmeria.Tests.GallaZo
 {
+    [Collection("AppCore")]
     public class CalculationTests
     {
         static double Result(Calculation calc, string name) =>

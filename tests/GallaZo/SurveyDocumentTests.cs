@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Evmeria.Tests.GallaZo
 {
+    [Collection("AppCore")]
     public class SurveyDocumentTests
     {
         [Fact]

@@ -135,6 +135,45 @@ namespace Evmeria.Tests.Line
             Assert.Equal(205, outer.Vertex1.Y.Value, 9);
         }
 
+        // A 120 tangent at azimuth 30 degrees from (500,1000), station 2000, a left arc of radius 150
+        // turning 40 degrees and a 60 long exit spiral from radius 150 to straight, which turns a
+        // further 60 / 300 radians: it ends heading 350 degrees less 0.2 radians.
+        private static TLine SpiralExit(out ILocation end, out double endAzimuth)
+        {
+            var line = new TLine();
+            var tangent = new LineSegment(At(500, 1000), Math.PI / 6, 120) { StartStation = 2000 };
+            var arc = new ArcSegment(tangent.Vertex2, Math.PI / 6, 150, 2 * Math.PI / 9, CurveDirection.Left);
+            var probe = new SpiralSegment(SpiralSegment.SpiralSubType.Clothoid, arc.Vertex2, null, arc.FinalAzimuth.Value, 60, 150, false, CurveDirection.Left) { EndStation = 60 };
+            end = probe.Interpolate(60);
+            endAzimuth = 35 * Math.PI / 18 - 0.2;
+            line.AddSegment(tangent);
+            line.AddSegment(arc);
+            line.AddSegment(new SpiralSegment(SpiralSegment.SpiralSubType.Clothoid, arc.Vertex2, end, arc.FinalAzimuth.Value, 60, 150, false, CurveDirection.Left));
+            line.Restation();
+            return line;
+        }
+
+        [Fact]
+        public void SpiralNormalIsTheSpiralsOwnAtThePoint()
+        {
+            var line = SpiralExit(out ILocation end, out double azimuth);
+            line.Interpolate(2284.7197551, out UnitNormals normals);
+            Assert.Equal(-Math.Cos(azimuth), normals.X.Value, 5);
+            Assert.Equal(Math.Sin(azimuth), normals.Y.Value, 5);
+
+            // 20 past the end along its tangent and 6 to the left
+            var point = At(end.X.Value + 20 * Math.Sin(azimuth) - 6 * Math.Cos(azimuth), end.Y.Value + 20 * Math.Cos(azimuth) + 6 * Math.Sin(azimuth));
+            Assert.True(line.SeekFurtherStationOffsetOfPoint(point, out double? station, out double? offset, out ILocation projection, out IHorizontalSegment segment));
+            Assert.Equal(2304.71976, station.Value, 4);
+            Assert.Equal(6, offset.Value, 4);
+        }
+
+        [Fact]
+        public void AreaTakesInTheSpiralBeyondItsChord()
+        {
+            Assert.Equal(6869.033, SpiralExit(out _, out _).Area.Value, 3);
+        }
+
         [Fact]
         public void ParallelOffsetLineMitresTheJoins()
         {

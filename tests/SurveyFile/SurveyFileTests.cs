@@ -95,6 +95,22 @@ namespace Evmeria.Tests.SurveyFile
         }
 
         [Fact]
+        public void FeatureSizeSumsAttributesOfDifferentLengths()
+        {
+            var feature = new Feature { FxlName = "TREE", AutolineCode = "", UserCodeName = "TREE" };
+            feature.AddAttribute(Feature.FeatureAttribute.AttributeTypes.Text, "Species", "maple");
+            feature.AddAttribute(Feature.FeatureAttribute.AttributeTypes.Number, "Height", "12.5");
+            feature.AddAttribute(Feature.FeatureAttribute.AttributeTypes.Text, "Comment", "leaning north over the fence line");
+
+            var bytes = Build(feature);
+
+            // The record's fields run from after its 22-byte header to the end of the file.
+            var read = Open(bytes, SurveyFileDll.SurveyFile.ReturnCode.Success).Records.Database.Values.OfType<Feature>().Single();
+            Assert.Equal((uint)(bytes.Length - 44 - 22), read.RecordSize);
+            Assert.Equal("leaning north over the fence line", read.AttributeList[2].Value);
+        }
+
+        [Fact]
         public void ToXmlDumpsFieldsByName()
         {
             var xml = Keyin(9, 12.5, 3).ToXml();

@@ -76,9 +76,14 @@ namespace SurveyFileDll.Records.Fields
 
         public uint Size
         {
-            // Assumes every entry has the size of the first, so entries holding variable-size
-            // subfields give a wrong total. For example, 3 entries of 8 bytes give 2 + 24 = 26.
-            get { return Value.Count == 0 ? 2u : (uint)(2 + Value.Count * Value[0].Size); }
+            get {
+                uint size = 2;
+                foreach (T t in Value)
+                {
+                    size += t.Size;
+                }
+                return size;
+            }
         }
 
         public ListField(string name)
