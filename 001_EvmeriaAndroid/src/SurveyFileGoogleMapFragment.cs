@@ -80,6 +80,9 @@ namespace Evmeria.Android
         public void OnMapReady(GoogleMap googleMap)
         {
             Map = googleMap;
+            // A new map starts without the old map's markers.
+            Array.Clear(MarkersA, 0, MarkersA.Length);
+            Array.Clear(MarkersB, 0, MarkersB.Length);
             Map.CameraChange += OnCameraChange;
         }
 
@@ -327,10 +330,8 @@ namespace Evmeria.Android
                         case Resource.Id.surface_menu_hybrid:
                             mapType = GoogleMap.MapTypeHybrid;
                             break;
-                        // The "none" menu entry maps to the normal style. Unknown ids also fall
-                        // back to normal.
                         case Resource.Id.MapSettingsMenuNoMapsButton:
-                            mapType = GoogleMap.MapTypeNormal;
+                            mapType = GoogleMap.MapTypeNone;
                             break;
                         case Resource.Id.MapSettingsMenuSatelliteMapButton:
                             mapType = GoogleMap.MapTypeSatellite;
@@ -356,11 +357,6 @@ namespace Evmeria.Android
         public async Task SetMapType(int mapType)
         {
             GoogleMap map = await GetMapAsync();
-            // Zero is read as unset and replaced with the normal style.
-            if(mapType == 0)
-            {
-                mapType = GoogleMap.MapTypeNormal;
-            }
             // GetMapAsync returns null after its 5 second wait; the try block absorbs that here,
             // but the MapType lambda below has no such guard.
             Activity.RunOnUiThread(() => { 

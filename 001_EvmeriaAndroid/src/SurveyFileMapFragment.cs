@@ -25,7 +25,7 @@ namespace Evmeria.Android
         }
 
         private SurveyFileGoogleMapFragment GoogleMap;
-        private int GoogleMapType;
+        private int GoogleMapType = -1;
         private SurveyFileMapView SurveyMap;
         private Extents CachedExtents;
         private double CachedScale;

@@ -437,8 +437,7 @@ namespace Evmeria.Android
 				}
 			}
 
-			// The code line appears only when ShowPointDescription is on.
-			if (AppCore.Instance.MapOptions.ShowPointDescription)
+			if (AppCore.Instance.MapOptions.ShowPointCode)
 			{
 				ptCode = point.Code;
 				if (!String.IsNullOrWhiteSpace(ptCode))

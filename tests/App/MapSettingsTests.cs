@@ -20,5 +20,20 @@ namespace Evmeria.Tests.App
             Run("tap MapSettingsButton");
             Assert.Contains("map type 3", Run("menu MapSettingsMenuTerrainMapButton", "map type 3"));
         }
+
+        [Fact]
+        public void NoMapStaysWhenTheMapResumesAndRotates()
+        {
+            Start();
+            string screen = Run("menu action_file_browser", "jobs/");
+            screen = Run("row FilesListView " + Row(screen, "jobs/"), "site.survey");
+            Run("row FilesListView " + Row(screen, "site.survey"), "SurveyFileMapFragment");
+            Run("tap SurveyFileGoogleMapButton", "SurveyFileGoogleMapFragment");
+            Run("tap MapSettingsButton");
+            Assert.Contains("map type 0", Run("menu MapSettingsMenuNoMapsButton", "map type 0"));
+            Run("tab 1");
+            Assert.Contains("map type 0", Run("tab 0", "map type 0"));
+            Assert.Contains("map type 0", Run("rotate", "map type 0"));
+        }
     }
 }

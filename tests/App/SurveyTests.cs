@@ -87,6 +87,16 @@ namespace Evmeria.Tests.App
         }
 
         [Fact]
+        public void StreetMapMarkersComeBackAfterLeavingTheMap()
+        {
+            OpenSurvey();
+            Run("tap SurveyFileGoogleMapButton", "marker \"GEO1\"");
+            Run("tab 1");
+            Assert.Contains("markers 0", Run("tab 0", "SurveyFileGoogleMapFragment")); // a new map
+            Assert.Contains("markers 1", Run("tap ZoomExtentsButton", "marker \"GEO1\""));
+        }
+
+        [Fact]
         public void MapLabelOptionsAddDescriptions()
         {
             Assert.DoesNotContain("text \"gps mark\"", OpenSurvey());
@@ -96,6 +106,25 @@ namespace Evmeria.Tests.App
             Assert.Contains("[checked] Point Name", screen);
             Assert.Contains("[checked] Description", Run("row List 1"));
             Assert.Contains("text \"gps mark\"", Run("back", "gps mark"));
+        }
+
+        [Fact]
+        public void MapLabelOptionCodeDrawsTheCode()
+        {
+            OpenSurvey();
+            Run("tap MapSettingsButton");
+            Run("menu MapSettingsMenuOptionsButton");
+            Assert.Contains("[checked] Code", Run("row List 2"));
+            Run("back", "bitmap cone");
+            string screen = Run("pinch 8 660 476", "text \"G1\""); // zoomed in on G1, coded TREE L1
+            Assert.Contains("text \"TREE L1\"", screen);
+            Run("tap MapSettingsButton");
+            Run("menu MapSettingsMenuOptionsButton");
+            Run("row List 2");
+            Assert.Contains("[checked] Description", Run("row List 1"));
+            screen = Run("back", "gnss shot");
+            Assert.Contains("text \"gnss shot\"", screen);
+            Assert.DoesNotContain("TREE", screen);
         }
 
         [Fact]
@@ -127,6 +156,15 @@ namespace Evmeria.Tests.App
             screen = Run("search nail", "PointListView rows 1");
             Assert.Contains("== PointSearchActivity: \"Search: nail\"", screen);
             Assert.Contains("[0] CP2 | nail", screen);
+        }
+
+        [Fact]
+        public void RecordRowsShowTheirTypesIcons()
+        {
+            OpenSurvey();
+            string screen = Run("tab 2");
+            Assert.Contains("<Observation_icon> | GNSS Observation | G1", screen);
+            Assert.Contains("<note_icon> | Note", screen);
         }
 
         [Fact]
