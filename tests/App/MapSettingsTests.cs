@@ -7,14 +7,20 @@ namespace Evmeria.Tests.App
     {
         public MapSettingsTests(AppFixture fixture) : base(fixture) { }
 
-        [Fact]
-        public void PopupMapTypeChoiceReachesTheStreetMap()
+        /// <summary>Logs in, opens jobs/site.survey and shows its street map.</summary>
+        void OpenStreetMap()
         {
             Start();
             string screen = Run("menu action_file_browser", "jobs/");
             screen = Run("row FilesListView " + Row(screen, "jobs/"), "site.survey");
             Run("row FilesListView " + Row(screen, "site.survey"), "SurveyFileMapFragment");
             Run("tap SurveyFileGoogleMapButton", "SurveyFileGoogleMapFragment");
+        }
+
+        [Fact]
+        public void PopupMapTypeChoiceReachesTheStreetMap()
+        {
+            OpenStreetMap();
             Assert.Contains("MapSettingsMenuSatelliteMapButton", Run("tap MapSettingsButton"));
             Assert.Contains("map type 2", Run("menu MapSettingsMenuSatelliteMapButton", "map type 2"));
             Run("tap MapSettingsButton");
@@ -24,11 +30,7 @@ namespace Evmeria.Tests.App
         [Fact]
         public void NoMapStaysWhenTheMapResumesAndRotates()
         {
-            Start();
-            string screen = Run("menu action_file_browser", "jobs/");
-            screen = Run("row FilesListView " + Row(screen, "jobs/"), "site.survey");
-            Run("row FilesListView " + Row(screen, "site.survey"), "SurveyFileMapFragment");
-            Run("tap SurveyFileGoogleMapButton", "SurveyFileGoogleMapFragment");
+            OpenStreetMap();
             Run("tap MapSettingsButton");
             Assert.Contains("map type 0", Run("menu MapSettingsMenuNoMapsButton", "map type 0"));
             Run("tab 1");
