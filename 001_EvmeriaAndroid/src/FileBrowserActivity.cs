@@ -205,7 +205,7 @@ namespace Evmeria.Android
 
             // A running multi-file download takes priority over the list; Index is zero-based, so
             // one is added for the "n of m" text.
-            if (AppService.Instance.DownloadMultipleFilesInProgress)
+            if (AppService.Instance != null && AppService.Instance.DownloadMultipleFilesInProgress)
             {
                 if (AppService.Instance.DownloadMultipleFilesStatusData != null)
                 {
@@ -216,7 +216,7 @@ namespace Evmeria.Android
                     ShowProgress(null);
                 }
             }
-            else if (AppService.Instance.DownloadAndOpenFileInProgress)
+            else if (AppService.Instance != null && AppService.Instance.DownloadAndOpenFileInProgress)
             {
                 ShowProgress(null);
             }
