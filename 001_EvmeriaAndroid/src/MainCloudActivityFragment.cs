@@ -321,10 +321,9 @@ namespace Evmeria.Android
 
             if (update && LastDetailsPosition >= 0)
             {
-                // ActivityStream is still the old list here, so the shift is always 0 and
-                // newPosition equals LastDetailsPosition. With update and a remembered position,
-                // ActivityStream is non-null.
-                int newPosition = LastDetailsPosition + (ActivityStream.Count - prevCount);
+                // The shift is the number of events the new list adds over the old one. With
+                // update and a remembered position, ActivityStream is non-null.
+                int newPosition = LastDetailsPosition + (cloudActivity.Count - prevCount);
 
                 if (newPosition != LastDetailsPosition)
                 {
