@@ -116,8 +116,8 @@ namespace Evmeria.Android
 		{
 			base.OnCreate(savedInstanceState);
 
-			// An empty name, including a missing argument, leaves Point null. UpdateUI calls
-			// ToDisplayItemList on Point with no check.
+			// An empty name, including a missing argument, leaves Point null. UpdateUI then
+			// shows an empty list.
 			string pointName = this.Arguments.GetString("PointName", "");
 			if (pointName != "") 
 			{
@@ -274,7 +274,7 @@ namespace Evmeria.Android
 
             // The list is rebuilt from the point on every update, so document reloads show up
             // without caching.
-            RecordItemList = Point.ToDisplayItemList ();
+            RecordItemList = Point == null ? null : Point.ToDisplayItemList ();
 			Adapter.NotifyDataSetChanged ();
 		}
 
