@@ -80,6 +80,9 @@ namespace Evmeria.Android
                 switch (msg.What)
                 {
                     case AppMessageType.DOC_LOADED:
+                        Self._record = null;
+                        Self.UpdateUI();
+                        break;
                     case AppMessageType.PRODUCTION_DAY_UPDATED:
                         Self.UpdateUI();
                         break;
@@ -277,7 +280,7 @@ namespace Evmeria.Android
             }
 
             // Unlike the point screen, nothing is rebuilt here. The adapter reads Record.Fields
-            // again, and the cached _record is not looked up again after a reload.
+            // again, and the cached _record is cleared on DOC_LOADED so it is looked up again.
             Adapter.NotifyDataSetChanged();
         }
     }
