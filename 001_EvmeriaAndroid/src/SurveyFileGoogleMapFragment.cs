@@ -131,9 +131,9 @@ namespace Evmeria.Android
             var py = position.Longitude;
 
             var sx = Math.Abs(north - south) / GridResolution;
-            // A point exactly on the north edge gives gx = GridResolution, which spills into the
-            // next row's slot, or past the array when gy is also at its maximum.
-            var gx = (int)((px - south) / sx);
+            // A point exactly on the north edge would give gx = GridResolution, so it is kept in
+            // the last cell.
+            var gx = Math.Min((int)((px - south) / sx), GridResolution - 1);
 
             // Across the antimeridian, east and negative longitudes shift by 360 so the span is
             // continuous. Example: west 170, east -170 becomes 170 to 190, a 20 degree span, and a
@@ -145,7 +145,7 @@ namespace Evmeria.Android
                 }
             }
             var sy = Math.Abs(east - west) / GridResolution;
-            var gy = (int)((py - west) / sy);
+            var gy = Math.Min((int)((py - west) / sy), GridResolution - 1);
             return gy * GridResolution + gx;
         }
 
@@ -225,9 +225,8 @@ namespace Evmeria.Android
                         markerOptions.SetPosition(position);
                         markerOptions.Anchor(0.5f, 0.5f);
                         markerOptions.SetTitle(pt.Name);
-                        // The snippet is set only when there is text, but markerOptions is shared,
-                        // so a point without description or code keeps the previous point's
-                        // snippet.
+                        // markerOptions is shared, so the snippet is cleared when a point has no
+                        // description or code.
                         if(pt.Description.Length > 0 && pt.Code.Length > 0)
                         {
                             markerOptions.SetSnippet($"{pt.Description} {pt.Code}");
@@ -239,6 +238,10 @@ namespace Evmeria.Android
                         else if(pt.Code.Length > 0)
                         {
                             markerOptions.SetSnippet(pt.Code);
+                        }
+                        else
+                        {
+                            markerOptions.SetSnippet(null);
                         }
                         markerOptions.InvokeIcon(pin);
                         markerOptions.Visible(true);
@@ -358,7 +361,7 @@ namespace Evmeria.Android
         {
             GoogleMap map = await GetMapAsync();
             // GetMapAsync returns null after its 5 second wait; the try block absorbs that here,
-            // but the MapType lambda below has no such guard.
+            // and the MapType lambda below checks for it.
             Activity.RunOnUiThread(() => { 
                 try
                 {
@@ -373,7 +376,7 @@ namespace Evmeria.Android
                 {
                 }
             });
-            Activity.RunOnUiThread(() => { map.MapType = mapType; });
+            Activity.RunOnUiThread(() => { if (map != null) map.MapType = mapType; });
         }
     }
 }
