@@ -314,10 +314,11 @@ namespace Evmeria.Android
 
 			Clear();
 
-			bool showSelectedPointLabels = SelectedPoint != null && CurrentTransformer.WorldViewPort.Contains(SelectedPoint.Extents);
+			var selectedPoint = SelectedPoint;
+			bool showSelectedPointLabels = selectedPoint != null && CurrentTransformer.WorldViewPort.Contains(selectedPoint.Extents);
 			// The selected point is drawn first so it claims its grid cell before other points,
 			// then again after them so its icon lies on top.
-			if (showSelectedPointLabels) SelectedPoint.Draw(this);
+			if (showSelectedPointLabels) selectedPoint.Draw(this);
 
 			foreach (IDrawable drw in ObjectsToDraw(CurrentTransformer.WorldViewPort))
 			{
@@ -325,12 +326,12 @@ namespace Evmeria.Android
 				drw.Draw(this);
 			}
 
-			if (showSelectedPointLabels) SelectedPoint.Draw(this);
+			if (showSelectedPointLabels) selectedPoint.Draw(this);
 
 			if (AppCore.Instance.MapOptions.ShowSmartLabels)
 			{
 				if (showSelectedPointLabels)
-					DrawSmartLabel(SelectedPoint);
+					DrawSmartLabel(selectedPoint);
 
 				var points = ScreenTest;
 				bool stopLabels = false;
@@ -620,10 +621,12 @@ namespace Evmeria.Android
 			if (CurrentCanvas == null) return;
 
 			CurrentCanvas.DrawRGB(255, 255, 255);
-			if (ScreenTest == null)
+			if (ScreenTest == null
+				|| ScreenTest.GetLength(0) != CurrentCanvas.Width / GridDensity + 1
+				|| ScreenTest.GetLength(1) != CurrentCanvas.Height / GridDensity + 1)
 			{
-				// The grid cell size is a fifth of the icon width; the grid is built once, from
-				// the first canvas size.
+				// The grid cell size is a fifth of the icon width; the grid is rebuilt whenever
+				// the canvas size changes.
 				GridDensity = (int)(PointIcon.Width * 0.2);
 				ScreenTest = new IPoint[CurrentCanvas.Width / GridDensity + 1, CurrentCanvas.Height / GridDensity + 1];
 			}
