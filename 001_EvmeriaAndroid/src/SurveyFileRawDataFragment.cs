@@ -177,6 +177,13 @@ namespace Evmeria.Android
 			AppService.Instance.DeregisterHandler(MessageHandler);
 			MessageHandler = null;
 
+			// An unfinished search's result message would be missed while stopped, so OnResume
+			// starts it again.
+			if (!FinishedSearch)
+			{
+				StartedSearch = false;
+			}
+
 			base.OnStop();
 		}
 
