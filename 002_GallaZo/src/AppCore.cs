@@ -347,7 +347,7 @@ namespace GallaZo {
             if (details.Location == FileLocation.Online || details.SyncState == FileSyncState.OnlineNewer) {
                 // An open copy is closed before it is overwritten by the download.
                 if (doc != null && doc.State == FileState.Open) {
-                    await DocManager.CloseDocumentAsync(MainDocument);
+                    await DocManager.CloseDocumentAsync(doc);
                     doc = null;
                 }
 
@@ -427,10 +427,10 @@ namespace GallaZo {
             List<FileDetails> docRemoveList = new List<FileDetails>();
             if (file.IsFolder) {
                 docRemoveList.Add(file);
+                var folderPrefix = file.FilePath.TrimEnd('/').ToUpperInvariant() + "/";
                 docRemoveList.AddRange(DocManager.FileDetailsList.FindAll((FileDetails x) => {
-                    // Substring match on the parent path, so "/a" also catches entries under
-                    // "/ab".
-                    return x.ParentFolder.ToUpperInvariant().Contains(file.FilePath.ToUpperInvariant());
+                    // Prefix match on the parent path, ignoring case, limited to whole folder names.
+                    return (x.ParentFolder.TrimEnd('/').ToUpperInvariant() + "/").StartsWith(folderPrefix, StringComparison.Ordinal);
                 }));
             } else {
                 docRemoveList.Add(file);
@@ -496,10 +496,14 @@ namespace GallaZo {
         public async Task LogoutAsync() {
             System.Diagnostics.Debug.WriteLine("Logging OUT... ");
             // Cleared before the server call, so the app counts as logged out even if that call
-            // throws and the local reset is skipped.
+            // throws.
             LoggedIn = false;
             try {
                 await ZeusClient.LogoutAsync();
+            } catch (Exception x) {
+                System.Diagnostics.Debug.WriteLine("Exception loggin out... {0}", x.Message);
+                return;
+            } finally {
                 AppSecureSettings.Password = "";
                 PlatformCore.SaveSecureSettings(AppSecureSettings);
                 NavigationAtDirectory = "/";
@@ -508,9 +512,6 @@ namespace GallaZo {
                 // Resetting the count stops CloudActivityError reporting a failure left from the
                 // previous session.
                 UpdateCloudAcivityCount = 0;
-            } catch (Exception x) {
-                System.Diagnostics.Debug.WriteLine("Exception loggin out... {0}", x.Message);
-                return;
             }
         }
         #endregion User Login
