@@ -110,10 +110,10 @@ namespace GallaZo {
             ResultList.Add(new ParameterVertDistance("Vert Dist Mid to End", (double?)vertDistMidToEnd));
             ResultList.Add(new ParameterSlopeDistance("Slope Dist Mid to End", (double?)slopeDistMidToEnd));
 
-            // The azimuth difference is not brought into a 0–360 range. Example: to End 30 and to
-            // Begin 350 gives Angle Right -320 and Angle Left 320.
-            ResultList.Add(new ParameterHorizAngle("Angle Right", (azimFromMidToEnd - azimFromMidToBegin)));
-            ResultList.Add(new ParameterHorizAngle("Angle Left", (azimFromMidToBegin - azimFromMidToEnd)));
+            // The azimuth difference is brought into a full turn. Example: to End 30° and to
+            // Begin 350° gives Angle Right 40° and Angle Left 320°.
+            ResultList.Add(new ParameterHorizAngle("Angle Right", SurveyMath.Mod2Pi(azimFromMidToEnd - azimFromMidToBegin)));
+            ResultList.Add(new ParameterHorizAngle("Angle Left", SurveyMath.Mod2Pi(azimFromMidToBegin - azimFromMidToEnd)));
 
             return true;
         }

@@ -38,7 +38,7 @@ namespace Evmeria.Tests.GallaZo
 
             Assert.True(calc.Solve());
             Assert.Equal(Math.PI / 2, Result(calc, "Angle Right"), 9);
-            Assert.Equal(-Math.PI / 2, Result(calc, "Angle Left"), 9);
+            Assert.Equal(3 * Math.PI / 2, Result(calc, "Angle Left"), 9);
             Assert.Equal(10, Result(calc, "Horiz Dist Mid to End"), 9);
         }
 
