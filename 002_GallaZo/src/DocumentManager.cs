@@ -286,10 +286,10 @@ namespace GallaZo
                 {
                     if(!nextMatchingFile.IsRoot)
                     {
-                        // This compares paths with case, unlike the case-blind matching used when
+                        // This compares paths without case, like the case-blind matching used when
                         // adding files. An entry found in a scanned folder but not in the new
                         // listing is removed, except the root.
-                        List<FileDetails> matchingFiles = listOfFiles.FindAll(x => x.FilePath == nextMatchingFile.FilePath);
+                        List<FileDetails> matchingFiles = listOfFiles.FindAll(x => String.Compare(x.FilePath, nextMatchingFile.FilePath, StringComparison.OrdinalIgnoreCase) == 0);
                         if (matchingFiles.Count == 0)
                         {
                             await this.RemoveFile(nextMatchingFile);
@@ -515,11 +515,11 @@ namespace GallaZo
                                 PointsList.AddRange(nextDoc.GetPointsList().Values.ToList());
                             }
                         }
-                    }
 
-                    // This sort runs after the PointsList lock has been released, while
-                    // _DocumentsList is still locked.
-                    PointsList.Sort(new Tormero.Core.IPointComparer());
+                        // This sort runs while both the PointsList and _DocumentsList locks
+                        // are held.
+                        PointsList.Sort(new Tormero.Core.IPointComparer());
+                    }
 
                     // Clear the lines for this object out of the lines list
                     lock (LinesList)
@@ -835,6 +835,7 @@ namespace GallaZo
 
         public void SearchPoints(string searchString, CancellationToken cancelToken, bool filterVisible)
         {
+            string search = searchString.ToUpperInvariant();
             List<IEvmeriaPoint> foundResults = new List<IEvmeriaPoint>();
             lock (this.PointsList)
             {
@@ -855,10 +856,8 @@ namespace GallaZo
                     String name = point.Name.ToUpperInvariant();
                     String description = point.Description.ToUpperInvariant();
                     String code = point.Code.ToUpperInvariant();
-                    // The match uses PointSearchString, which SearchPointsAsync sets to the
-                    // upper-cased text; called directly, this method matches against whatever
-                    // search string was stored last, not its own argument.
-                    if (name.Contains(PointSearchString) || description.Contains(PointSearchString) || code.Contains(PointSearchString))
+                    // The match uses the upper-cased text of this method's own argument.
+                    if (name.Contains(search) || description.Contains(search) || code.Contains(search))
                     {
                         foundResults.Add(point);
                     }
