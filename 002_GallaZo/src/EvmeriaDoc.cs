@@ -262,13 +262,14 @@ namespace GallaZo
 				return;
 			}
 
-			SearchString = searchString.ToLower();
-			SearchLabelFilter = (labelFilter == null) ? null : labelFilter.ToLower();
+			SearchString = searchString;
+			SearchLabelFilter = labelFilter;
 
 			// Results are rebuilt from scratch, and a cancelled search leaves this list partly
 			// filled under the new search key, so a later identical search replays the partial
 			// set.
-			RecordSearchResults = new List<KeyValuePair<Record, List<string>>>();
+			var results = new List<KeyValuePair<Record, List<string>>>();
+			RecordSearchResults = results;
 
 			lock (RecordsList)
 			{
@@ -281,13 +282,13 @@ namespace GallaZo
 
 					// The record's own summary item is searched as well as its fields; each match
 					// adds the "Label: Text" form to that record's list.
-					string result = SearchRecordItem(rec.ToRecordItem(0u));
+					string result = SearchRecordItem(rec.ToRecordItem(0u), searchString, labelFilter);
 					if (result != null)
 						fndList.Add(result);
 
 					foreach (DisplayItem item in rec.Fields)
 					{
-						result = SearchRecordItem(item);
+						result = SearchRecordItem(item, searchString, labelFilter);
 						if (result != null)
 							fndList.Add(result);
 					}
@@ -296,7 +297,7 @@ namespace GallaZo
 					{
 						KeyValuePair<Record, List<string>> kVP = new KeyValuePair<Record, List<string>>(rec, fndList);
 
-						RecordSearchResults.Add(kVP);
+						results.Add(kVP);
 						retList.Add(kVP);
 
 						// Batches go out once they pass 100 entries, so each non-final batch holds
@@ -314,7 +315,7 @@ namespace GallaZo
 			searchDelegate.Invoke(retList, true);
 		}
 
-		protected string SearchRecordItem(DisplayItem item)
+		protected string SearchRecordItem(DisplayItem item, string search, string filter)
 		{
 			string retResult = null;
 			string txt = item.Text;
@@ -323,11 +324,11 @@ namespace GallaZo
 
 			// The match runs against the label and text together, so a search string can hit on
 			// the label alone.
-			if (txt.ToLower().Contains(SearchString))
+			if (txt.ToLower().Contains(search))
 			{
 				// The label filter must equal the whole label, ignoring case; a null filter
 				// accepts any item, including items without a label.
-				if (SearchLabelFilter == null || SearchLabelFilter == item.Label?.ToLower())
+				if (filter == null || filter == item.Label?.ToLower())
 					retResult = txt;
 			}
 			return retResult;
