@@ -438,11 +438,13 @@ namespace GallaZo
         }
 
         /// <summary>
-        /// Uses reference identity, so it does not follow Equals.
+        /// Built from the same fields Equals compares, so equal entries share a hash code.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            if (IsFolder)
+                return StringComparer.OrdinalIgnoreCase.GetHashCode(FilePath);
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(Name) ^ Size.GetHashCode();
         }
 
         public string GetExtension()
