@@ -103,7 +103,7 @@ namespace GallaZo
 
             if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
-                srec.AddDataField(incorrect + T4.DeltaElevation, record.DesignElevation.FormatDistance(), SC.DisplayItemType.DeltaElevation);
+                srec.AddDataField(incorrect + T4.DeltaElevation, record.DeltaElevation.FormatDistance(), SC.DisplayItemType.DeltaElevation);
             }
             else
             {
