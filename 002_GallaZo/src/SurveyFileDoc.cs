@@ -232,10 +232,9 @@ namespace GallaZo
                         case SurveyFileRecord.RecordType.GnssCalibrationResiduals:
                             GnssCalibrationResiduals residuals = dbRecord as GnssCalibrationResiduals;
 
-                            // Dictionary.Add throws if two residual records name the same
-                            // projection, and nothing here catches it, so that would fail the
-                            // whole load.
-                            ProjectionsToGnssCalibrationResiduals.Add(residuals.ProjectionID, residuals.RecordId);
+                            // Keyed by projection, so a later residual record for the same
+                            // projection replaces the earlier one.
+                            ProjectionsToGnssCalibrationResiduals[residuals.ProjectionID] = residuals.RecordId;
                             break;
                         case SurveyFileRecord.RecordType.Note:
                             LoadDocNoteRecord(sf, dbRecord);
@@ -498,8 +497,8 @@ namespace GallaZo
             if (extFile.FileType == ExternalFile.ExternalFileTypes.Picture && extFile.LinkedRecordID.ID != 0)
             {
                 //Only while background images need a database record!
-                var record = surveyFile.Records.Database[extFile.LinkedRecordID];
-                if (record.GetType() == typeof(PointMetadata))
+                var record = surveyFile.Records.Database.ContainsKey(extFile.LinkedRecordID) ? surveyFile.Records.Database[extFile.LinkedRecordID] : null;
+                if (record != null && record.GetType() == typeof(PointMetadata))
                 {
                     PointMetadata recGeneric = (PointMetadata)record;
 
