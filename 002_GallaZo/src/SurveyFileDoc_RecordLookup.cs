@@ -34,6 +34,8 @@ namespace GallaZo
                         {
                             case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TypeLine:
                                 var ending = LookupPoint(surveyFile, (PointMetadata)surveyFile.Records.Database[seg.PointID]);
+                                if(ending == null)
+                                    return null;
                                 polylinepath.AddSegment(new Tormero.Line.LineSegment(starting, ending));
                                 // Each segment begins where the previous one ended, so the segment
                                 // order in the record is the order along the line.
@@ -42,6 +44,8 @@ namespace GallaZo
                             case SurveyFileDll.Records.Polyline.Segment.SegmentFlags.TypeArc:
                                 var arc_center = new Location(seg.RadiusEasting, seg.RadiusNorthing);
                                 var arc_end = LookupPoint(surveyFile, (PointMetadata)surveyFile.Records.Database[seg.PointID]);
+                                if(arc_end == null)
+                                    return null;
 
                                 var arc = new Tormero.Line.ArcSegment(starting,
                                     arc_center,
