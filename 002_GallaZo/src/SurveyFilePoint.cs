@@ -62,7 +62,7 @@ namespace GallaZo
 
         // Assumes MetadataRecord is set whenever the document is still reachable. The Code lookup
         // misses and returns empty when the document is gone or the point has no code.
-        if (SurveyFileDoc.TryGetTarget(out doc) && doc.CodeDictionary.ContainsKey(MetadataRecord.RecordId))
+        if (SurveyFileDoc != null && SurveyFileDoc.TryGetTarget(out doc) && doc.CodeDictionary.ContainsKey(MetadataRecord.RecordId))
           return doc.CodeDictionary[MetadataRecord.RecordId];
 
         return "";
@@ -226,8 +226,8 @@ namespace GallaZo
     }
 
     /// <summary>
-    /// Clears the document reference to null, so Code and the display lists must not run after
-    /// this.
+    /// Clears the document reference to null, so after this Code returns empty text and the display
+    /// lists skip every document-based group.
     /// </summary>
     public void InitializeValues()
     {
@@ -259,7 +259,7 @@ namespace GallaZo
       SurveyFileDoc doc = null;
 
       // Failure is tolerated here. doc stays null and every document-based group is skipped.
-      SurveyFileDoc.TryGetTarget(out doc);
+      SurveyFileDoc?.TryGetTarget(out doc);
 
       List<List<DisplayItem>> displayItemGrouping = new List<List<DisplayItem>>();
 
