@@ -27,7 +27,7 @@ namespace Tormero.Mapping
         {
             get
             {
-                return -0.0000000001;
+                return -10000000000.0;
             }
         }
 
