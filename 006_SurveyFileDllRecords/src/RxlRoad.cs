@@ -202,7 +202,7 @@ namespace SurveyFileDll.Records
 
                     // A stored number with no matching member reads as Undefined instead of
                     // producing an out-of-range enum value.
-                    if (Enum.IsDefined(typeof(StraightMethodTypes), _keyinMethod.Value))
+                    if (Enum.IsDefined(typeof(StraightMethodTypes), (int)_keyinMethod.Value))
                         return (StraightMethodTypes)Enum.ToObject(typeof(StraightMethodTypes), _keyinMethod.Value);
 
                     return StraightMethodTypes.Undefined;
@@ -235,7 +235,7 @@ namespace SurveyFileDll.Records
                     if (SegmentTypes.Arc != SegmentType)
                         return ArcMethodTypes.Undefined;
 
-                    if (Enum.IsDefined(typeof(ArcMethodTypes), _keyinMethod.Value))
+                    if (Enum.IsDefined(typeof(ArcMethodTypes), (int)_keyinMethod.Value))
                         return (ArcMethodTypes)Enum.ToObject(typeof(ArcMethodTypes), _keyinMethod.Value);
 
                     return ArcMethodTypes.Undefined;
@@ -267,7 +267,7 @@ namespace SurveyFileDll.Records
                     if ((SegmentTypes.EntrySpiral != SegmentType) && (SegmentTypes.ExitSpiral != SegmentType))
                         return SpiralMethodTypes.Undefined;
 
-                    if (Enum.IsDefined(typeof(SpiralMethodTypes), _keyinMethod.Value))
+                    if (Enum.IsDefined(typeof(SpiralMethodTypes), (int)_keyinMethod.Value))
                         return (SpiralMethodTypes)Enum.ToObject(typeof(SpiralMethodTypes), _keyinMethod.Value);
 
                     return SpiralMethodTypes.Undefined;
