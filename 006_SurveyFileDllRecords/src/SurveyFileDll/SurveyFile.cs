@@ -336,7 +336,7 @@ namespace SurveyFileDll
 		            // layout whatever version they were read with.
 		            _version = (ushort) SurveyFileVersion.SurveyPro5_2_0;
 
-		            DateTime dt = new DateTime(1970, 1, 1);
+		            DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 		            // Seconds since 1970-01-01 UTC, truncated by the cast; the fraction of a
 		            // second is lost.
 		            TimeSpan ts = DateTime.UtcNow.Subtract(dt.ToUniversalTime());
