@@ -162,7 +162,7 @@ namespace SurveyFileDll.Records
             // kept on the record, so later saves reuse it.
             if (Timestamp == 0)
             {
-                DateTime _msUnixEpochStartDate = new DateTime(1970, 01, 01);
+                DateTime _msUnixEpochStartDate = new DateTime(1970, 01, 01, 0, 0, 0, DateTimeKind.Utc);
                 TimeSpan tsm = (DateTime.UtcNow).Subtract(_msUnixEpochStartDate.ToUniversalTime());
                 Timestamp = (ulong)(tsm.TotalSeconds);
             }
