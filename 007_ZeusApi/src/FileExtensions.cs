@@ -31,14 +31,6 @@ namespace ZeusApi
             };
         }
 
-        /// <summary>
-        /// LantaliaGetStreamAsync does not encode query values, so they are encoded here.
-        /// </summary>
-        private static Dictionary<string, string> StreamParameters(ZeusClient client, string cloudPath)
-        {
-            return FileParameters(client, cloudPath).ToDictionary(p => p.Key, p => Uri.EscapeDataString(p.Value ?? ""));
-        }
-
         public static async Task<CloudFolder> GetFileListAsync(this ZeusClient client, string folderPath)
         {
             DirListResponse response = await client.LantaliaPostAsync<DirListResponse>("getfolderlist", FileParameters(client, folderPath));
@@ -60,12 +52,12 @@ namespace ZeusApi
 
         public static async Task DownloadFileAsync(this ZeusClient client, string cloudPath, Stream target)
         {
-            await client.LantaliaGetStreamAsync("getfile", StreamParameters(client, cloudPath), CancellationToken.None, target);
+            await client.LantaliaGetStreamAsync("getfile", FileParameters(client, cloudPath), CancellationToken.None, target);
         }
 
         public static async Task GetThumbnailAsync(this ZeusClient client, string cloudPath, ThumbnailSize size, Stream target)
         {
-            var parameters = StreamParameters(client, cloudPath);
+            var parameters = FileParameters(client, cloudPath);
             parameters.Add("size", size.ToString());
 
             await client.LantaliaGetStreamAsync("getthumbnail", parameters, CancellationToken.None, target);

@@ -408,7 +408,7 @@ namespace ZeusApi
 
 
         /// <summary>
-        /// Streams a GET response into targetStream. Query values are not URL-encoded, and a
+        /// Streams a GET response into targetStream. Query keys and values are URL-encoded, and a
         /// rate-limited retry may write again to a target that already holds partial data.
         /// </summary>
         internal async Task LantaliaGetStreamAsync(string api, Dictionary<string, string> parameters, CancellationToken cancellationToken, Stream targetStream)
@@ -436,7 +436,7 @@ namespace ZeusApi
                             getUrl += "?";
                             foreach (var item in parameters)
                             {
-                                getUrl += string.Format("{0}={1}&", item.Key, item.Value);
+                                getUrl += string.Format("{0}={1}&", Uri.EscapeDataString(item.Key), Uri.EscapeDataString(item.Value ?? string.Empty));
                             }
                         }
 
