@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GallaZo;
+using SurveyFileDll;
+using SurveyFileDll.Records;
 using Tormero.Core;
 using Xunit;
 
@@ -44,6 +46,40 @@ namespace Evmeria.Tests.GallaZo
             var deleted = doc.RecordsList.Single(r => r.Deleted);
             Assert.Equal(("Key In", "D1"), (deleted.Label, deleted.Text));
             Assert.Null(doc.FindPointByName("D1"));
+        }
+
+        [Fact]
+        public async Task RepeatedResidualsAPictureLinkedToNoRecordAndLinesEndingAtADeletedPointStillOpen()
+        {
+            var f = SurveyDocFixture.Job();
+            f.Add(new GnssCalibrationResiduals { ProjectionID = new DbId(2) });
+            f.Add(new GnssCalibrationResiduals { ProjectionID = new DbId(2) });
+            f.Add(new ExternalFile { FileType = ExternalFile.ExternalFileTypes.Picture, LinkedRecordID = new DbId(999), FileName = "photo.jpg" });
+            var layer = f.Layer("Fence", true);
+            var start = f.Point("F1", "", 0, 0, 0, layer);
+            var gone = f.Point("F2", "", 10, 0, 0, layer);
+            gone.RecordFlags = RecordFlags.Deleted;
+            foreach (var type in new[] { Polyline.Segment.SegmentFlags.TypeLine, Polyline.Segment.SegmentFlags.TypeArc })
+            {
+                var line = new Polyline { Description = "", StartPointID = start.RecordId, StartStation = 0 };
+                line.Segments.Add(new Polyline.Segment { Flags = type, PointID = gone.RecordId, RadiusEasting = 5, RadiusNorthing = 5 });
+                f.Add(line);
+            }
+
+            var manager = new DocumentManager();
+            await f.OpenAsync(manager);
+            Assert.Equal(2, manager.GetListOfVisibleLines().Count());
+        }
+
+        [Fact]
+        public async Task DtmStakeShowsTheElevationDelta()
+        {
+            var f = SurveyDocFixture.Job();
+            var stake = f.Add(new StakeoutPoint { DeltaFlags = StakeDeltaFlags.Valid | StakeDeltaFlags.DTM, DesignElevation = 50, DeltaElevation = -0.25 });
+
+            var doc = await f.OpenAsync(new DocumentManager());
+            var fields = doc.GetRecord(stake.RecordId.ID).Fields;
+            Assert.Equal(new[] { "50.000", "-0.250" }, new[] { DisplayItemType.DesignElevation, DisplayItemType.DeltaElevation }.Select(t => fields.Single(d => d.Type == t).Text));
         }
 
         [Fact]

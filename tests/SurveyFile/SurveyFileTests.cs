@@ -111,6 +111,21 @@ namespace Evmeria.Tests.SurveyFile
         }
 
         [Fact]
+        public void RoadSegmentsReadBackTheirKeyinMethods()
+        {
+            var straight = new RxlRoad.HorizontalAlignmentSegment { SegmentType = RxlRoad.HorizontalAlignmentSegment.SegmentTypes.Straight };
+            straight.StraightKeyinMethod = RxlRoad.HorizontalAlignmentSegment.StraightMethodTypes.AzimuthAndEndStation;
+            var arc = new RxlRoad.HorizontalAlignmentSegment { SegmentType = RxlRoad.HorizontalAlignmentSegment.SegmentTypes.Arc };
+            arc.ArcKeyinMethod = RxlRoad.HorizontalAlignmentSegment.ArcMethodTypes.ExistingPoint;
+            var spiral = new RxlRoad.HorizontalAlignmentSegment { SegmentType = RxlRoad.HorizontalAlignmentSegment.SegmentTypes.ExitSpiral };
+            spiral.SpiralKeyinMethod = RxlRoad.HorizontalAlignmentSegment.SpiralMethodTypes.RadiusAndEndStation;
+
+            Assert.Equal(RxlRoad.HorizontalAlignmentSegment.StraightMethodTypes.AzimuthAndEndStation, straight.StraightKeyinMethod);
+            Assert.Equal(RxlRoad.HorizontalAlignmentSegment.ArcMethodTypes.ExistingPoint, arc.ArcKeyinMethod);
+            Assert.Equal(RxlRoad.HorizontalAlignmentSegment.SpiralMethodTypes.RadiusAndEndStation, spiral.SpiralKeyinMethod);
+        }
+
+        [Fact]
         public void ToXmlDumpsFieldsByName()
         {
             var xml = Keyin(9, 12.5, 3).ToXml();
