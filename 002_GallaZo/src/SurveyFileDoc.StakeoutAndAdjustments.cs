@@ -3,7 +3,7 @@ using Tormero.DataExchange;
 using SC = Tormero.Core;
 using SF = SurveyFileDll;
 using SFR = SurveyFileDll.Records;
-using T4 = GallaZo.Properties.Strings;
+using GallaZo.Properties;
 
 namespace GallaZo
 {
@@ -21,7 +21,7 @@ namespace GallaZo
         {
             var record = surveyFileRecord as SFR.StakeoutPoint;
             var point = (SFR.PointMetadata)GetRecordFromDatabase(surveyFile, record.DesignPointID);
-            var mainStr = T4.StakeoutPoint;
+            var mainStr = Strings.StakeoutPoint;
             var subStr = "";
             // With no design point found, the label is cleared and the text names the stake kind
             // instead, chosen by whether the design came from a TIN model.
@@ -30,11 +30,11 @@ namespace GallaZo
                 mainStr = null;
                 if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
                 {
-                    subStr = T4.StakeoutDtm;
+                    subStr = Strings.StakeoutDtm;
                 }
                 else
                 {
-                    subStr = T4.StakeoutLocation;
+                    subStr = Strings.StakeoutLocation;
                 }
             }
             else
@@ -55,36 +55,36 @@ namespace GallaZo
             // every entry.
             AddAttachedNoteFields(surveyFile, surveyFileRecord.RecordId.ID, srec.Fields);
 
-            srec.AddDataField(T4.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
+            srec.AddDataField(Strings.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
 
             if (!(point is null))
             {
-                srec.AddPointField(T4.DesignPoint, point, SC.DisplayItemType.TopoPoint);
+                srec.AddPointField(Strings.DesignPoint, point, SC.DisplayItemType.TopoPoint);
             }
 
             // The as-staked observation is linked only when its id is valid.
             if (record.AsStakedObservationID.IsValid())
             {
-                srec.AddObservationField(T4.AsStakedObservation, surveyFile, record.AsStakedObservationID);
+                srec.AddObservationField(Strings.AsStakedObservation, surveyFile, record.AsStakedObservationID);
             }
 
             // The flags list always holds exactly one validity entry, with a DTM entry appended
             // only for TIN-model stakes.
             var flaglist = new System.Collections.Generic.List<string>()
             {
-                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? T4.ValidDeltas : T4.InvalidDeltas
+                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? Strings.ValidDeltas : Strings.InvalidDeltas
             };
             if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
-                flaglist.Add(T4.DTM);
+                flaglist.Add(Strings.DTM);
             }
-            srec.AddListField(T4.Flags, flaglist);
+            srec.AddListField(Strings.Flags, flaglist);
 
             // A TIN-model design carries only an elevation, so only that one value is shown;
             // otherwise all three design coordinates are listed.
             if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
-                srec.AddDataField(T4.Design, record.DesignElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
+                srec.AddDataField(Strings.Design, record.DesignElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
             }
             else
             {
@@ -99,11 +99,11 @@ namespace GallaZo
             // When the valid-deltas flag is absent, every delta label gets a bracketed prefix such
             // as "[Invalid] Cut", so the values stay visible but are marked.
             var incorrect = record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? "" :
-                $"[{T4.Invalid}] ";
+                $"[{Strings.Invalid}] ";
 
             if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
-                srec.AddDataField(incorrect + T4.DeltaElevation, record.DeltaElevation.FormatDistance(), SC.DisplayItemType.DeltaElevation);
+                srec.AddDataField(incorrect + Strings.DeltaElevation, record.DeltaElevation.FormatDistance(), SC.DisplayItemType.DeltaElevation);
             }
             else
             {
@@ -115,14 +115,14 @@ namespace GallaZo
                     // A negative elevation delta is labelled Cut and a zero or positive one Fill,
                     // and only the magnitude is shown, so a delta of -0.250 shows as Cut 0.250 and
                     // +0.250 as Fill 0.250.
-                    var label = record.DeltaElevation < 0 ? T4.Cut : T4.Fill;
+                    var label = record.DeltaElevation < 0 ? Strings.Cut : Strings.Fill;
                     srec.AddDataField(incorrect + label, ((double?)Math.Abs(record.DeltaElevation.Value)).FormatDistance(), SC.DisplayItemType.DeltaElevation);
                 }
                 else
                 {
                     // With no elevation delta there is no sign to choose Cut or Fill from, so a
                     // neutral label with a placeholder is shown instead.
-                    srec.AddDataField(incorrect + T4.DeltaElevation, "---", SC.DisplayItemType.DeltaElevation);
+                    srec.AddDataField(incorrect + Strings.DeltaElevation, "---", SC.DisplayItemType.DeltaElevation);
                 }
             }
 
@@ -159,11 +159,11 @@ namespace GallaZo
             string subStr = null;
             if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
-                subStr = T4.StakeDTMCenterLine;
+                subStr = Strings.StakeDTMCenterLine;
             }
             else
             {
-                subStr = T4.StakeoutLine;
+                subStr = Strings.StakeoutLine;
             }
 
             string label = null;
@@ -191,40 +191,40 @@ namespace GallaZo
 
             AddAttachedNoteFields(surveyFile, surveyFileRecord.RecordId.ID, srec.Fields);
 
-            srec.AddDataField(T4.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
+            srec.AddDataField(Strings.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
 
             if (record.AsStakedObservationID.IsValid())
             {
-                srec.AddObservationField(T4.AsStakedObservation, surveyFile, record.AsStakedObservationID);
+                srec.AddObservationField(Strings.AsStakedObservation, surveyFile, record.AsStakedObservationID);
             }
 
             var flaglist = new System.Collections.Generic.List<string>()
             {
-                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? T4.ValidDeltas : T4.InvalidDeltas
+                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? Strings.ValidDeltas : Strings.InvalidDeltas
             };
             if (record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.DTM))
             {
-                flaglist.Add(T4.DTM);
+                flaglist.Add(Strings.DTM);
             }
-            srec.AddListField(T4.Flags, flaglist);
+            srec.AddListField(Strings.Flags, flaglist);
 
             // Station and offset values are each optional and are listed only when present, so an
             // entry can show any subset of them.
             if (record.DesignStation.HasValue)
             {
-                srec.AddDataField(T4.DesignStation, record.DesignStation.FormatStation(), SC.DisplayItemType.DesignStation);
+                srec.AddDataField(Strings.DesignStation, record.DesignStation.FormatStation(), SC.DisplayItemType.DesignStation);
             }
             if (record.DesignOffset.HasValue)
             {
-                srec.AddDataField(T4.DesignOffset, record.DesignOffset.FormatDistance(), SC.DisplayItemType.DesignEasting);
+                srec.AddDataField(Strings.DesignOffset, record.DesignOffset.FormatDistance(), SC.DisplayItemType.DesignEasting);
             }
             if (record.AsStakedStation.HasValue)
             {
-                srec.AddDataField(T4.AsStakedStation, record.AsStakedStation.FormatStation(), SC.DisplayItemType.DesignStation);
+                srec.AddDataField(Strings.AsStakedStation, record.AsStakedStation.FormatStation(), SC.DisplayItemType.DesignStation);
             }
             if (record.AsStakedOffset.HasValue)
             {
-                srec.AddDataField(T4.AsStakedOffset, record.AsStakedOffset.FormatDistance(), SC.DisplayItemType.DesignEasting);
+                srec.AddDataField(Strings.AsStakedOffset, record.AsStakedOffset.FormatDistance(), SC.DisplayItemType.DesignEasting);
             }
 
             SC.Location designLocation = null;
@@ -241,7 +241,7 @@ namespace GallaZo
             srec.AddDataField(Labels.DesignLabel(df[2].Label), df[2].Value, SC.DisplayItemType.DesignElevation);
 
             var incorrect = record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? "" :
-                $"[{T4.Invalid}] ";
+                $"[{Strings.Invalid}] ";
 
             // The delta location uses the same station-and-offset condition as the design
             // location, so design and delta rows always agree on whether plan values are present.
@@ -256,12 +256,12 @@ namespace GallaZo
             {
                 // Same sign rule as for staked points: a negative delta is Cut, zero or positive
                 // is Fill, and the absolute value is what gets displayed.
-                var cutFillLabel = record.DeltaElevation < 0 ? T4.Cut : T4.Fill;
+                var cutFillLabel = record.DeltaElevation < 0 ? Strings.Cut : Strings.Fill;
                 srec.AddDataField(incorrect + cutFillLabel, ((double?)Math.Abs(record.DeltaElevation.Value)).FormatDistance(), SC.DisplayItemType.DeltaElevation);
             }
             else
             {
-                srec.AddDataField(incorrect + T4.DeltaElevation, "---", SC.DisplayItemType.DeltaElevation);
+                srec.AddDataField(incorrect + Strings.DeltaElevation, "---", SC.DisplayItemType.DeltaElevation);
             }
 
             return srec;
@@ -283,16 +283,16 @@ namespace GallaZo
             {
                 Type = SC.DisplayItemType.Point,
                 RecordID = surveyFileRecord.RecordId.ID,
-                Label = T4.RemoteElevation,
+                Label = Strings.RemoteElevation,
                 Text = point.PointName,
                 Deleted = surveyFileRecord.IsDeleted()
             };
 
             AddAttachedNoteFields(surveyFile, surveyFileRecord.RecordId.ID, srec.Fields);
 
-            srec.AddDataField(T4.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
-            srec.AddDataField(T4.FinalElevation, record.FinalElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
-            srec.AddDataField(T4.BenchmarkElevation, record.BenchmarkElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
+            srec.AddDataField(Strings.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
+            srec.AddDataField(Strings.FinalElevation, record.FinalElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
+            srec.AddDataField(Strings.BenchmarkElevation, record.BenchmarkElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
 
             // The station setup is shown only when the setup id is valid.
             if (record.SetupID.IsValid())
@@ -301,7 +301,7 @@ namespace GallaZo
             }
 
             // Repetition sets are numbered starting from 1 and labelled with the set caption.
-            AddRepetitionSets(1, surveyFile, srec, record.RepSets, T4.Set);
+            AddRepetitionSets(1, surveyFile, srec, record.RepSets, Strings.Set);
 
             return srec;
         }
@@ -321,11 +321,11 @@ namespace GallaZo
             {
                 Type = SC.DisplayItemType.Unknown,
                 RecordID = surveyFileRecord.RecordId.ID,
-                Label = T4.Adjustment,
+                Label = Strings.Adjustment,
                 Deleted = surveyFileRecord.IsDeleted()
             };
             AddAttachedNoteFields(surveyFile, surveyFileRecord.RecordId.ID, srec.Fields);
-            srec.AddDataField(T4.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
+            srec.AddDataField(Strings.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
 
             foreach (var adjustedPointId in record.AdjustedSet)
             {
@@ -344,7 +344,7 @@ namespace GallaZo
                         // rather than shown without a name.
                         if (pointRec is not null)
                         {
-                            srec.AddPointField(T4.Point, pointRec, SC.DisplayItemType.TopoPoint);
+                            srec.AddPointField(Strings.Point, pointRec, SC.DisplayItemType.TopoPoint);
                         }
                     }
                 }
@@ -354,7 +354,7 @@ namespace GallaZo
                     if (keyin is not null)
                     {
                         var point = keyin.GetMetadata(surveyFile);
-                        srec.AddPointField(T4.Point, point, SC.DisplayItemType.TopoPoint);
+                        srec.AddPointField(Strings.Point, point, SC.DisplayItemType.TopoPoint);
                     }
                 }
             }
@@ -378,54 +378,54 @@ namespace GallaZo
             {
                 Type = SC.DisplayItemType.StakedPoint,
                 RecordID = surveyFileRecord.RecordId.ID,
-                Text = T4.SlopeStaking,
+                Text = Strings.SlopeStaking,
                 Deleted = surveyFileRecord.IsDeleted()
             };
 
             AddAttachedNoteFields(surveyFile, surveyFileRecord.RecordId.ID, srec.Fields);
 
-            srec.AddDataField(T4.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
+            srec.AddDataField(Strings.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), SC.DisplayItemType.DateTime);
 
             if (record.AsStakedObservationID.IsValid())
             {
-                srec.AddObservationField(T4.AsStakedObservation, surveyFile, record.AsStakedObservationID);
+                srec.AddObservationField(Strings.AsStakedObservation, surveyFile, record.AsStakedObservationID);
             }
 
             var deltaFlags = new System.Collections.Generic.List<string>()
             {
-                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? T4.ValidDeltas : T4.InvalidDeltas
+                record.DeltaFlags.HasFlag(SFR.StakeDeltaFlags.Valid) ? Strings.ValidDeltas : Strings.InvalidDeltas
             };
             // Slope staking lists only the validity flag; it has no DTM entry.
-            srec.AddListField(T4.DeltaFlags, deltaFlags);
+            srec.AddListField(Strings.DeltaFlags, deltaFlags);
 
-            srec.AddDataField(T4.DesignStation, record.DesignStation.FormatStation(), SC.DisplayItemType.DesignStation);
-            srec.AddDataField(T4.AsStakedElevation, record.AsStakedElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
-            srec.AddDataField(T4.DesignElevation, record.DesignElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
-            srec.AddDataField(T4.AheadOnStation, record.AheadOnStation.FormatStation(), SC.DisplayItemType.DesignStation);
-            srec.AddDataField(T4.HorizontalDistanceToHingePoint, record.HorizontalToHinge.FormatDistance(), SC.DisplayItemType.DesignEasting);
-            srec.AddDataField(T4.VerticalDistanceToHingePoint, record.VerticalToHinge.FormatDistance(), SC.DisplayItemType.DesignElevation);
+            srec.AddDataField(Strings.DesignStation, record.DesignStation.FormatStation(), SC.DisplayItemType.DesignStation);
+            srec.AddDataField(Strings.AsStakedElevation, record.AsStakedElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
+            srec.AddDataField(Strings.DesignElevation, record.DesignElevation.FormatDistance(), SC.DisplayItemType.DesignElevation);
+            srec.AddDataField(Strings.AheadOnStation, record.AheadOnStation.FormatStation(), SC.DisplayItemType.DesignStation);
+            srec.AddDataField(Strings.HorizontalDistanceToHingePoint, record.HorizontalToHinge.FormatDistance(), SC.DisplayItemType.DesignEasting);
+            srec.AddDataField(Strings.VerticalDistanceToHingePoint, record.VerticalToHinge.FormatDistance(), SC.DisplayItemType.DesignElevation);
             // Any side other than Right is shown as Left.
-            srec.AddDataField(T4.Side, SFR.StakeoutSlope.StakingSide.Right == record.Side ? T4.Right : T4.Left, SC.DisplayItemType.Station);
-            srec.AddDataField(T4.HorizontalDistanceToCenterline, record.HorizontalToCenterline.FormatDistance(), SC.DisplayItemType.DesignEasting);
-            srec.AddDataField(T4.VerticalDistanceToCenterline, record.VerticalToCenterline.FormatDistance(), SC.DisplayItemType.DesignElevation);
+            srec.AddDataField(Strings.Side, SFR.StakeoutSlope.StakingSide.Right == record.Side ? Strings.Right : Strings.Left, SC.DisplayItemType.Station);
+            srec.AddDataField(Strings.HorizontalDistanceToCenterline, record.HorizontalToCenterline.FormatDistance(), SC.DisplayItemType.DesignEasting);
+            srec.AddDataField(Strings.VerticalDistanceToCenterline, record.VerticalToCenterline.FormatDistance(), SC.DisplayItemType.DesignElevation);
             // Any slope other than the cut slope is shown as the fill slope.
-            srec.AddDataField(T4.UsedSlope, SFR.StakeoutSlope.SlopeUsed.Cut == record.UsedSlope ? T4.CutSlope : T4.FillSlope, SC.DisplayItemType.DeltaEasting);
+            srec.AddDataField(Strings.UsedSlope, SFR.StakeoutSlope.SlopeUsed.Cut == record.UsedSlope ? Strings.CutSlope : Strings.FillSlope, SC.DisplayItemType.DeltaEasting);
 
             // Slopes are shown as percentages with three decimals, so 2.5 appears as "2.500%";
             // each is listed only when present.
             if (record.DesignSlope.HasValue)
             {
-                srec.AddDataField(T4.DesignSlope, record.DesignSlope.Value.ToString("F3") + "%", SC.DisplayItemType.Slope);
+                srec.AddDataField(Strings.DesignSlope, record.DesignSlope.Value.ToString("F3") + "%", SC.DisplayItemType.Slope);
             }
             if (record.ObservedSlope.HasValue)
             {
-                srec.AddDataField(T4.ObservedSlope, record.ObservedSlope.Value.ToString("F3") + "%", SC.DisplayItemType.Slope);
+                srec.AddDataField(Strings.ObservedSlope, record.ObservedSlope.Value.ToString("F3") + "%", SC.DisplayItemType.Slope);
             }
             // Reference coordinates and deltas are meaningful only with a reference offset, so the
             // whole reference block depends on that value.
             if (record.ReferenceOffset.HasValue)
             {
-                srec.AddDataField(T4.OffsetReference, record.ReferenceOffset.FormatDistance(), SC.DisplayItemType.DesignEasting);
+                srec.AddDataField(Strings.OffsetReference, record.ReferenceOffset.FormatDistance(), SC.DisplayItemType.DesignEasting);
                 var df = (new SC.Location(record.ReferenceDesignEast, record.ReferenceDesignNorth, record.ReferenceDesignElevation)).FormatLocation();
                 srec.AddDataField(Labels.ReferenceLabel(df[0].Label), df[0].Value, SC.DisplayItemType.DesignEasting);
                 srec.AddDataField(Labels.ReferenceLabel(df[1].Label), df[1].Value, SC.DisplayItemType.DesignEasting);
@@ -440,7 +440,7 @@ namespace GallaZo
                 {
                     // The reference delta follows the same sign rule: a negative value is Cut,
                     // zero or positive is Fill, and the magnitude is shown.
-                    var label = record.ReferenceDeltaElevation.Value < 0 ? T4.Cut : T4.Fill;
+                    var label = record.ReferenceDeltaElevation.Value < 0 ? Strings.Cut : Strings.Fill;
                     srec.AddDataField(label, ((double?)Math.Abs(record.ReferenceDeltaElevation.Value)).FormatDistance(), SC.DisplayItemType.DeltaElevation);
                 }
             }

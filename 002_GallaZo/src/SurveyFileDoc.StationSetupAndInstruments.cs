@@ -3,8 +3,7 @@ using Tormero.DataExchange;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BR = SurveyFileDll.Records;
-using DEF = Tormero.DataExchange.FormatExtensions;
+using Records = SurveyFileDll.Records;
 
 namespace GallaZo
 {
@@ -15,14 +14,14 @@ namespace GallaZo
             // The casts here and below rely on the caller routing only StationSetup records to
             // this method. A record of another type becomes null and fails at the first member
             // access.
-            var setup = surveyFileRecord as BR.StationSetup;
-            bool resection = setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.Resection);
-            bool signalAndMulti = setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.MultipleBacksight);
+            var setup = surveyFileRecord as Records.StationSetup;
+            bool resection = setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.Resection);
+            bool signalAndMulti = setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.MultipleBacksight);
 
-            var occupy = GetRecordFromDatabase(surveyFile, setup.OccupyID) as BR.PointMetadata;
-            var instrument = GetRecordFromDatabase(surveyFile, setup.InstrumentID) as BR.OpticalInstrument;
-            var backsight = GetRecordFromDatabase(surveyFile, setup.BacksightPointID) as BR.PointMetadata;
-            var fixedBacksight = GetRecordFromDatabase(surveyFile, setup.FixedBacksightTarget) as BR.OpticalTarget;
+            var occupy = GetRecordFromDatabase(surveyFile, setup.OccupyID) as Records.PointMetadata;
+            var instrument = GetRecordFromDatabase(surveyFile, setup.InstrumentID) as Records.OpticalInstrument;
+            var backsight = GetRecordFromDatabase(surveyFile, setup.BacksightPointID) as Records.PointMetadata;
+            var fixedBacksight = GetRecordFromDatabase(surveyFile, setup.FixedBacksightTarget) as Records.OpticalTarget;
 
             var newRecord = new Record
             {
@@ -37,31 +36,31 @@ namespace GallaZo
             newRecord.AddDataField(Properties.Strings.Time, surveyFileRecord.Timestamp.FormatSurveyFileTime(), DisplayItemType.Time);
 
             var flags = new List<string>();
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.Resection))
+            if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.Resection))
             {
                 flags.Add(Properties.Strings.Resection);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.MultipleBacksight))
+            if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.MultipleBacksight))
             {
                 flags.Add(Properties.Strings.MultiBacksight);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.Force2D))
+            if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.Force2D))
             {
                 flags.Add(Properties.Strings.StationSetup2D);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.EarthCurvatureCorrectionApplied))
+            if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.EarthCurvatureCorrectionApplied))
             {
                 flags.Add(Properties.Strings.ApplyEarthCurvature);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.EarthRefractionCorrectionApplied))
+            if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.EarthRefractionCorrectionApplied))
             {
                 flags.Add(Properties.Strings.ApplyEarthRefraction);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.TrueAzimuthMode))
+            if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.TrueAzimuthMode))
             {
                 flags.Add(Properties.Strings.TrueAzimuth);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.AtmosphericPpmApplied))
+            if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.AtmosphericPpmApplied))
             {
                 flags.Add(Properties.Strings.ApplyPpm);
             }
@@ -83,11 +82,11 @@ namespace GallaZo
                 var measureMarkText = "";
                 switch (setup.HeightOfInstrumentMeasureMethod)
                 {
-                    case BR.MeasureMarkMethod.TrueVertical:
+                    case Records.MeasureMarkMethod.TrueVertical:
                         isSlantHeight = false;
                         measureMarkText = Properties.Strings.Vertical;
                         break;
-                    case BR.MeasureMarkMethod.Slant:
+                    case Records.MeasureMarkMethod.Slant:
                         isSlantHeight = true;
                         measureMarkText = Properties.Strings.Slant;
                         break;
@@ -137,7 +136,7 @@ namespace GallaZo
             {
                 newRecord.AddOpticalTargetField(Properties.Strings.FixedTarget, surveyFile, fixedBacksight.RecordId);
             }
-            if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.EarthRefractionCorrectionApplied))
+            if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.EarthRefractionCorrectionApplied))
             {
                 // EarthRefractionCorrectionFactor must hold a value whenever the
                 // ApplyEarthRefraction flag is set, or .Value throws. F10 keeps ten decimals
@@ -164,7 +163,7 @@ namespace GallaZo
             {
                 // The same factor is labelled either as applied or as merely recorded, depending
                 // on the ApplyPpm flag.
-                if (setup.SetupFlag.HasFlag(BR.StationSetup.SetupFlags.AtmosphericPpmApplied))
+                if (setup.SetupFlag.HasFlag(Records.StationSetup.SetupFlags.AtmosphericPpmApplied))
                 {
                     newRecord.AddDataField(Properties.Strings.PPMApplied, setup.PpmFactor.Value.ToString("F1"), DisplayItemType.Generic);
                 }
@@ -205,10 +204,10 @@ namespace GallaZo
                 // skipped silently, along with their residuals and sets.
                 foreach (var resectionPointId in setup.ResectionPointIDs)
                 {
-                    var resectionPoint = GetRecordFromDatabase(surveyFile, resectionPointId) as BR.ResectionPoint;
+                    var resectionPoint = GetRecordFromDatabase(surveyFile, resectionPointId) as Records.ResectionPoint;
                     if (resectionPoint != null)
                     {
-                        var pointRecord = GetRecordFromDatabase(surveyFile, resectionPoint.PointID) as BR.PointMetadata;
+                        var pointRecord = GetRecordFromDatabase(surveyFile, resectionPoint.PointID) as Records.PointMetadata;
                         if (pointRecord != null)
                         {
                             newRecord.AddOutlinePointField(1, Properties.Strings.ObservedPoint, pointRecord, DisplayItemType.ObservedPoint);
@@ -218,7 +217,7 @@ namespace GallaZo
                             // horizontal angle.
                             if (residual != null)
                             {
-                                BR.Residuals.Residual foundResidual = null;
+                                Records.Residuals.Residual foundResidual = null;
                                 if (residual.ResidualList != null)
                                 {
                                     // Residual entries are keyed by the ResectionPoint record ID,
@@ -254,16 +253,16 @@ namespace GallaZo
             string shotText = "";
             switch (repetitionObservation.ShotType)
             {
-                case BR.RepetitionObservation.ShotTypes.BacksightDirect:
+                case Records.RepetitionObservation.ShotTypes.BacksightDirect:
                     shotText = Properties.Strings.BacksightDirect;
                     break;
-                case BR.RepetitionObservation.ShotTypes.BacksightReverse:
+                case Records.RepetitionObservation.ShotTypes.BacksightReverse:
                     shotText = Properties.Strings.BacksightReverse;
                     break;
-                case BR.RepetitionObservation.ShotTypes.ForesightDirect:
+                case Records.RepetitionObservation.ShotTypes.ForesightDirect:
                     shotText = Properties.Strings.ForesightDirect;
                     break;
-                case BR.RepetitionObservation.ShotTypes.ForesightReverse:
+                case Records.RepetitionObservation.ShotTypes.ForesightReverse:
                     shotText = Properties.Strings.ForesightReverse;
                     break;
             }
@@ -280,7 +279,7 @@ namespace GallaZo
         {
             for (int setIdx = 0; setIdx < setsList.Count; setIdx++)
             {
-                var repetitionSet = GetRecordFromDatabase(surveyFile, setsList[setIdx]) as BR.RepetitionSet;
+                var repetitionSet = GetRecordFromDatabase(surveyFile, setsList[setIdx]) as Records.RepetitionSet;
                 if (repetitionSet != null)
                 {
                     // Set numbers come from the list index, not from a count of sets shown. If the
@@ -306,15 +305,15 @@ namespace GallaZo
                     else
                     {
                         var flags = new List<string>();
-                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.HorizontalAngleUsed))
+                        if (repetitionSet.Flags.HasFlag(Records.RepetitionSet.SetFlags.HorizontalAngleUsed))
                         {
                             flags.Add(Properties.Strings.HA);
                         }
-                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.VerticalAngleUsed))
+                        if (repetitionSet.Flags.HasFlag(Records.RepetitionSet.SetFlags.VerticalAngleUsed))
                         {
                             flags.Add(Properties.Strings.VA);
                         }
-                        if (repetitionSet.Flags.HasFlag(BR.RepetitionSet.SetFlags.SlopeDistanceUsed))
+                        if (repetitionSet.Flags.HasFlag(Records.RepetitionSet.SetFlags.SlopeDistanceUsed))
                         {
                             flags.Add(Properties.Strings.SD);
                         }
@@ -325,7 +324,7 @@ namespace GallaZo
                     // RepetitionObservation are skipped.
                     foreach (var observationId in repetitionSet.ObservationList)
                     {
-                        var repetitionObservation = GetRecordFromDatabase(surveyFile, observationId) as BR.RepetitionObservation;
+                        var repetitionObservation = GetRecordFromDatabase(surveyFile, observationId) as Records.RepetitionObservation;
                         if (repetitionObservation != null)
                         {
                             AddRepetitionObservation(indent, surveyFile, newRecord, setNumberString, repetitionObservation);
@@ -341,7 +340,7 @@ namespace GallaZo
         /// </summary>
         private Record CreateOpticalInstrumentV1(SurveyFileDll.SurveyFile surveyFile, SurveyFileDll.Records.SurveyFileRecord surveyFileRecord)
         {
-            var instrument = surveyFileRecord as BR.OpticalInstrument_V1;
+            var instrument = surveyFileRecord as Records.OpticalInstrument_V1;
 
             var rootRecord = new Record
             {
@@ -367,7 +366,7 @@ namespace GallaZo
         /// </summary>
         private Record CreateOpticalInstrument(SurveyFileDll.SurveyFile surveyFile, SurveyFileDll.Records.SurveyFileRecord surveyFileRecord)
         {
-            var instrument = surveyFileRecord as BR.OpticalInstrument;
+            var instrument = surveyFileRecord as Records.OpticalInstrument;
 
             var rootRecord = new Record
             {
@@ -396,23 +395,23 @@ namespace GallaZo
 
         private Record CreateOpticalTargetV1(SurveyFileDll.SurveyFile surveyFile, SurveyFileDll.Records.SurveyFileRecord surveyFileRecord)
         {
-            var opticalTarget = surveyFileRecord as BR.OpticalTarget_V1;
+            var opticalTarget = surveyFileRecord as Records.OpticalTarget_V1;
 
             string targetTypeName = "";
             // An unrecognised target type leaves the type name empty, which also affects the title
             // built below.
             switch (opticalTarget.TargetType)
             {
-                case BR.TargetTypes.Prism:
+                case Records.TargetTypes.Prism:
                     targetTypeName = Properties.Strings.Prism;
                     break;
-                case BR.TargetTypes.DR:
+                case Records.TargetTypes.DR:
                     targetTypeName = Properties.Strings.Reflectorless;
                     break;
-                case BR.TargetTypes.LongRange:
+                case Records.TargetTypes.LongRange:
                     targetTypeName = Properties.Strings.LongRange;
                     break;
-                case BR.TargetTypes.OnGun:
+                case Records.TargetTypes.OnGun:
                     targetTypeName = Properties.Strings.OnInstrument;
                     break;
             }
@@ -444,7 +443,7 @@ namespace GallaZo
 
             // Custom prisms add no prism-type row, since their name would only repeat "Custom".
             // The constant and offsets below carry the detail instead.
-            if (opticalTarget.PrismType != BR.PrismTypes.Others)
+            if (opticalTarget.PrismType != Records.PrismTypes.Others)
             {
                 string prismTypeString = GetPrismTypeName(opticalTarget.PrismType);
                 rootRecord.AddDataField(Properties.Strings.PrismType, prismTypeString, DisplayItemType.Generic);
@@ -473,10 +472,10 @@ namespace GallaZo
                 string measureMarkText = "";
                 switch (opticalTarget.MeasureMark)
                 {
-                    case BR.MeasureMarkMethod.TrueVertical:
+                    case Records.MeasureMarkMethod.TrueVertical:
                         measureMarkText = Properties.Strings.Vertical;
                         break;
-                    case BR.MeasureMarkMethod.Slant:
+                    case Records.MeasureMarkMethod.Slant:
                         measureMarkText = Properties.Strings.Slant;
                         break;
                 }
@@ -495,33 +494,33 @@ namespace GallaZo
             return rootRecord;
         }
 
-        private static string GetPrismTypeName(BR.PrismTypes prismType)
+        private static string GetPrismTypeName(Records.PrismTypes prismType)
         {
             string prismTypeName = "";
             switch (prismType)
             {
-                case BR.PrismTypes.Others:
+                case Records.PrismTypes.Others:
                     prismTypeName = Properties.Strings.Custom;
                     break;
-                case BR.PrismTypes.Trimble360Prism:
+                case Records.PrismTypes.Trimble360Prism:
                     prismTypeName = "Trimble 360°(2mm)";
                     break;
                 // All three of these variants share one display name.
-                case BR.PrismTypes.TrimbleMultiTrackTarget:
-                case BR.PrismTypes.TrimblePassiveMultiTrackTarget:
-                case BR.PrismTypes.TrimbleActiveMultiTrackTarget:
+                case Records.PrismTypes.TrimbleMultiTrackTarget:
+                case Records.PrismTypes.TrimblePassiveMultiTrackTarget:
+                case Records.PrismTypes.TrimbleActiveMultiTrackTarget:
                     prismTypeName = Properties.Strings.VXMultitrack;
                     break;
-                case BR.PrismTypes.TrimbleAT360ActiveTarget:
+                case Records.PrismTypes.TrimbleAT360ActiveTarget:
                     prismTypeName = "Trimble AT360";
                     break;
-                case BR.PrismTypes.Tormero360Prism:
+                case Records.PrismTypes.Tormero360Prism:
                     prismTypeName = "Tormero Precision 360°(2mm)";
                     break;
-                case BR.PrismTypes.TrimbleR10360Prism:
+                case Records.PrismTypes.TrimbleR10360Prism:
                     prismTypeName = "Trimble R10 360°(2mm)";
                     break;
-                case BR.PrismTypes.TrimbleTelescopicRod:
+                case Records.PrismTypes.TrimbleTelescopicRod:
                     prismTypeName = Properties.Strings.TelescopicRod;
                     break;
             }

@@ -5,7 +5,6 @@ using SurveyFileDll;
 using SurveyFileDll.Records;
 using Tormero.Core;
 using Tormero.DataExchange;
-using SSurveyFileDLL = SurveyFileDll.SurveyFile;
 
 namespace GallaZo
 {
@@ -63,7 +62,7 @@ namespace GallaZo
         /// exception, including a record that is not a Feature, yields null instead of a partial
         /// record.
         /// </summary>
-        private Record CreateFeature(SSurveyFileDLL surveyFile, SurveyFileRecord surveyFileRecord)
+        private Record CreateFeature(SurveyFile surveyFile, SurveyFileRecord surveyFileRecord)
         {
             try
             {
@@ -139,7 +138,7 @@ namespace GallaZo
         /// Keeps the note's own RecordID so AddAttachedNoteFields can follow notes attached to this
         /// note.
         /// </summary>
-        private DisplayItem CreateNoteDisplayItem(SSurveyFileDLL surveyFile, SurveyFileRecord surveyFileRecord)
+        private DisplayItem CreateNoteDisplayItem(SurveyFile surveyFile, SurveyFileRecord surveyFileRecord)
         {
             Note note = surveyFileRecord as Note;
             DisplayItem displayItem =
@@ -156,7 +155,7 @@ namespace GallaZo
             return displayItem;
         }
 
-        private Record CreateNote(SSurveyFileDLL surveyFile, SurveyFileRecord surveyFileRecord)
+        private Record CreateNote(SurveyFile surveyFile, SurveyFileRecord surveyFileRecord)
         {
             Note note = surveyFileRecord as Note;
 
@@ -189,7 +188,7 @@ namespace GallaZo
         }
 
 
-        private Record CreateUnits(SSurveyFileDLL surveyFile, SurveyFileRecord surveyFileRecord)
+        private Record CreateUnits(SurveyFile surveyFile, SurveyFileRecord surveyFileRecord)
         {
             Units units = surveyFileRecord as Units;
             Record record =
