@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Evmeria.Tests.App
 {
-    /// <summary>Jobs 6-11: the cloud activity feed, its refresh and paging, details, links and browsing.</summary>
+    /// <summary>The cloud activity feed, its refresh and paging, details, links and browsing.</summary>
     public class FeedTests : AppTest
     {
         public FeedTests(AppFixture fixture) : base(fixture) { }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Evmeria.Tests.App
 {
-    /// <summary>Jobs 12-18: the file browser over local and cloud folders.</summary>
+    /// <summary>The file browser over local and cloud folders.</summary>
     public class FileTests : AppTest
     {
         public FileTests(AppFixture fixture) : base(fixture) { }

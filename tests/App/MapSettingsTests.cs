@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Evmeria.Tests.App
 {
-    /// <summary>Job 26: the map settings popup switches the street/satellite map's type.</summary>
+    /// <summary>The map settings popup switches the street/satellite map's type.</summary>
     public class MapSettingsTests : AppTest
     {
         public MapSettingsTests(AppFixture fixture) : base(fixture) { }

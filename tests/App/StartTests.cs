@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Evmeria.Tests.App
 {
-    /// <summary>Jobs 1-5: start with splash and auto-login, log in, reset password and About, log out.</summary>
+    /// <summary>Start with splash and auto-login, log in, reset password and About, log out.</summary>
     public class StartTests : AppTest
     {
         public StartTests(AppFixture fixture) : base(fixture) { }

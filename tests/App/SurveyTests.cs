@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Evmeria.Tests.App
 {
-    /// <summary>Jobs 19-34: the survey file screens (map, street map, settings, points, raw data).</summary>
+    /// <summary>The survey file screens (map, street map, settings, points, raw data).</summary>
     public class SurveyTests : AppTest
     {
         public SurveyTests(AppFixture fixture) : base(fixture) { }
