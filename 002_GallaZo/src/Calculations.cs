@@ -100,15 +100,15 @@ namespace GallaZo {
             double? vertDistMidToEnd = z;
 
             ResultList = new List<IDataExchange>();
-            ResultList.Add(new ParameterAzimuth("Azim Mid to Begin", (double?)azimFromMidToBegin));
-            ResultList.Add(new ParameterHorizDistance("Horiz Dist Mid to Begin", (double?)horizDistFromMidToBegin));
-            ResultList.Add(new ParameterVertDistance("Vert Dist Mid to Begin", (double?)vertDistMidToBegin));
-            ResultList.Add(new ParameterSlopeDistance("Slope Dist Mid to Begin", (double?)slopeDistMidToBegin));
+            ResultList.Add(new ParameterAzimuth("Azim Mid to Begin", azimFromMidToBegin));
+            ResultList.Add(new ParameterHorizDistance("Horiz Dist Mid to Begin", horizDistFromMidToBegin));
+            ResultList.Add(new ParameterVertDistance("Vert Dist Mid to Begin", vertDistMidToBegin));
+            ResultList.Add(new ParameterSlopeDistance("Slope Dist Mid to Begin", slopeDistMidToBegin));
 
-            ResultList.Add(new ParameterAzimuth("Azim Mid to End", (double?)azimFromMidToEnd));
-            ResultList.Add(new ParameterHorizDistance("Horiz Dist Mid to End", (double?)horizDistFromMidToEnd));
-            ResultList.Add(new ParameterVertDistance("Vert Dist Mid to End", (double?)vertDistMidToEnd));
-            ResultList.Add(new ParameterSlopeDistance("Slope Dist Mid to End", (double?)slopeDistMidToEnd));
+            ResultList.Add(new ParameterAzimuth("Azim Mid to End", azimFromMidToEnd));
+            ResultList.Add(new ParameterHorizDistance("Horiz Dist Mid to End", horizDistFromMidToEnd));
+            ResultList.Add(new ParameterVertDistance("Vert Dist Mid to End", vertDistMidToEnd));
+            ResultList.Add(new ParameterSlopeDistance("Slope Dist Mid to End", slopeDistMidToEnd));
 
             // The azimuth difference is brought into a full turn. Example: to End 30° and to
             // Begin 350° gives Angle Right 40° and Angle Left 320°.
