@@ -469,8 +469,8 @@ namespace Evmeria.Android
 			/// <summary>
 			/// These codes must match the ones posted by AppService; other codes are ignored.
 			/// </summary>
-			private const int UpdateRecordViewMessage = 12;
-			private const int FinishedRecordSearchMessage = 300;
+			private const int UpdateRecordViewMessage = AppService.MESSAGE_STATUS_CHANGED;
+			private const int FinishedRecordSearchMessage = AppService.MESSAGE_SEARCH_FINISHED;
 
 			private SurveyFileRawDataFragment Self;
 
