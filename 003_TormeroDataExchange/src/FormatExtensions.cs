@@ -864,8 +864,8 @@ namespace Tormero.DataExchange
         /// <returns></returns>
         /// <remarks>
         /// Note that both dates, the given date and toDate, are both neccessary in order for the two dates to be
-        /// in the same timezone. date should not already be within the timezone. toDate is assumed to be in the same
-        /// timezone as the timeZoneOffset so no modification is done to toDate.
+        /// in the same timezone. date should already be within the timezone. toDate is not, so it is shifted by
+        /// timeZoneOffset before the two are compared.
         /// </remarks>
         public static string FormatRelativeDate(this DateTime date, DateTime toDate, TimeSpan timeZoneOffset)
         {
