@@ -427,10 +427,10 @@ namespace GallaZo {
             List<FileDetails> docRemoveList = new List<FileDetails>();
             if (file.IsFolder) {
                 docRemoveList.Add(file);
-                var folderPrefix = file.FilePath.TrimEnd('/').ToUpperInvariant() + "/";
+                var folderPrefix = file.FilePath.TrimEnd('/') + "/";
                 docRemoveList.AddRange(DocManager.FileDetailsList.FindAll((FileDetails x) => {
                     // Prefix match on the parent path, ignoring case, limited to whole folder names.
-                    return (x.ParentFolder.TrimEnd('/').ToUpperInvariant() + "/").StartsWith(folderPrefix, StringComparison.Ordinal);
+                    return x.ParentFolder.StartsWith(folderPrefix, StringComparison.OrdinalIgnoreCase);
                 }));
             } else {
                 docRemoveList.Add(file);
