@@ -187,10 +187,11 @@ namespace GallaZo
                     record.AddOutlineDataField(2, Labels.LocationLabel(horizontalCoordinates[0].Label), horizontalCoordinates[0].Value, DisplayItemType.Location);
                     record.AddOutlineDataField(2, Labels.LocationLabel(horizontalCoordinates[1].Label), horizontalCoordinates[1].Value, DisplayItemType.Location);
 
-                    var translationCoordinates = new Location(projection.HorizontalTranslationEast, projection.HorizontalTranslationNorth, null).FormatLocation();
-                    record.AddOutlineDataField(2, Labels.LocationLabel(translationCoordinates[0].Label), translationCoordinates[0].Value, DisplayItemType.Location);
-                    record.AddOutlineDataField(2, Labels.LocationLabel(translationCoordinates[1].Label), translationCoordinates[1].Value, DisplayItemType.Location);
-                    record.AddOutlineDataField(2, Properties.Strings.Rotation, projection.HorizontalRotation.FormatAngle(3), DisplayItemType.Angle);
+                    // The vertical constant and the two slopes, which are printed with nine
+                    // decimals like the scale factors.
+                    record.AddOutlineDataField(2, Properties.Strings.VerticalOffset, projection.VerticalConstant.FormatDistance(null, null, true), DisplayItemType.Distance);
+                    record.AddOutlineDataField(2, Properties.Strings.SlopeNorth, string.Format("{0:F9}", projection.VerticalSlopeNorth), DisplayItemType.Text);
+                    record.AddOutlineDataField(2, Properties.Strings.SlopeEast, string.Format("{0:F9}", projection.VerticalSlopeEast), DisplayItemType.Text);
                 }
 
                 // Residuals are looked up by this projection's record id in a map built elsewhere.

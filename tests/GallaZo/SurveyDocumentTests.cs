@@ -83,6 +83,19 @@ namespace Evmeria.Tests.GallaZo
         }
 
         [Fact]
+        public async Task SiteCalibrationShowsTheVerticalConstantAndSlopes()
+        {
+            var f = SurveyDocFixture.Job();
+            var site = f.Add(new Projection { ProjectionRecordName = "Site", ZoneGroupName = "", ZoneName = "", DatumName = "", EllipseName = "", GeoidName = "", UkFileOne = "", UkFileTwo = "", DatumLatitudeFile = "", DatumLongitudeFile = "", DatumVerticalFile = "", GeoidFileName = "",
+                ProjectionType = (ushort)Projection.csdRecordTypes.csdZoneBasedSite, ZoneType = 1, HorizontalOriginNorth = 1000, HorizontalOriginEast = 2000, HorizontalTranslationNorth = 1.5, HorizontalTranslationEast = -2.5,
+                VerticalOriginNorth = 1100, VerticalOriginEast = 2100, VerticalConstant = 0.25, VerticalSlopeNorth = 0.000012, VerticalSlopeEast = -0.000034 });
+
+            var doc = await f.OpenAsync(new DocumentManager());
+            var fields = doc.GetRecord(site.RecordId.ID).Fields.SkipWhile(d => d.Text != "Vertical Calibration").Skip(3).Take(3);
+            Assert.Equal(new[] { ("Vertical Offset", "0.250 m"), ("Slope North", "0.000012000"), ("Slope East", "-0.000034000") }, fields.Select(d => (d.Label, d.Text)));
+        }
+
+        [Fact]
         public async Task PointListAndDetailsAndRecordDetails()
         {
             var manager = new DocumentManager();

@@ -3795,6 +3795,24 @@ namespace GallaZo.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Slope East.
+        /// </summary>
+        internal static string SlopeEast {
+            get {
+                return ResourceManager.GetString("SlopeEast", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Slope North.
+        /// </summary>
+        internal static string SlopeNorth {
+            get {
+                return ResourceManager.GetString("SlopeNorth", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Slope Staking.
         /// </summary>
         internal static string SlopeStaking {
