@@ -228,10 +228,10 @@ namespace Tormero.Line
         public void SetCreateParamters( CreationFlags flags, double? parameter1, double? parameter2 )
         {
             // determine how to create curve - can not add other required paramters.  Adding paramters requires that they are calculated again and the values here updated             
-            if( this.CreateFlags.HasFlag(CreationFlags.Parameter1Default) )
+            if( (flags & CreationFlags.Parameter1Mask) == CreationFlags.Parameter1Default )
             {
-                // When the default flag is seen, the flags passed in are ignored and radius is
-                // always used as the first parameter.
+                // When the flags passed in name no first parameter, they are replaced and radius is
+                // used as the first parameter.
                 this.CreateFlags = CreationFlags.Parameter1Radius;
                 // Delta is added as the second parameter only when the start vertex is not an
                 // IPoint.
