@@ -775,10 +775,11 @@ namespace Tormero.Line
             // Length scales with the chord ratio. With a chord of 100 and an offset chord of 98, a
             // 120 length becomes 117.6.
             double? ratio = offsetChord / chord;
-            // Both radii grow by |distance| whichever side is offset. A radius of 0 (straight end)
-            // becomes |distance|.
-            double? radiusEnd = RadiusEnd + SurveyMath.Abs( distance );
-            double? radiusStart = RadiusStart + SurveyMath.Abs( distance );
+            // Positive offsets go left, away from the centre of a right hand, so its radii grow
+            // by distance; a left hand's shrink. A radius of 0 (straight end) stays straight.
+            double? grow = TurnDirection == CurveDirection.Right ? distance : -distance;
+            double? radiusEnd = Validate.IsZeroDistance( RadiusEnd ) ? 0.0 : RadiusEnd + grow;
+            double? radiusStart = Validate.IsZeroDistance( RadiusStart ) ? 0.0 : RadiusStart + grow;
             double? dLength = DefinedLength * ratio;
 
             if ( dLength.HasValue )
