@@ -197,7 +197,7 @@ namespace Tormero.Line
                 var sideType = Side.Right;
                 if (previousSegment is ArcSegment && firstSegment is ArcSegment)
                 {
-                    sideType = VectorMath.SideOfLine(firstSegment.Vertex2, (lastSegment as ArcSegment).RadiusPoint,
+                    sideType = VectorMath.SideOfLine(lastSegment.Vertex2, (lastSegment as ArcSegment).RadiusPoint,
                         (firstSegment as ArcSegment).RadiusPoint);
                 }
                 var intersect = this.ExtendedSegmentIntersect(lastSegment, firstSegment, sideType);

@@ -133,6 +133,8 @@ namespace Evmeria.Tests.Line
             Assert.Equal(0, offset.Value, 4);
             var outer = (SpiralSegment)spiral.OffsetSegment(5);
             Assert.Equal(205, outer.Vertex1.Y.Value, 9);
+            var inner = (SpiralSegment)spiral.OffsetSegment(-5);
+            Assert.Equal((0.0, 195.0), (inner.RadiusStart.Value, inner.RadiusEnd.Value)); // still flat at its start
         }
 
         // A 120 tangent at azimuth 30 degrees from (500,1000), station 2000, a left arc of radius 150
@@ -188,6 +190,15 @@ namespace Evmeria.Tests.Line
             arc.AddSegment(new ArcSegment(At(0, 0), At(10, 0), At(10, 10), CurveDirection.Right));
             Assert.Null(arc.Offset(-10)); // toward the centre by the whole radius
             Assert.Equal(15, ((ArcSegment)arc.Offset(5).HorizontalSegments.First()).Radius.Value, 9);
+
+            // A lens of two right arcs between (0,0) and (10,0), centres (5,-5) and (5,5): grown
+            // by 1, it closes on the circles' meeting point west of (0,0), not the one east of (10,0).
+            var lens = new TLine();
+            lens.AddSegment(new ArcSegment(At(0, 0), At(5, -5), At(10, 0), CurveDirection.Right));
+            lens.AddSegment(new ArcSegment(At(10, 0), At(5, 5), At(0, 0), CurveDirection.Right));
+            var closing = lens.Offset(1).HorizontalSegments.First().Vertex1;
+            Assert.Equal(5 - Math.Sqrt(26 + 2 * Math.Sqrt(50)), closing.X.Value, 6);
+            Assert.Equal(0, closing.Y.Value, 6);
         }
 
         [Fact]
@@ -327,6 +338,16 @@ namespace Evmeria.Tests.Line
             var hit = Assert.Single(arc.Intersect(new Location(-100, 5), Math.PI / 2));
             Assert.Equal(10 - Math.Sqrt(75), hit.X.Value, 9);
             Assert.Empty(arc.Intersect(new Location(0, 30), Math.PI / 2));
+        }
+
+        [Fact]
+        public void CreateParametersFollowTheFlagsGiven()
+        {
+            var arc = Quarter();
+            var flags = ArcSegment.CreationFlags.Parameter1DegreeChord | ArcSegment.CreationFlags.Parameter2Tangent;
+            arc.SetCreateParamters(flags, null, null);
+            Assert.Equal(flags, arc.CreateFlags);
+            Assert.Equal(10, arc.CreateParameter2.Value, 9); // R tan(delta / 2)
         }
     }
 }
