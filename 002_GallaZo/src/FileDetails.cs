@@ -187,10 +187,9 @@ namespace GallaZo
         public bool IsFolder { get; protected set; }
 
         /// <summary>
-        /// Only a folder named exactly "/" is root. A folder built with an empty name keeps Name ""
-        /// and does not count.
+        /// A folder named "/" is root, and so is one built with an empty name, which keeps Name "".
         /// </summary>
-        public bool IsRoot { get { return IsFolder && (Name.CompareTo("/") == 0); } }
+        public bool IsRoot { get { return IsFolder && (Name.Length == 0 || Name.CompareTo("/") == 0); } }
 
         public bool IsLocalFile { get { return (Location == FileLocation.LocalDisk); } }
 
