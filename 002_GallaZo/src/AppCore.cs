@@ -333,14 +333,18 @@ namespace GallaZo {
         }
 
         /// <summary>
-        /// With openNewMainDocument set, a different main document is closed first. Online or
-        /// outdated copies are downloaded before opening.
+        /// With openNewMainDocument set, a different main document is closed first, and so is this
+        /// file's own document, which is then opened again as the main one. Online or outdated
+        /// copies are downloaded before opening.
         /// </summary>
         public async Task<OpenFileResult> OpenDocumentAsync(FileDetails details, bool openNewMainDocument) {
             var doc = DocManager.GetDocument(details);
 
             if (openNewMainDocument && MainDocument != null && MainDocument != doc) {
                 await DocManager.CloseDocumentAsync(MainDocument);
+                if (doc != null) {
+                    await DocManager.CloseDocumentAsync(doc);
+                }
                 doc = null;
             }
 
