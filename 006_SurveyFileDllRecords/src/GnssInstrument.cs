@@ -29,7 +29,7 @@ namespace SurveyFileDll.Records
         /// <summary>
         /// Default constructor.
         /// </summary>
-        public GnssInstrument() : base(StorageClass.Append)
+        public GnssInstrument() : base(StorageClass.InPlace)
         {
 
         }
